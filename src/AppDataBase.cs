@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class AppDataBase : DataBase
+{
+	public PurchaseDefs purchaseId;
+	public PurchasePopupDefs purchasePopupId;
+}

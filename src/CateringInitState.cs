@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class CateringInitState : SceneStateBase
+{
+
+    public override void InitState()
+    {
+        base.InitState();
+
+        // Marks itself finished at once so the scene moves straight on to the next state.
+        _finished = true;
+
+        Scene scene = currentScene as Scene;
+        scene.UpdateSceneState();
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a field for debug display in the inspector.
+/// </summary>
+public class DebugAttribute : PropertyAttribute {}

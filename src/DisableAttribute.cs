@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a field to be shown disabled in the inspector.
+/// </summary>
+public class DisableAttribute : PropertyAttribute {}

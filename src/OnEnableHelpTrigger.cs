@@ -1,0 +1,106 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class OnEnableHelpTrigger : BasicHelpTrigger
+{
+	public bool startOnEnable = true;
+
+	public bool stopOnDisable = true;
+
+	public bool stopOnDestroy = true;
+	
+	public float timeToStart;
+	
+	public float timeToStop;
+	
+	public float timeToActive = 3f;
+	
+	public float timeToDesactive = 3f;
+	
+	public bool reanimate = false;
+	
+	public bool noMoreReanimate = false;
+
+	public bool offWhenZoneIsFinished = true;
+	public bool reusableHelp = false;
+	private ActionZone actionZone;
+
+	void Start ()
+	{
+		// actionZone is fetched only when offWhenZoneIsFinished is set at Start, and Update reads
+		// it under the same flag.
+		if(offWhenZoneIsFinished)
+		{
+			actionZone = GetComponent<ActionZone>();
+		}
+	}
+
+	void Update ()
+	{
+		if(offWhenZoneIsFinished)
+		{
+			if(actionZone.isFinished && !reusableHelp)
+			{
+				// Disabling the component also runs OnDisable, which stops the help when
+				// stopOnDisable is set.
+				this.enabled = false;
+			}
+		}
+	}
+
+	void OnDestroy ()
+	{
+		if(stopOnDestroy)
+		{
+			StopHelpItems ();
+		}
+	}
+
+	void OnDisable ()
+	{
+		if(stopOnDisable)
+		{
+			StopHelpItems ();
+		}
+	}
+
+	void OnEnable ()
+	{
+		// PlayHelpItems runs right away; the WaitForStart delay does not hold it back.
+		if (startOnEnable)
+		{
+			StartCoroutine ("WaitForStart");
+			PlayHelpItems ();
+		}
+	}
+
+	IEnumerator WaitForStop ()
+	{
+		// WaitForStart and WaitForStop restart each other while reanimate is set and
+		// noMoreReanimate is clear, so the cycle runs until one of those flags changes or the
+		// object goes inactive.
+		if(!reanimate)
+		{
+			yield return new WaitForSeconds (timeToStop);
+		}
+		else if(reanimate && !noMoreReanimate)
+		{
+			yield return new WaitForSeconds (timeToActive);
+			StartCoroutine ("WaitForStart");
+		}
+	}
+
+	IEnumerator WaitForStart ()
+	{		
+		if(!reanimate)
+		{
+			yield return new WaitForSeconds (timeToStart);
+		}
+		else if(reanimate && !noMoreReanimate)
+		{
+			yield return new WaitForSeconds (timeToDesactive);
+			StartCoroutine ("WaitForStop");
+		}
+	}
+}
