@@ -1,0 +1,79 @@
+// Stand-in for the Unity engine (no renderer): Renderer and SpriteRenderer (state only, nothing is drawn).
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        Material[] mats = new Material[0];
+        // The renderer whose copies mats holds; a field-by-field clone (Instantiate) makes its own.
+        object instancedBy;
+        bool instanced { get => instancedBy == this; set => instancedBy = value ? this : null; }
+        ShaderPropertyStore block;
+
+        public bool enabled { get; set; } = true;
+        public bool isVisible => true;
+        public int sortingOrder { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+
+        public Material sharedMaterial
+        {
+            get => mats.Length > 0 ? mats[0] : null;
+            set { var m = mats.Length > 0 ? (Material[])mats.Clone() : new Material[1]; m[0] = value; mats = m; instanced = false; }
+        }
+        public Material[] sharedMaterials { get => (Material[])mats.Clone(); set { mats = value == null ? new Material[0] : (Material[])value.Clone(); instanced = false; } }
+
+        // As in Unity, reading material/materials first replaces the shared materials with copies
+        // owned by this renderer ("<name> (Instance)"); a material assigned here is used as is.
+        public Material material
+        {
+            get { OwnMaterials(); return sharedMaterial; }
+            set { sharedMaterial = value; instanced = true; }
+        }
+        public Material[] materials { get { OwnMaterials(); return (Material[])mats.Clone(); } set { sharedMaterials = value; instanced = true; } }
+        void OwnMaterials()
+        {
+            if (instanced) return;
+            var m = new Material[mats.Length];
+            for (int i = 0; i < m.Length; i++) m[i] = mats[i] == null ? null : new Material(mats[i]) { name = mats[i].name + " (Instance)" };
+            mats = m; instanced = true;
+        }
+
+        // Without a sprite or mesh the bounds are an empty box at the transform's position.
+        public virtual Bounds bounds => new Bounds(transform != null ? transform.position : default, default);
+
+        public void SetPropertyBlock(MaterialPropertyBlock properties) => block = properties?.props.Copy();
+        public void GetPropertyBlock(MaterialPropertyBlock properties) => properties.props = block?.Copy() ?? new ShaderPropertyStore();
+        public bool HasPropertyBlock() => block != null && !block.IsEmpty;
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        static Material spritesDefault;
+        Vector2? explicitSize;
+
+        public SpriteRenderer() { sharedMaterial = spritesDefault ??= new Material(Shader.Find("Sprites/Default")) { name = "Sprites-Default" }; }
+
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
+        public bool flipX { get; set; }
+        public bool flipY { get; set; }
+        public Vector2 size
+        {
+            get => explicitSize ?? (sprite != null ? new Vector2(sprite.bounds.size.x, sprite.bounds.size.y) : default);
+            set => explicitSize = value;
+        }
+
+        // The sprite's bounds scaled by transform.lossyScale (and flipped) around the transform's
+        // position; rotation is ignored.
+        public override Bounds bounds
+        {
+            get
+            {
+                if (sprite == null || transform == null) return base.bounds;
+                Bounds b = sprite.bounds; Vector3 s = transform.lossyScale, p = transform.position;
+                float sx = flipX ? -s.x : s.x, sy = flipY ? -s.y : s.y;
+                return new Bounds(new Vector3(p.x + b.center.x * sx, p.y + b.center.y * sy, p.z),
+                    new Vector3(System.Math.Abs(b.size.x * s.x), System.Math.Abs(b.size.y * s.y), 0f));
+            }
+        }
+    }
+}
