@@ -5,6 +5,7 @@ namespace UnityEngine
 {
     public static class GeometryUtility
     {
+        public static Plane[] CalculateFrustumPlanes(Camera camera) => CalculateFrustumPlanes(camera.projectionMatrix * camera.worldToCameraMatrix);
         public static Plane[] CalculateFrustumPlanes(Matrix4x4 worldToProjectionMatrix)
         {
             var planes = new Plane[6];

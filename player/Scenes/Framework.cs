@@ -1,0 +1,24 @@
+using com.CYNORIX.GameManagerFramework;
+using UnityEngine;
+
+namespace Player
+{
+	public static partial class GameScenes
+	{
+		// The game manager and the Loading cover, as the first scene holds them.
+		static partial void MakeFrameworkObjects()
+		{
+			Make<GameManager>("GameManager");
+			var loading = Make<Loading>("Loading");
+			loading.gameObject.AddComponent<DontDestroyOnLoadGameObject>();
+			loading.canvasGroup = Make<CanvasGroup>("Cover", loading.transform, c => c.alpha = 0f);
+			loading.canvasGroup.gameObject.SetActive(false);
+		}
+
+		/// A scene camera, tagged as the main camera.
+		public static Camera MakeCamera(float size = 5f)
+		{
+			return Make<Camera>("Main Camera", null, c => { c.orthographicSize = size; c.tag = "MainCamera"; c.transform.position = new Vector3(0, 0, -10); });
+		}
+	}
+}
