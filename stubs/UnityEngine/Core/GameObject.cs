@@ -34,6 +34,7 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public bool isStatic { get; set; }
 		public bool CompareTag(string t) { return tag == t; }
+		public SceneManagement.Scene scene { get { return new SceneManagement.Scene { name = transform.root.gameObject._dontDestroyOnLoad ? "DontDestroyOnLoad" : Engine.ActiveScene, buildIndex = transform.root.gameObject._dontDestroyOnLoad ? -1 : Engine.ActiveSceneIndex }; } }
 		public bool activeSelf { get { return _activeSelf; } }
 		public bool activeInHierarchy
 		{
