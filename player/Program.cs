@@ -25,6 +25,7 @@ namespace Player
 			}
 			using (GameScenes.StartContentServer())
 			{
+				EngineHost.SceneLoaded += name => Console.WriteLine("[engine] scene loaded: " + name + " at " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + " s");
 				GameScenes.Start(scene);
 				if (Console.IsInputRedirected)
 				{

@@ -1,0 +1,6 @@
+/// <summary>
+/// A PlayAudioId played by animation events (PlayAudioFromAnim) and button presses (ButtonSound).
+/// </summary>
+public class PlayAudioFromAnim : PlayAudioId
+{
+}
