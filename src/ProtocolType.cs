@@ -1,0 +1,7 @@
+public enum ProtocolType
+{
+	FILE,
+	FTP,
+	HTTP,
+	HTTPS
+}

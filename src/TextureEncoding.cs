@@ -1,0 +1,5 @@
+public enum TextureEncoding
+{
+	PNG,
+	JPG
+}

@@ -1,0 +1,115 @@
+using System.Collections.Generic;
+using System.Linq;
+using com.CYNORIX.Common;
+using LitJson;
+using Player;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class ServicesTests : GameTest
+	{
+		[Fact]
+		public void Save_data_stored_as_json_in_USER_DATA_survives_a_restart()
+		{
+			var data = new UserData();
+			data.pendingPoints.Add(new PendingPoints { sceneId = ScenesDefinitions.SCENE_BABYSHOP, points = 10 });
+			data.hallOfFameUnblockedObjects.Add("FameObject01");
+			PersistenceManager.SaveString(AppPersistence.USER_DATA, JsonMapper.ToJson(data));
+			Restart();
+			var loaded = JsonMapper.ToObject<UserData>(PersistenceManager.GetString(AppPersistence.USER_DATA));
+			Assert.Equal(AppDefinitions.INIT_USER_POINTS, loaded.points);
+			Assert.Equal(10, loaded.pendingPoints.Single(p => p.sceneId == ScenesDefinitions.SCENE_BABYSHOP).points);
+			Assert.Equal(new[] { "FameObject01" }, loaded.hallOfFameUnblockedObjects);
+			Assert.Equal(data.firstExecutionDate.ToString(), loaded.firstExecutionDate.ToString());
+		}
+
+		[Fact]
+		public void Localised_strings_follow_the_system_language_and_fall_back_to_the_default()
+		{
+			GameScenes.RegisterServiceResources();
+			Application.systemLanguage = SystemLanguage.Spanish;
+			Assert.Equal("No se ha podido guardar la foto.", LocalizationManager.Instance.GetLocalizedString(InfoLocalizationDefs.PHOTO_ERROR));
+			Application.systemLanguage = SystemLanguage.German;
+			Assert.Equal("The photo could not be saved.", LocalizationManager.Instance.GetLocalizedString(InfoLocalizationDefs.PHOTO_ERROR));
+			// Every id the game asks for has a text in each shipped language
+			var asset = LocalizationManager.Instance.localizationAsset;
+			foreach (var id in typeof(InfoLocalizationDefs).GetFields().Select(f => (string)f.GetValue(null)))
+				Assert.All(asset.supportedLanguages, language => Assert.NotEmpty(asset.GetLocalizedId(id, language, false)));
+			NoExceptions();
+		}
+
+		[Fact]
+		public void A_malformed_localization_file_is_rejected_and_the_table_kept()
+		{
+			var asset = ScriptableObject.CreateInstance<LocalizationAsset>();
+			asset.Parse("ID;English;Spanish\n# comment\nHELLO;Hello;Hola\n");
+			asset.Parse("ID;English;Spanish\nBYE;Bye\n");
+			Assert.Equal("Hola", asset.GetLocalizedId("HELLO", "Spanish"));
+			Assert.False(asset.ExistsLocalizedId("BYE", "English"));
+		}
+
+		[Fact]
+		public void A_resource_is_loaded_once_and_released_after_its_last_reference()
+		{
+			EngineHost.RegisterResource("Items/Ball", () => EngineHost.MakePrefab("Ball", null));
+			var first = new AssetObject { isResource = true, resourceCompletePath = "Items/Ball", assetResourceName = "Ball" };
+			var second = new AssetObject { isResource = true, resourceCompletePath = "Items/Ball", assetResourceName = "Ball" };
+			Assert.Same(first.Load<GameObject>(), second.Load<GameObject>());
+			Assert.Equal(2, AssetObject.loadedObjectsCount["Items/Ball"]);
+			first.Unload();
+			Assert.True(second.isLoaded);
+			second.Unload();
+			Assert.False(second.isLoaded);
+		}
+
+		[Fact]
+		public void A_package_reports_progress_finish_and_an_error_for_a_missing_path()
+		{
+			EngineHost.RegisterResource("Tex/A", () => new Texture2D(2, 2));
+			EngineHost.RegisterResource("Tex/B", () => new Texture2D(2, 2));
+			var progress = new List<float>();
+			var errors = new List<string>();
+			string finished = null;
+			AssetLoaderManager.Instance.LoadAssetPackage<Texture2D>("pack", new List<string> { "Tex/A", "Tex/Missing", "Tex/B" },
+				id => finished = id, (id, p) => progress.Add(p), (id, e) => errors.Add(e), true);
+			Assert.True(EngineHost.RunUntil(() => finished != null, 1f));
+			Assert.Equal("pack", finished);
+			Assert.Equal(new[] { 1f / 3, 2f / 3, 1f }, progress);
+			Assert.Contains("Tex/Missing", Assert.Single(errors));
+			var package = AssetLoaderManager.Instance.GetPackage("pack");
+			Assert.Null(package.assetDict["Tex/Missing"].asset);
+			Assert.IsType<Texture2D>(package.assetDict["Tex/B"].asset);
+			NoExceptions();
+		}
+
+		[Fact]
+		public void Without_continue_on_error_a_missing_path_stops_the_package()
+		{
+			EngineHost.RegisterResource("Tex/A", () => new Texture2D(2, 2));
+			bool finished = false;
+			int errors = 0;
+			AssetLoaderManager.Instance.LoadAssetPackage<Texture2D>("pack", new List<string> { "Tex/Missing", "Tex/A" },
+				id => finished = true, null, (id, e) => errors++, false);
+			EngineHost.RunSeconds(0.5f);
+			Assert.False(finished);
+			Assert.True(errors > 0);
+			Assert.Empty(AssetLoaderManager.Instance.GetPackage("pack").assetDict);
+		}
+
+		[Fact]
+		public void The_bundled_game_config_is_imported_and_broken_json_keeps_it()
+		{
+			var asset = ScriptableObject.CreateInstance<GameConfigAsset>();
+			asset.localConfig = Resources.Load<TextAsset>("gameConfig");
+			asset.ImportFromLocalConfig();
+			Assert.Equal(10, asset.GetScenePoints(ScenesDefinitions.SCENE_BABYSHOP));
+			Assert.Equal(130, asset.GetObjectPrize("FameObject12"));
+			Assert.Equal("3", asset.GetSceneCustomParam(ScenesDefinitions.SCENE_CATERING, "ClientsToAttends"));
+			Assert.False(asset.ImportFromJsonString("{ \"scenePointsConfigList\": [ {"));
+			Assert.Equal(5, asset.GetNumberOfObjectsPerScene(ScenesDefinitions.SCENE_DRESSUP));
+		}
+	}
+}
