@@ -402,9 +402,9 @@ public class GAManager : MonoBehaviour
     		//	End game design event as HOME area
 		    if (this.gameStarted) 
 		    {
-				SendDesignTimerEvent(this.config.eventNameEndGame, new string[]{this.config.eventParamNameDuration,  zoneId});
+				SendDesignTimerEvent(this.config.eventNameEndGame, new string[]{this.config.eventParamNameDuration}, zoneId);
 				SendDesignObjectivesEvent(this.config.eventNameEndGame, new string[]{this.config.eventParamNameObjectives,  zoneId});
-				SendDesignCounterEvent(this.config.eventNameEndGame, new string[]{this.config.eventParamNameHearts, zoneId});
+				SendDesignCounterEvent(this.config.eventNameEndGame, new string[]{this.config.eventParamNameHearts}, zoneId);
 
 				this.gameStarted = false;
 			}
@@ -416,8 +416,7 @@ public class GAManager : MonoBehaviour
 			{
 				SendDesignEvent(this.config.eventNameStartGame, new string[]{zoneId});
 				// Timer and counter ids are built without the zone so the HOME branch, which
-				// appends the zone only to the sent name, still finds them... Note the ids here
-				// must equal what GetParameterName builds at end time.
+				// appends the zone only to the sent name, still finds them.
 				StartDesignTimerEvent(this.config.eventNameEndGame, new string[]{this.config.eventParamNameDuration});
 				StartDesignCounterEvent(this.config.eventNameEndGame, new string[]{this.config.eventParamNameHearts});
 				this.gameStarted = true;
@@ -527,7 +526,7 @@ public class GAManager : MonoBehaviour
 		}
     }
  
-    private void SendDesignTimerEvent(string mainEventName, string[] eventNameParams = null)
+    private void SendDesignTimerEvent(string mainEventName, string[] eventNameParams = null, string zoneId = null)
     {
     	string timerId = GetParameterName(mainEventName, eventNameParams);
     	if (string.IsNullOrEmpty(timerId)) 
@@ -539,11 +538,11 @@ public class GAManager : MonoBehaviour
 		// -1 means no running timer for this id, so nothing is sent.
 		if (elapsedValue != -1) 
 		{ 
-    		SendDesignEvent(mainEventName, eventNameParams, elapsedValue);
+    		SendDesignEvent(timerId, new string[]{zoneId}, elapsedValue);
 		}
     }
     
- 	private void SendDesignCounterEvent(string mainEventName, string[] eventNameParams = null)
+ 	private void SendDesignCounterEvent(string mainEventName, string[] eventNameParams = null, string zoneId = null)
     {
     	string counterId = GetParameterName(mainEventName, eventNameParams);
     	if (string.IsNullOrEmpty(counterId)) 
@@ -554,7 +553,7 @@ public class GAManager : MonoBehaviour
 		int value = Counter.End(counterId);
 		if (value != -1) 
 		{ 
-    		SendDesignEvent(mainEventName, eventNameParams, value);
+    		SendDesignEvent(counterId, new string[]{zoneId}, value);
 		}
     }
     

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -33,8 +34,18 @@ namespace Game.Tests
 				var statics = type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
 				if (statics.Length == 0) continue;
 				foreach (var f in statics) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-				type.TypeInitializer?.Invoke(null, null);
+				if (type.TypeInitializer != null) RunAgain(type.TypeInitializer);
 			}
+		}
+
+		/// Reflection's Invoke of a type initializer that already ran does nothing; a direct call runs the field initializers again.
+		static void RunAgain(ConstructorInfo typeInitializer)
+		{
+			var method = new DynamicMethod("RunAgain", null, null, typeof(GameTest).Module, true);
+			var il = method.GetILGenerator();
+			il.Emit(OpCodes.Call, typeInitializer);
+			il.Emit(OpCodes.Ret);
+			method.Invoke(null, null);
 		}
 
 		public virtual void Dispose()

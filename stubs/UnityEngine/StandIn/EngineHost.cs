@@ -29,6 +29,17 @@ namespace UnityEngine.StandIn
 			try { var go = new GameObject(name); setup?.Invoke(go); return go; }
 			finally { Engine.BuildingAsset = was; }
 		}
+		/// Makes a ScriptableObject asset as the engine loads one: its fields set first, then Awake and OnEnable.
+		public static T MakeAsset<T>(Action<T> setup) where T : ScriptableObject
+		{
+			var so = (T)Activator.CreateInstance(typeof(T), true);
+			so.name = typeof(T).Name;
+			Engine.ScriptableObjects.Add(so);
+			setup?.Invoke(so);
+			Messages.Call(so, "Awake", null);
+			Messages.Call(so, "OnEnable", null);
+			return so;
+		}
 		/// Makes objects whose Awake and OnEnable wait until the whole group is made, as in a scene file.
 		public static void MakeObjects(Action make) { Engine.BeginDefer(); try { make(); } finally { Engine.EndDefer(); } }
 
