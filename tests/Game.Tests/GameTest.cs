@@ -24,11 +24,11 @@ namespace Game.Tests
 			Restart();
 		}
 
-		/// The program stops and starts again: engine emptied, game statics as at start; saved data stays on disk.
+		/// The program stops and starts again: engine emptied, game and SDK stand-in statics as at start; saved data stays on disk.
 		protected static void Restart()
 		{
 			EngineHost.Reset();
-			foreach (var type in typeof(com.CYNORIX.GameManagerFramework.GameManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+			foreach (var type in new[] { typeof(com.CYNORIX.GameManagerFramework.GameManager).Assembly, typeof(Prime31.IAP).Assembly }.SelectMany(a => a.GetTypes()).Where(t => !t.ContainsGenericParameters))
 			{
 				var statics = type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
 				if (statics.Length == 0) continue;

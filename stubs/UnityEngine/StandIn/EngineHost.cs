@@ -74,6 +74,7 @@ namespace UnityEngine.StandIn
 			PlayerPrefs.Reload();
 			Application.OpenedUrls.Clear();
 			Application.QuitCount = 0;
+			AndroidJavaObject.Calls.Clear();
 			Application.systemLanguage = SystemLanguage.English;
 		}
 	}

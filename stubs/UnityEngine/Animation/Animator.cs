@@ -1,0 +1,146 @@
+// Stand-in for the Unity engine (no renderer): Animator without a controller graph. A state plays when Play names it (or a trigger
+// of the same name is set); its normalizedTime runs on the engine clock from the last Play over the state's length (1 s unless the
+// host sets it). The host can attach StateMachineBehaviours and animation events fired at a state's end.
+using System;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine.StandIn;
+
+namespace UnityEngine
+{
+	public struct AnimatorStateInfo
+	{
+		internal string _name, _layer;
+		public int fullPathHash { get; internal set; }
+		public int shortNameHash { get; internal set; }
+		public float length { get; internal set; }
+		public float normalizedTime { get; internal set; }
+		public bool IsName(string name) { return _name != null && (name == _name || name == _layer + "." + _name); }
+	}
+
+	public class RuntimeAnimatorController : Object { }
+
+	public abstract class StateMachineBehaviour : ScriptableObject
+	{
+		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+	}
+
+	public class Animator : Behaviour
+	{
+		[Serializable] internal class StateDef { public string name; public float length = 1f; public List<string> endEvents = new List<string>(); }
+		[Serializable] internal class Link { public string state; public StateMachineBehaviour behaviour; }
+		[Serializable] internal class Run { public string state; public float start; public bool ended; }
+
+		List<StateDef> _states = new List<StateDef>();
+		List<Link> _behaviours = new List<Link>();
+		[NonSerialized] List<Run> _layers = new List<Run>();
+		[NonSerialized] List<string> _fired = new List<string>();
+		[NonSerialized] Dictionary<string, object> _params = new Dictionary<string, object>();
+		static readonly List<Animator> _watched = new List<Animator>();
+		static readonly Action _tick = Tick;
+
+		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+		/// State played when the animator is first read (the controller's default state); set by the host.
+		public string defaultState;
+		/// Triggers set on this animator, in order (for hosts and tests).
+		public IReadOnlyList<string> firedTriggers { get { return _fired; } }
+		public int layerCount { get { return Math.Max(1, _layers.Count); } }
+
+		public void SetStateLength(string state, float seconds) { Def(state, true).length = seconds; }
+		public void AttachBehaviour(StateMachineBehaviour behaviour, string state = null) { _behaviours.Add(new Link { state = state, behaviour = behaviour }); }
+		/// An animation event at the state's end: the method is sent to the GameObject when normalizedTime passes 1.
+		public void AddStateEndEvent(string state, string methodName) { Def(state, true).endEvents.Add(methodName); }
+
+		public static int StringToHash(string name)
+		{
+			uint crc = 0xFFFFFFFF;
+			foreach (byte b in Encoding.UTF8.GetBytes(name ?? ""))
+			{
+				crc ^= b;
+				for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
+			}
+			return (int)~crc;
+		}
+
+		// Without a normalizedTime a state already playing goes on; any other starts from the start.
+		public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
+		public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
+		public void Play(string stateName, int layer, float normalizedTime)
+		{
+			if (layer < 0) layer = 0;
+			var run = Layer(layer);
+			if (float.IsNegativeInfinity(normalizedTime)) { if (run.state == stateName) return; normalizedTime = 0f; }
+			if (run.state != null) foreach (var b in Behaviours(run.state)) b.OnStateExit(this, Info(layer), layer);
+			run.state = stateName;
+			run.start = Time.time - normalizedTime * Def(stateName, false).length;
+			run.ended = false;
+			if (Def(stateName, false).endEvents.Count > 0 && !_watched.Contains(this)) _watched.Add(this);
+			if (!Engine.InputHooks.Contains(_tick)) Engine.InputHooks.Add(_tick);
+			foreach (var b in Behaviours(stateName)) b.OnStateEnter(this, Info(layer), layer);
+		}
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { Layer(layerIndex); return Info(layerIndex); }
+
+		public void SetTrigger(string name)
+		{
+			_fired.Add(name);
+			_params[name] = true;
+			if (_states.Exists(s => s.name == name)) Play(name, 0, 0f);
+		}
+		public void ResetTrigger(string name) { _params.Remove(name); }
+		public void SetBool(string name, bool value) { _params[name] = value; }
+		public bool GetBool(string name) { return _params.TryGetValue(name, out var v) && v is bool b && b; }
+		public void SetInteger(string name, int value) { _params[name] = value; }
+		public int GetInteger(string name) { return _params.TryGetValue(name, out var v) && v is int i ? i : 0; }
+
+		/// Back to the default state with parameters cleared.
+		public void Rebind() { _layers.Clear(); _params.Clear(); }
+
+		StateDef Def(string name, bool create)
+		{
+			var d = _states.Find(s => s.name == name);
+			if (d == null) { d = new StateDef { name = name }; if (create) _states.Add(d); }
+			return d;
+		}
+		Run Layer(int i)
+		{
+			while (_layers.Count <= i) _layers.Add(new Run());
+			if (i == 0 && _layers[0].state == null && !string.IsNullOrEmpty(defaultState)) { _layers[0].state = defaultState; _layers[0].start = Time.time; }
+			return _layers[i];
+		}
+		IEnumerable<StateMachineBehaviour> Behaviours(string state)
+		{
+			foreach (var l in _behaviours.ToArray()) if ((l.state == null || l.state == state) && l.behaviour != null) yield return l.behaviour;
+		}
+		AnimatorStateInfo Info(int layer)
+		{
+			string layerName = layer == 0 ? "Base Layer" : "Layer " + layer;
+			var run = layer < _layers.Count ? _layers[layer] : null;
+			if (run == null || run.state == null) return new AnimatorStateInfo { _layer = layerName };
+			float length = Def(run.state, false).length;
+			return new AnimatorStateInfo
+			{
+				_name = run.state, _layer = layerName, length = length,
+				fullPathHash = StringToHash(layerName + "." + run.state), shortNameHash = StringToHash(run.state),
+				normalizedTime = length > 0f ? (Time.time - run.start) / length : 1f
+			};
+		}
+
+		static void Tick()
+		{
+			foreach (var a in _watched.ToArray())
+			{
+				if (a == null) { _watched.Remove(a); continue; }
+				if (!a.isActiveAndEnabled) continue;
+				for (int i = 0; i < a._layers.Count; i++)
+				{
+					var run = a._layers[i];
+					if (run.state == null || run.ended || a.Info(i).normalizedTime < 1f) continue;
+					run.ended = true;
+					foreach (var m in a.Def(run.state, false).endEvents) a.gameObject.SendMessage(m, SendMessageOptions.DontRequireReceiver);
+				}
+			}
+		}
+	}
+}
