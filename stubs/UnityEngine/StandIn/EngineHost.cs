@@ -85,6 +85,7 @@ namespace UnityEngine.StandIn
 			PlayerPrefs.Reload();
 			Application.OpenedUrls.Clear();
 			Application.QuitCount = 0;
+			AndroidJavaObject.Calls.Clear();
 			Application.systemLanguage = SystemLanguage.English;
 		}
 	}
