@@ -33,7 +33,8 @@ namespace Game.Tests
 				var statics = type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
 				if (statics.Length == 0) continue;
 				foreach (var f in statics) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-				type.TypeInitializer?.Invoke(null, null);
+				// Reflection's Invoke of a type initializer that already ran does nothing: its code is called directly
+				if (type.TypeInitializer != null) unsafe { ((delegate*<void>)type.TypeInitializer.MethodHandle.GetFunctionPointer())(); }
 			}
 		}
 
