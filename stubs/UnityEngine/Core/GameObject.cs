@@ -65,7 +65,7 @@ namespace UnityEngine
 			var c = Engine.Attach(this, type, true);
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (var rt in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (rt != null && GetComponent(rt) == null) AddComponent(rt);
+					if (rt != null && !rt.IsAbstract && GetComponent(rt) == null) AddComponent(rt);
 			return c;
 		}
 

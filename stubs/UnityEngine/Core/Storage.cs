@@ -71,6 +71,7 @@ namespace UnityEngine
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			var so = (ScriptableObject)Activator.CreateInstance(type, true);
+			Cloner.InitSerializedFields(so);
 			so.name = "";
 			Engine.ScriptableObjects.Add(so);
 			Messages.Call(so, "Awake", null);

@@ -90,6 +90,21 @@ namespace UnityEngine.StandIn
 				}
 		}
 
+		// The engine's serializer gives a new component's serialized fields their default objects: empty strings, arrays and lists, and
+		// instances of serializable classes (such as events), so they are never null.
+		internal static void InitSerializedFields(object o)
+		{
+			for (var t = o.GetType(); t != null && t.Assembly != EngineAssembly; t = t.BaseType)
+				foreach (var f in t.GetFields(Flags))
+				{
+					if (f.IsLiteral || f.IsInitOnly || !Serialized(f) || f.GetValue(o) != null) continue;
+					var ft = f.FieldType;
+					if (ft == typeof(string)) f.SetValue(o, "");
+					else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (!typeof(Object).IsAssignableFrom(ft) && !ft.IsValueType && ft.GetConstructor(Type.EmptyTypes) != null) f.SetValue(o, Activator.CreateInstance(ft));
+				}
+		}
+
 		static bool Serialized(FieldInfo f)
 		{
 			if (f.IsNotSerialized) return false;

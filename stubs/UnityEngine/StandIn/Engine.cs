@@ -32,6 +32,7 @@ namespace UnityEngine.StandIn
 		internal static Component Attach(GameObject go, Type type, bool lifecycle)
 		{
 			var c = (Component)Activator.CreateInstance(type, true);
+			Cloner.InitSerializedFields(c);
 			c._gameObject = go;
 			go._components.Add(c);
 			if (c is MonoBehaviour mb && !go._isAsset) _behaviours.Add(mb);

@@ -33,6 +33,7 @@ namespace UnityEngine.StandIn
 		public static T MakeAsset<T>(Action<T> setup) where T : ScriptableObject
 		{
 			var so = (T)Activator.CreateInstance(typeof(T), true);
+			Cloner.InitSerializedFields(so);
 			so.name = typeof(T).Name;
 			Engine.ScriptableObjects.Add(so);
 			setup?.Invoke(so);
