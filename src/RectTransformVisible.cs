@@ -39,7 +39,7 @@ public class RectTransformVisible : MonoBehaviour
         _rectTransform.GetWorldCorners(_coords);
 
         // get min/max coords out of 4 corners
-		RectTransformUtils.GetMinMaxCoordinates(_coords, out _maxCoords, out _minCoords);
+		RectTransformUtils.GetMinMaxCoordinates(_coords, ref _maxCoords, ref _minCoords);
 	
         // calculate width, height, and center position
         var center = (_minCoords + _maxCoords) / 2.0f;
