@@ -40,6 +40,7 @@ namespace Player
 			MakeFrameworkObjects();
 			MakeAudioObjects();
 			MakeServiceObjects();
+			MakeConfigObjects();
 			MakeGuiObjects();
 		}
 
@@ -48,6 +49,7 @@ namespace Player
 		static partial void MakeFrameworkObjects();
 		static partial void MakeAudioObjects();
 		static partial void MakeServiceObjects();
+		static partial void MakeConfigObjects();
 		static partial void MakeGuiObjects();
 
 		/// A GameObject with one component, the fields set by the caller.

@@ -123,6 +123,7 @@ public static class FileDownloader  {
 				// If error read from local
 				
 				response = ReadFileLocalHashed( rootPath, fileName );
+				error = false;
 				// Set even when the cache is empty, so the flag is false whenever the fallback
 				// path ran.
 				readedFromServer = false;
@@ -239,6 +240,7 @@ public static class FileDownloader  {
 				// If error read from local
 				
 				texture = ReadTextureLocalHashed( rootPath, fileName );
+				error = false;
 				readedFromServer = false;
 				
 			}
@@ -345,10 +347,11 @@ public static class FileDownloader  {
 
 		// An empty path gives an empty prefix, so the cache name becomes "_" plus the file name.
 		if (string.IsNullOrEmpty(path))return string.Empty;
-		// string.GetHashCode is not guaranteed stable across runtimes, so cached names may not
-		// match after a runtime change. Mathf.Abs(int.MinValue) stays negative, giving a '-'
+		// A fixed character hash: string.GetHashCode changes with every process on .NET, so cached
+		// names would not match after a restart. Mathf.Abs(int.MinValue) stays negative, giving a '-'
 		// prefix.
-		return Mathf.Abs(path.GetHashCode()).ToString();
+		int hash = 0; foreach (char c in path) hash = hash * 31 + c;
+		return Mathf.Abs(hash).ToString();
 	}
 
 	/// <summary>

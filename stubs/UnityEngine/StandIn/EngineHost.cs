@@ -88,6 +88,7 @@ namespace UnityEngine.StandIn
 			Application.QuitCount = 0;
 			AndroidJavaObject.Calls.Clear();
 			Application.systemLanguage = SystemLanguage.English;
+			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		}
 	}
 }

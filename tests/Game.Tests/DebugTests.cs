@@ -1,0 +1,33 @@
+using System.Reflection;
+using Player;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class DebugTests : GameTest
+	{
+		[Fact]
+		public void Without_the_debug_app_the_debug_gate_stays_closed_and_delete_player_prefs_wipes_the_save()
+		{
+			DebugManager debug = null;
+			EngineHost.MakeObjects(() => debug = GameScenes.MakeDebugManager());
+			EngineHost.Step();
+			Assert.True(debug.ready);
+			Assert.False(debug.activeDebug);
+			Assert.Contains(AndroidJavaObject.Calls, c => c.Contains("getLaunchIntentForPackage"));
+			Assert.False(debug.fpsDisplayGO.activeSelf);
+			Assert.False(debug.deletePlayerPrefsGO.activeSelf);
+			Assert.False(debug.debugLog.visible);
+			Assert.Null(debug.GetDebugParam(JsonSource.CUSTOM_SERVER_ROOT_URL));
+
+			PersistenceManager.SaveString(AppPersistence.USER_DATA, "{}");
+			var delete = debug.deletePlayerPrefsGO.GetComponent<DebugDeletePlayerPrefs>();
+			typeof(DebugDeletePlayerPrefs).GetMethod("DeleteData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(delete, null);
+			Restart();
+			Assert.False(PersistenceManager.ExistKey(AppPersistence.USER_DATA));
+			NoExceptions();
+		}
+	}
+}
