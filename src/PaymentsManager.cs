@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using com.CYNORIX.GameManagerFramework;
 using com.CYNORIX.Common;
-using com.CYNORIX.Common.Debug;
 using com.CYNORIX.Common.Collections;
 using Prime31;
 
