@@ -74,7 +74,7 @@ public class LockControllerActionObject : LockController
             this.actionObject.enabled = false;
         }
 
-        if(this.actionObject == null || this.actionObject.actionState == ActionObject.ActionState.NONE)
+        if(this.actionObject == null || this.actionObject.actionState == ActionObject.ActionObjectState.IDLE)
         {
             this.lockBase.gameObject.SetActive(true);
             this.lockBase.Lock();

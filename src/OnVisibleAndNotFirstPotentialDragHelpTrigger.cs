@@ -28,7 +28,7 @@ public class OnVisibleAndNotFirstPotentialDragHelpTrigger : BasicHelpTrigger
 			// With necessaryVisibility set, going off-screen or leaving NotDone ends the help and
 			// the deactivator group permanently. PlayHelpItems is called every frame while
 			// visible.
-			if (GeometryUtility.TestPlanesAABB (planes, collider.bounds) && notDraggableObject.state == AppActionObject.ActionState.NotDone)
+			if (GeometryUtility.TestPlanesAABB (planes, collider.bounds) && notDraggableObject.state == ActionObjectDrag.ActionObjectDragState.IDLE)
 			{
 				PlayHelpItems ();
 			}
@@ -44,14 +44,14 @@ public class OnVisibleAndNotFirstPotentialDragHelpTrigger : BasicHelpTrigger
 		}
 		else
 		{
-			if (GeometryUtility.TestPlanesAABB (planes, collider.bounds) && notDraggableObject.state == AppActionObject.ActionState.NotDone)
+			if (GeometryUtility.TestPlanesAABB (planes, collider.bounds) && notDraggableObject.state == ActionObjectDrag.ActionObjectDragState.IDLE)
 			{
 				PlayHelpItems ();
 			}
 
 			// Without necessaryVisibility, only leaving NotDone ends it; going off-screen just
 			// stops the repeated play calls.
-			if(notDraggableObject.state != AppActionObject.ActionState.NotDone)
+			if(notDraggableObject.state != ActionObjectDrag.ActionObjectDragState.IDLE)
 			{
 				if(deactivator != null)
 				{

@@ -7,17 +7,13 @@ using UnityEngine.UI;
 
 namespace com.CYNORIX.GameManagerFramework
 {
-	/// <summary>
-	/// Event raised with each scene event the scene handles.
-	/// </summary>
+	// Event raised with each scene event the scene handles.
 	[Serializable]
 	public class SceneEvent : UnityEvent<SceneEventData>
 	{
 	}
 
-	/// <summary>
-	/// Scene with a chain of states, a help manager, a per-scene audio configuration and scene events.
-	/// </summary>
+	// Scene with a chain of states, a help manager, a per-scene audio configuration and scene events.
 	public class Scene : BaseScene
 	{
 		// First state of the chain; each state names the next one.
