@@ -41,6 +41,8 @@ namespace Player
 			MakeAudioObjects();
 			MakeServiceObjects();
 			MakeGuiObjects();
+			MakeAnalyticsObjects();
+			MakeStoreObjects();
 		}
 
 		static partial void RegisterAudioTestScenes();
@@ -49,6 +51,8 @@ namespace Player
 		static partial void MakeAudioObjects();
 		static partial void MakeServiceObjects();
 		static partial void MakeGuiObjects();
+		static partial void MakeAnalyticsObjects();
+		static partial void MakeStoreObjects();
 
 		/// A GameObject with one component, the fields set by the caller.
 		public static T Make<T>(string name, Transform parent = null, Action<T> set = null) where T : Component

@@ -185,7 +185,7 @@ public class HallOfFameActionObjectManager : ActionObjectManager
             return;
         }
 
-        popupSource.OpenPopUp(PopupDefs.POPUP_HALLOFFAME_PURCHASE);
+        popupSource.OpenPopUp(AppPopupDefs.POPUP_HALLOFFAME_PURCHASE);
         //fast workaround to avoid crash
         popupSource.popUpGroupLoaded.RemoveListener(HandlePopupGroupLoaded);
         popupSource.popUpGroupUnloaded.RemoveListener(HandlePopupGroupUnloaded);
@@ -198,7 +198,7 @@ public class HallOfFameActionObjectManager : ActionObjectManager
     {
         // One-shot handler: it unsubscribes itself so later popup loads do not bind data again.
         popupSource.popUpGroupLoaded.RemoveListener(HandlePopupGroupLoaded);
-        PopUpLayer popupLayer = popupSource.GetPopupLayer(PopupDefs.POPUP_HALLOFFAME_PURCHASE);
+        PopUpLayer popupLayer = popupSource.GetPopupLayer(AppPopupDefs.POPUP_HALLOFFAME_PURCHASE);
         if(popupLayer != null)
         {
             _popupPurchase = popupLayer as PopupFamePurchase;

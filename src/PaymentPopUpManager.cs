@@ -143,6 +143,7 @@ public class PaymentPopUpManager : MonoBehaviour
 		// The shown product list is cleared after a purchase ends, so GetCurrentProductList
 		// returns null until the next ShowPopUpStore.
 		currentProductList = null;
+		SingletonGameObject<MainGUI>.Instance.OnPopupPaymentsClosed.RemoveListener (HandlePopupPurchaseClosed);
 		SingletonGameObject<MainGUI>.Instance.OnPopupInfoClosed.AddListener(HandlePopUpInfoUnloaded_PurchaseDone);
 		SingletonGameObject<MainGUI>.Instance.OpenPopupInfo(InfoLocalizationDefs.PURCHASE_OK);
 	}

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine (no renderer): UnityEvent and UnityAction. Listeners come from code only (no persistent ones); they
-// are not serialized, so an instantiated copy gets its own event without the original's listeners.
+// Stand-in for the Unity engine (no renderer): UnityEvent and UnityAction. Listeners added in code are not serialized, so an
+// instantiated copy gets its own event without them; persistent listeners (scene and prefab data: a target object and a method
+// name) are serialized, so a copy calls the method on its own copy of the target.
 using System;
 using System.Collections.Generic;
 
@@ -19,6 +20,16 @@ namespace UnityEngine.Events
 		public void RemoveAllListeners() { Listeners.Clear(); }
 		// In the order added; a listener added or removed during Invoke counts from the next Invoke.
 		protected Delegate[] Calls { get { return Listeners.ToArray(); } }
+
+		[Serializable] class PersistentCall { public Object target; public string methodName; }
+		List<PersistentCall> _persistentCalls = new List<PersistentCall>();
+		protected void AddPersistent(Delegate call) { _persistentCalls.Add(new PersistentCall { target = (Object)call.Target, methodName = call.Method.Name }); }
+		// Persistent calls run before the ones added in code, as in the engine; a destroyed target is skipped.
+		protected void InvokePersistent()
+		{
+			foreach (var p in _persistentCalls.ToArray())
+				if (p.target != null) ((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), p.target, p.methodName))();
+		}
 	}
 
 	[Serializable]
@@ -26,7 +37,9 @@ namespace UnityEngine.Events
 	{
 		public void AddListener(UnityAction call) { Add(call); }
 		public void RemoveListener(UnityAction call) { Remove(call); }
-		public void Invoke() { foreach (UnityAction a in Calls) a(); }
+		/// Stand-in for the editor's UnityEventTools.AddPersistentListener: a listener saved with the scene or prefab (call on a component).
+		public void AddPersistentListener(UnityAction call) { AddPersistent(call); }
+		public void Invoke() { InvokePersistent(); foreach (UnityAction a in Calls) a(); }
 	}
 
 	[Serializable]
