@@ -1,5 +1,9 @@
 using System.Collections.Generic;
+using System.Linq;
 using com.adjust.sdk;
+using GameAnalyticsSDK.Wrapper;
+using Player;
+using Prime31;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -51,6 +55,33 @@ namespace Game.Tests
 			adjust.SendScene("DressUp");                 // empty token: skipped
 			adjust.SendScene("Home");                    // no row: nothing
 			Assert.Equal(new[] { "start droid Production Error", "event tier2", "event guided" }, Adjust.Recorded);
+			NoExceptions();
+		}
+
+		[Fact]
+		public void Design_progression_and_business_events_reach_GameAnalytics_with_the_names_GAManager_builds()
+		{
+			EngineHost.RegisterScene(ScenesDefinitions.SCENE_PHARMACY, () => { });
+			EngineHost.LoadScene(ScenesDefinitions.SCENE_PHARMACY);
+			PaymentsManager payments = null;
+			EngineHost.MakeObjects(() => { GameScenes.MakeAnalyticsManager(); payments = GameScenes.MakePaymentsManager(); });
+			Assert.True(EngineHost.RunUntil(() => payments.ready, 5f));
+			var analytics = AnalyticsManager.GetInstance();
+			analytics.TrackPlayInScene();
+			analytics.TrackObjectiveCompleted();
+			IAP.StandInPurchasesSucceed = true;
+			payments.PurchaseProduct("com.elvetec.mnb3.pharmacy");
+			Assert.True(EngineHost.RunUntil(() => payments.IsPaymentPurchased("com.elvetec.mnb3.pharmacy"), 1f));
+			Assert.Equal(new[]
+			{
+				"Design(start_app, 1)",
+				"Design(start_game:Pharmacy)",
+				"Progression(Start, Pharmacy, 000, 001, 0)",       // objective 0 of game progress 1
+				"Progression(Complete, Pharmacy, 000, 001, 0)",
+				"Progression(Start, Pharmacy, 001, 001, 0)",       // the next objective starts
+				"Business(EUR, 99, SCENE, com.elvetec.mnb3.pharmacy, Pharmacy, {\"productId\":\"com.elvetec.mnb3.pharmacy\"}, google_play, stand-in)",
+				"Design(iap:INGAME:com.elvetec.mnb3.pharmacy:OK:Pharmacy)",
+			}, GA_Wrapper.Recorded.Select(e => e.ToString()));
 			NoExceptions();
 		}
 	}
