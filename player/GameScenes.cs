@@ -42,6 +42,8 @@ namespace Player
 			MakeServiceObjects();
 			MakeConfigObjects();
 			MakeGuiObjects();
+			MakeAnalyticsObjects();
+			MakeStoreObjects();
 		}
 
 		static partial void RegisterAudioTestScenes();
@@ -51,6 +53,8 @@ namespace Player
 		static partial void MakeServiceObjects();
 		static partial void MakeConfigObjects();
 		static partial void MakeGuiObjects();
+		static partial void MakeAnalyticsObjects();
+		static partial void MakeStoreObjects();
 
 		/// A GameObject with one component, the fields set by the caller.
 		public static T Make<T>(string name, Transform parent = null, Action<T> set = null) where T : Component
