@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using LitJson;
+using com.CYNORIX.GameManagerFramework;
 
 public class HomeCollectionManager : SingletonGameObject<HomeCollectionManager>
 {

@@ -1,6 +1,5 @@
 using com.CYNORIX.GameManagerFramework;
 using UnityEngine;
-using BaseExtensions;
 using com.CYNORIX.SoundManagerFramework;
 
 public class LockAnimation : LockBase
