@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// Fades the sprites and UI graphics of this object and its children in or out over fadeTime seconds.
+// Fades the sprites and UI graphics of this object and its children in or out over fadeTime seconds.
 public class FadeObjectInOut : MonoBehaviour
 {
 	public float fadeTime = 0.5f;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// Scroll of pages: the children of content (this object when none is set), gathered once on start.
+// Scroll of pages: the children of content (this object when none is set), gathered once on start.
 public class InfiniteScrollPagingBase : MonoBehaviour
 {
 	public RectTransform content;
