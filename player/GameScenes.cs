@@ -25,8 +25,7 @@ namespace Player
 		public static void Start(string firstScene)
 		{
 			RegisterAll();
-			EngineHost.LoadScene(firstScene);
-			EngineHost.MakeObjects(MakePersistentObjects);
+			EngineHost.LoadScene(firstScene, MakePersistentObjects);
 		}
 
 		public static void RegisterAll()

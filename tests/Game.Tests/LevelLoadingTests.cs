@@ -15,11 +15,9 @@ namespace Game.Tests
 		{
 			EngineHost.RegisterScene("A", () => GameScenes.Make<PlainScene>("SceneA"));
 			EngineHost.RegisterScene("B", () => GameScenes.Make<PlainScene>("SceneB"));
-			GameScenes.FirstScene = "A";
-			EngineHost.LoadScene("A");
-			EngineHost.MakeObjects(() => GameScenes.Make<GameManager>("GameManager"));
-			EngineHost.MakeObjects(() =>
+			EngineHost.LoadScene("A", () =>
 			{
+				GameScenes.Make<GameManager>("GameManager");
 				var loading = GameScenes.Make<Loading>("Loading");
 				loading.gameObject.AddComponent<DontDestroyOnLoadGameObject>();
 				loading.canvasGroup = GameScenes.Make<CanvasGroup>("Cover", loading.transform, c => c.alpha = 0f);

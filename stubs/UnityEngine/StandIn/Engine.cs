@@ -165,7 +165,7 @@ namespace UnityEngine.StandIn
 		internal static void RequestScene(string name) { _pendingScene = name; }
 		internal static void SendToAll(string message, object arg) { Broadcast(message, arg); }
 
-		internal static void LoadSceneNow(string name)
+		internal static void LoadSceneNow(string name, Action moreRootObjects = null)
 		{
 			_pendingScene = null;
 			if (!Scenes.TryGetValue(name, out var build)) { Debug.LogError("Scene '" + name + "' couldn't be loaded: it is not known to the engine stand-in."); return; }
@@ -175,7 +175,7 @@ namespace UnityEngine.StandIn
 			ActiveScene = name;
 			ActiveSceneIndex = SceneOrder.IndexOf(name);
 			BeginDefer();
-			try { build(); } finally { EndDefer(); }
+			try { moreRootObjects?.Invoke(); build(); } finally { EndDefer(); }
 			Broadcast("OnLevelWasLoaded", ActiveSceneIndex);
 			SceneLoaded?.Invoke(name);
 		}

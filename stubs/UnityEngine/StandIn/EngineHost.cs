@@ -18,8 +18,9 @@ namespace UnityEngine.StandIn
 			if (!Engine.Scenes.ContainsKey(name)) Engine.SceneOrder.Add(name);
 			Engine.Scenes[name] = makeRootObjects;
 		}
-		/// Loads a scene now, as the engine loads the first scene of the build.
-		public static void LoadScene(string name) { Engine.LoadSceneNow(name); }
+		/// Loads a scene now, as the engine loads the first scene of the build; moreRootObjects makes further roots of that scene
+		/// file (made first, all woken together with the scene's own roots).
+		public static void LoadScene(string name, Action moreRootObjects = null) { Engine.LoadSceneNow(name, moreRootObjects); }
 
 		/// Makes an asset (a prefab): objects made inside get no lifecycle and are not part of any scene until instantiated.
 		public static GameObject MakePrefab(string name, Action<GameObject> setup)
