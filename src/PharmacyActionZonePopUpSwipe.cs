@@ -1,0 +1,14 @@
+using UnityEngine;
+
+// Swipe zone of a pharmacy pop-up (turned on by the cuff drop): a swipe finishes it and asks the pop-up to check its zones.
+public class PharmacyActionZonePopUpSwipe : ActionZoneDrag
+{
+	public PharmacyPopUpActivityBase managerPopUp;
+
+	public override void DoAction()
+	{
+		base.DoAction();
+		isFinished = true;
+		managerPopUp.zoneFinish = true;
+	}
+}
