@@ -32,6 +32,7 @@ namespace Player
 		{
 			RegisterAudioTestScenes();
 			RegisterAppScenes();
+			RegisterHomeCollectionScenes();
 		}
 
 		static void MakePersistentObjects()
@@ -43,6 +44,7 @@ namespace Player
 			MakeGuiObjects();
 			MakeAnalyticsObjects();
 			MakeStoreObjects();
+			MakeHomeCollectionObjects();
 		}
 
 		static partial void RegisterAudioTestScenes();
@@ -54,6 +56,8 @@ namespace Player
 		static partial void MakeGuiObjects();
 		static partial void MakeAnalyticsObjects();
 		static partial void MakeStoreObjects();
+		static partial void RegisterHomeCollectionScenes();
+		static partial void MakeHomeCollectionObjects();
 
 		/// A GameObject with one component, the fields set by the caller.
 		public static T Make<T>(string name, Transform parent = null, Action<T> set = null) where T : Component

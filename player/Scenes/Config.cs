@@ -12,6 +12,7 @@ namespace Player
 			var config = MakeGameConfigManager();
 			config.OnGetConfigFromServer += () => Debug.Log("[GameConfig] BabyShop reward points: " + config.GetSceneRewardPoints(ScenesDefinitions.SCENE_BABYSHOP)
 				+ ", Android bundle version: " + config.localConfig.config.lastAndroidBundleVersion);
+			MakeNotificationManager(config);
 			MakeDebugManager();
 		}
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (no renderer): the Android Java bridge as a stand-in device. No other app is installed
-// (getLaunchIntentForPackage answers null), the time zone is fixed, calls are recorded and none throws.
+// (getLaunchIntentForPackage answers null) unless a test installs one, the time zone is fixed, calls are recorded and none throws.
 using System;
 using System.Collections.Generic;
 
@@ -10,6 +10,8 @@ namespace UnityEngine
 		/// Every call made through the bridge, as "Class.method(args)" (for hosts and tests).
 		public static readonly List<string> Calls = new List<string>();
 		public const string DeviceTimeZone = "Europe/Madrid";
+		/// Packages a test has installed on the stand-in device (none by default).
+		public static readonly HashSet<string> InstalledPackages = new HashSet<string>();
 		readonly string _class;
 
 		public AndroidJavaObject(string className, params object[] args) { _class = className; }
@@ -31,6 +33,7 @@ namespace UnityEngine
 				case "currentActivity": return new AndroidJavaObject("android.app.Activity");
 				case "getPackageManager": return new AndroidJavaObject("android.content.pm.PackageManager");
 				case "getDeviceTimeZone": return DeviceTimeZone;
+				case "getLaunchIntentForPackage": return InstalledPackages.Contains((string)args[0]) ? new AndroidJavaObject("android.content.Intent", args[0]) : null;
 				default: return null;
 			}
 		}

@@ -88,6 +88,7 @@ namespace UnityEngine.StandIn
 			Application.OpenedUrls.Clear();
 			Application.QuitCount = 0;
 			AndroidJavaObject.Calls.Clear();
+			AndroidJavaObject.InstalledPackages.Clear();
 			Application.systemLanguage = SystemLanguage.English;
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		}

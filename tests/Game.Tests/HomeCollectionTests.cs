@@ -1,0 +1,125 @@
+using System;
+using System.Linq;
+using com.CYNORIX.GameManagerFramework;
+using Player;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class HomeCollectionTests : GameTest
+	{
+		const string STORE = "https://play.google.com/store/apps/details?id=";
+		IDisposable server;
+		HomeCollectionManager manager;
+		Transform canvas;
+
+		public override void Dispose() { server?.Dispose(); base.Dispose(); }
+
+		// A first scene (build index 0) with the persistent objects, then the server's config read with A/B group B (3 buttons of 4)
+		void StartGame(params string[] installed)
+		{
+			server = GameScenes.StartContentServer();
+			foreach (var app in installed) AndroidJavaObject.InstalledPackages.Add(app);
+			PersistenceManager.SaveInt("AB_TYPE", (int)ABType.B);
+			EngineHost.RegisterScene("Start", () => canvas = GameScenes.Make<GraphicRaycaster>("Canvas").transform);
+			EngineHost.RegisterScene(ScenesDefinitions.SCENE_HOMECOLLECTION, () => GameScenes.MakeHomeCollectionScene());
+			EngineHost.LoadScene("Start", () =>
+			{
+				GameScenes.Make<GameManager>("GameManager");
+				GameScenes.MakeMainGui();
+				GameScenes.MakeAnalyticsManager();
+				GameScenes.MakeDebugManager();
+				// What the HomeCollection scene's Init uses
+				GameScenes.Make<AudioManager>("AudioManager", null, a => a.backgroundAudioSourceA = a.backgroundAudioSourceB = a.voicesAudioSource = a.gameObject.AddComponent<AudioSource>());
+				GameScenes.Make<AdsManager>("AdsManager", null, a =>
+				{
+					a.gameObject.AddComponent<DontDestroyOnLoadGameObject>();
+					a.localConfig = EngineHost.MakeAsset<AdsConfigAsset>(c => c.localConfig = Resources.Load<TextAsset>("adsConfiguration"));
+				});
+				manager = GameScenes.MakeHomeCollectionManager();
+			});
+			Assert.True(EngineHost.RunUntil(() => manager.GetFinalButtons().Count == 3, 5f));
+			Assert.Equal("2", manager.GetImagesVersion());   // the server's copy
+		}
+
+		static string[] Schemes(params int[] apps) { return apps.Select(i => "com.example.kidsapp" + i).ToArray(); }
+
+		static void Tap(Component c) { EngineHost.Tap(c.transform.position); }
+
+		[Fact]
+		public void More_apps_opens_the_home_collection_with_the_template_of_the_configured_buttons_and_a_press_opens_the_app_page()
+		{
+			StartGame();
+			Assert.Equal(Schemes(1, 2, 3), manager.GetFinalButtons().Select(b => b.scheme));
+
+			new GameObject("MoreApps").AddComponent<MoreAppsButton>().gotoHomeCollection();
+			Assert.True(EngineHost.RunUntil(() => Find<ConfigureHomeCollectionPrefab>() != null && Find<ConfigureHomeCollectionPrefab>().buttons.All(b => b.imageDowloaded), 5f));
+			var template = Find<ConfigureHomeCollectionPrefab>();
+			Assert.Equal("HomeCollection3Buttons_MULTI(Clone)", template.name);
+			Assert.Same(Find<HomeCollection>().prefabParentTransform, template.transform.parent);
+			Assert.Equal(Schemes(1, 2, 3), template.buttons.Select(b => b.scheme));
+			Assert.All(template.buttons, b => Assert.NotNull(b.buttonImage.sprite));
+			Assert.True(EngineHost.RunUntil(() => template.buttons[0].promotionImage.enabled, 5f));
+			Assert.False(template.buttons[1].promotionImage.enabled);
+
+			Tap(template.buttons[1]);
+			Assert.Equal(new[] { STORE + "com.example.kidsapp2" }, Application.OpenedUrls);
+			Assert.Equal("android.app.Activity.startActivity(null)", AndroidJavaObject.Calls.Last());   // the Android branch: no launch intent
+			NoExceptions();
+		}
+
+		[Fact]
+		public void Installed_apps_fill_only_the_places_left_and_pressing_one_launches_it_instead_of_its_page()
+		{
+			StartGame(Schemes(1, 2));
+			Assert.Equal(Schemes(3, 4, 1), manager.GetFinalButtons().Select(b => b.scheme));
+			Assert.True(manager.GetFinalButtons()[2].installed);
+			// The only promo candidates are installed: the first one is kept anyway
+			Assert.Equal("com.example.kidsapp1", manager.GetIngamePromoButton().scheme);
+			Assert.Equal("com.example.kidsapp2", manager.GetSpecialPromoPopUp().scheme);
+
+			EngineHost.LoadScene(ScenesDefinitions.SCENE_HOMECOLLECTION);
+			Assert.True(EngineHost.RunUntil(() => manager.GetFinalButtons().Count == 3 && Find<ConfigureHomeCollectionPrefab>() != null, 5f));
+			EngineHost.Step(2);
+			var installed = Find<ConfigureHomeCollectionPrefab>().buttons[2];
+			installed.ButtonPushed();
+			Assert.Empty(Application.OpenedUrls);
+			Assert.Equal("android.app.Activity.startActivity(android.content.Intent)", AndroidJavaObject.Calls.Last());
+			NoExceptions();
+		}
+
+		[Fact]
+		public void The_in_game_promo_button_and_popup_and_the_title_special_popup_load_their_images_and_show()
+		{
+			StartGame();
+			ConfigIngamePromoButton button = null;
+			EngineHost.MakeObjects(() => button = GameScenes.MakeIngamePromoButton(canvas));
+			Assert.True(EngineHost.RunUntil(() => button.imageDowloaded && button.popup.popupButton.imageDowloaded, 5f));
+			Assert.True(button.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Show"));
+			Assert.False(button.popup.gameObject.activeSelf);
+
+			Tap(button);   // the app is not installed: the popup opens
+			Assert.True(button.popup.gameObject.activeSelf);
+			Assert.True(button.popup.animator.GetCurrentAnimatorStateInfo(0).IsName("Show"));
+			Assert.NotNull(button.popup.popupButton.buttonImage.sprite);
+			Tap(button.popup.popupButton);
+			Assert.Equal(new[] { STORE + "com.example.kidsapp1" }, Application.OpenedUrls);
+
+			// The title asks for its special popup (AppTitleScene.ShowSpecialPopUp)
+			ConfigSpecialPromoPopUp special = null;
+			EngineHost.MakeObjects(() => special = GameScenes.MakeSpecialPromoPopUp(canvas));
+			special.LoadPopUp();
+			Assert.True(EngineHost.RunUntil(() => special.gameObject.activeSelf && special.popupButton.imageDowloaded, 5f));
+			Assert.True(manager.IsSpecialPopUpLoaded());
+			Assert.True(special.animator.GetCurrentAnimatorStateInfo(0).IsName("Show"));
+			special.HidePopUp();
+			EngineHost.RunSeconds(1.1f);
+			Assert.False(special.gameObject.activeSelf);
+			Assert.Contains(GameAnalyticsSDK.Wrapper.GA_Wrapper.Recorded, e => e.kind == "Design" && ((string)e.fields[0]).Contains("IGNORE"));
+			NoExceptions();
+		}
+	}
+}
