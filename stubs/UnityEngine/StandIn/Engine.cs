@@ -172,11 +172,13 @@ namespace UnityEngine.StandIn
 			foreach (var go in LiveObjects().Where(g => g.transform.parent == null && !g._dontDestroyOnLoad)) DestroyNow(go);
 			foreach (var o in _destroyQueue.ToArray()) DestroyNow(o);
 			_destroyQueue.Clear();
+			bool first = ActiveScene == "";
 			ActiveScene = name;
 			ActiveSceneIndex = SceneOrder.IndexOf(name);
 			BeginDefer();
 			try { moreRootObjects?.Invoke(); build(); } finally { EndDefer(); }
-			Broadcast("OnLevelWasLoaded", ActiveSceneIndex);
+			// As the engine does, the old message is not sent for the first scene the program loads
+			if (!first) Broadcast("OnLevelWasLoaded", ActiveSceneIndex);
 			SceneLoaded?.Invoke(name);
 		}
 
