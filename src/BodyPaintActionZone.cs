@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using com.CYNORIX;
+using PopUpsManager = com.CYNORIX.PopUpsManager;
 using com.CYNORIX.GameManagerFramework;
 
 /// <summary>
@@ -220,10 +221,10 @@ public class BodyPaintActionZone : ActionZone
     //---------------------------------------------------------------
     void ChangeMakeUpZone(ActionObject actionObject)
     {
-        BodyPaintSecondaryData secondaryData = actionObject.GetComponent<BodyPaintSecondaryData>();
+        MakeUpSecondaryData secondaryData = actionObject.GetComponent<MakeUpSecondaryData>();
         if (secondaryData == null)
         {
-            Debug.LogWarning("ActionObject in MakeUp wrong configured. BodyPaintSecondaryData needed");
+            Debug.LogWarning("ActionObject in MakeUp wrong configured. MakeUpSecondaryData needed");
             return;
         }
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using com.CYNORIX.GameManagerFramework;
 
 public class CateringInitState : SceneStateBase
 {

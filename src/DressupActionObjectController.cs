@@ -35,7 +35,7 @@ public class DressupActionObjectController : AppActionObjectController
 			return;
 		}
 
-		DressupScene dressupScene = YummyGame.Instance.currentScene as DressupScene;
+		DressupScene dressupScene = com.CYNORIX.GameManagerFramework.GameManager.Instance.currentScene as DressupScene;
 		// Taps are dropped while the garment scroll is still moving.
 		if(!dressupScene.setup.IsGarmentScrollIdle())
 			return; 

@@ -6,4 +6,7 @@ using UnityEngine;
 public class MakeUpSecondaryData : AutoDataMaterialFromImage
 {
 	public string makeUpComponentId;
+	// Where the item's material goes: to its make-up, to the drag tool.
+	public bool applyMaterialForMakeUp;
+	public bool applyMaterialForTool;
 }

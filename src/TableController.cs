@@ -339,7 +339,7 @@ public class TableController : ClientController
 
 	public override void HandleItemReceived()
 	{
-		OnItemReceived(this);
+		OnItemReceived.Invoke(this);
 	}
 
 	#region Meal (prefab) handling

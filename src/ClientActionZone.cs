@@ -1,0 +1,21 @@
+using UnityEngine;
+
+// Drop zone of a client (a table): an allowed item dropped on it is handed to the client.
+public class ClientActionZone : ActionZoneCollision
+{
+	[RedNull]
+	public ClientController client;
+
+	protected override void Awake()
+	{
+		base.Awake();
+		if (client == null)
+			client = GetComponentInParent<ClientController>();
+	}
+
+	public override void DoActionWithActionObject(ActionObject actionObject)
+	{
+		base.DoActionWithActionObject(actionObject);
+		client.HandleItemReceived();
+	}
+}
