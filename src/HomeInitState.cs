@@ -1,4 +1,5 @@
 using UnityEngine;
+using com.CYNORIX.GameManagerFramework;
 
 /// <summary>
 /// Home scene state whose init, update and finish steps all do nothing.

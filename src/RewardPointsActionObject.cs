@@ -15,13 +15,13 @@ public class RewardPointsActionObject : ActionObjectTap {
 	public ParticlesController touchParticles;
 
 	public string sceneId = string.Empty;
-	private BoxCollider myCollider;
+	private BoxCollider2D myCollider;
 
 	public event Action<RewardPointsActionObject> OnHide;
 
 	private void SetColliderActive(bool active) {
 		if (myCollider == null) {
-			myCollider = GetComponent<BoxCollider>();
+			myCollider = GetComponent<BoxCollider2D>();
 		}
 		if (myCollider != null) {
 			myCollider.enabled = active;
