@@ -11,7 +11,7 @@ namespace Player
 	/// </summary>
 	public static partial class GameScenes
 	{
-		public static string FirstScene = "Scene01";
+		public static string FirstScene = ScenesDefinitions.SCENE_SPLASH;
 
 		/// Starts the content server replacement and points the game's server hosts at it (setting read by the engine's web layer).
 		public static IDisposable StartContentServer()

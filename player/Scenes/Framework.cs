@@ -8,7 +8,8 @@ namespace Player
 		// The game manager and the Loading cover, as the first scene holds them.
 		static partial void MakeFrameworkObjects()
 		{
-			Make<GameManager>("GameManager");
+			// The splash scene's game manager goes on to the title; a scene started directly (--scene) stays
+			Make<GameManager>("GameManager", null, g => { if (Application.loadedLevelName == ScenesDefinitions.SCENE_SPLASH) g.firstLevel = ScenesDefinitions.SCENE_TITLE; });
 			var loading = Make<Loading>("Loading");
 			loading.gameObject.AddComponent<DontDestroyOnLoadGameObject>();
 			loading.canvasGroup = Make<CanvasGroup>("Cover", loading.transform, c => c.alpha = 0f);

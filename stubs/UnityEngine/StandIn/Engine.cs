@@ -173,6 +173,7 @@ namespace UnityEngine.StandIn
 			foreach (var o in _destroyQueue.ToArray()) DestroyNow(o);
 			_destroyQueue.Clear();
 			ActiveScene = name;
+			Time.levelLoadTime = Time.time;
 			ActiveSceneIndex = SceneOrder.IndexOf(name);
 			BeginDefer();
 			try { moreRootObjects?.Invoke(); build(); } finally { EndDefer(); }

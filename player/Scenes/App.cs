@@ -1,0 +1,198 @@
+using com.CYNORIX.GameManagerFramework;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+
+namespace Player
+{
+	public static partial class GameScenes
+	{
+		// The game's own scenes: Splash (the first scene: the persistent objects and the back key), the title, Home and the activities.
+		// Screen 1280x720; UI positions are from the screen centre (640, 360).
+		static partial void RegisterAppScenes()
+		{
+			EngineHost.RegisterScene(ScenesDefinitions.SCENE_SPLASH, () =>
+			{
+				MakeCamera();
+				Make<SystemUIController_Android>("SystemUI").gameObject.AddComponent<DontDestroyOnLoadGameObject>();
+			});
+			EngineHost.RegisterScene(ScenesDefinitions.SCENE_TITLE, () => MakeTitle());
+			EngineHost.RegisterScene(ScenesDefinitions.SCENE_HOME, () => MakeHome());
+			// activity scene class not in the build yet
+			EngineHost.RegisterScene(ScenesDefinitions.SCENE_BABYSHOP, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_BABYSHOP, PurchaseDefs.SCENE_BABYSHOP, PurchasePopupDefs.SCENE_BABYSHOP));
+			// activity scene class not in the build yet
+			EngineHost.RegisterScene(ScenesDefinitions.SCENE_DRESSUP, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_DRESSUP, PurchaseDefs.SCENE_DRESSUP, PurchasePopupDefs.SCENE_DRESSUP));
+			// activity scene class not in the build yet
+			EngineHost.RegisterScene(ScenesDefinitions.SCENE_BODYPAINT, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_BODYPAINT, PurchaseDefs.SCENE_BODYPAINT, PurchasePopupDefs.SCENE_BODYPAINT));
+			// activity scene class not in the build yet
+			EngineHost.RegisterScene(ScenesDefinitions.SCENE_KINDERGARTEN, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_KINDERGARTEN, PurchaseDefs.SCENE_KINDERGARTEN, PurchasePopupDefs.SCENE_KINDERGARTEN));
+			// activity scene class not in the build yet
+			EngineHost.RegisterScene(ScenesDefinitions.SCENE_PHARMACY, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_PHARMACY, PurchaseDefs.SCENE_PHARMACY, PurchasePopupDefs.SCENE_PHARMACY));
+			// activity scene class not in the build yet
+			EngineHost.RegisterScene(ScenesDefinitions.SCENE_CATERING, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_CATERING, PurchaseDefs.SCENE_CATERING, PurchasePopupDefs.SCENE_CATERING));
+			// activity scene class not in the build yet
+			EngineHost.RegisterScene(ScenesDefinitions.SCENE_HALLOFFAME, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_HALLOFFAME, PurchaseDefs.SCENE_HALLOFFAME, PurchasePopupDefs.SCENE_HALLOFFAME));
+		}
+
+		/// The Home buttons, left to right, as the activities they load.
+		public static readonly string[] HomeButtonScenes = { ScenesDefinitions.SCENE_BABYSHOP, ScenesDefinitions.SCENE_DRESSUP, ScenesDefinitions.SCENE_BODYPAINT,
+			ScenesDefinitions.SCENE_KINDERGARTEN, ScenesDefinitions.SCENE_PHARMACY, ScenesDefinitions.SCENE_CATERING };
+
+		// Home buttons are 2x2 world units at x = -7.5, -4.5 ... 7.5, y = -1; their reward markers above them at y = 2 (72 pixels a unit)
+		static float HomeButtonX(int i) { return -7.5f + 3 * i; }
+
+		/// Screen point of a Home button (camera at x = 0): (100, 288), (316, 288) ... (1180, 288).
+		public static Vector2 HomeButtonScreen(int i) { return new Vector2(640 + 72 * HomeButtonX(i), 288); }
+
+		/// Screen point of a Home reward marker (camera at x = 0): (100, 504) ... (1180, 504).
+		public static Vector2 RewardMarkerScreen(int i) { return new Vector2(640 + 72 * HomeButtonX(i), 504); }
+
+		/// Top menu on screen: Home (80, 660), points (260, 660), shop (1020, 660), settings (1200, 660), rate (1200, 560), mute (1200, 460).
+		public static readonly Vector2 TopHome = new Vector2(80, 660), TopPoints = new Vector2(260, 660), TopShop = new Vector2(1020, 660),
+			TopSettings = new Vector2(1200, 660), TopRate = new Vector2(1200, 560), TopMute = new Vector2(1200, 460), TitlePlay = new Vector2(640, 160);
+
+		static T MakeAppScene<T, S>(string name, PurchaseDefs purchase, PurchasePopupDefs popup) where T : AppScene where S : SceneStateBase
+		{
+			var scene = Make<T>(name + "Scene", null, s =>
+			{
+				s.sceneName = name;
+				s.purchaseId = purchase;
+				s.purchasePopupId = popup;
+				s.musicClip = Clip("Music_" + name, 60f);
+			});
+			scene.sceneCamera = MakeCamera();
+			scene.userDataController = scene.gameObject.AddComponent<UserDataController>();
+			scene.initialState = Make<S>("InitState", scene.transform);
+			return scene;
+		}
+
+		static Transform MakeCanvas()
+		{
+			var canvas = Make<Canvas>("Canvas");
+			canvas.gameObject.AddComponent<GraphicRaycaster>();
+			return canvas.transform;
+		}
+
+		static Sprite BlankSprite(string name)
+		{
+			var sprite = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
+			sprite.name = name;
+			return sprite;
+		}
+
+		// The top menu: Home (activities only), points counter, shop, settings with rate and mute under it.
+		static MenuTopController MakeMenuTop(Transform canvas, AppScene scene, bool homeButton, UnityEngine.Events.UnityAction onPoints)
+		{
+			var menu = Make<MenuTopController>("MenuTop", canvas);
+			if (homeButton) menu.homeBtnGameObject = UiButton("Home", menu.transform, TopHome - Centre, menu.OnHomeButtonClick).gameObject;
+			var points = UiButton("Points", menu.transform, TopPoints - Centre, onPoints ?? menu.OnUserPointsButtonClick);
+			menu.userDataView = points.gameObject.AddComponent<UserDataViewController>();
+			menu.userDataView.pointsText = UiBox<Text>("Text", points.transform, Vector2.zero, new Vector2(100, 40));
+			menu.userDataView._animator = points.gameObject.AddComponent<Animator>();
+			UiButton("Shop", menu.transform, TopShop - Centre, menu.OnShopButtonClick);
+			var settings = UiButton("Settings", menu.transform, TopSettings - Centre, menu.DoOpenCloseSettings);
+			menu.settingsGameObject = settings.gameObject;
+			menu.animatorSettings = settings.gameObject.AddComponent<Animator>();
+			UiButton("Rate", settings.transform, TopRate - TopSettings, menu.OnRateClick);
+			var mute = UiButton("Mute", settings.transform, TopMute - TopSettings, menu.AudioManagerMute);
+			menu.muteButton = mute.gameObject.AddComponent<MuteButtonView>();
+			menu.muteButton.icon = mute.GetComponent<Image>();
+			menu.muteButton.muteSprite = BlankSprite("Mute");
+			menu.muteButton.unMuteSprite = BlankSprite("UnMute");
+			scene.menuTop = menu;
+			scene.userDataViewController = menu.userDataView;
+			return menu;
+		}
+
+		static readonly Vector2 Centre = new Vector2(640, 360);
+
+		// Title: the Play button (animated "Play", then Home after timeGoHome) and the special promo pop-up, off until its image loads;
+		// a tap beside its button (400x300 at the centre) hides it.
+		static void MakeTitle()
+		{
+			var scene = MakeAppScene<AppTitleScene, SceneStateBase>(ScenesDefinitions.SCENE_TITLE, PurchaseDefs.NONE, PurchasePopupDefs.NONE);
+			scene.timeGoHome = 1f;
+			scene.gameObject.AddComponent<UserDataInitialization>().userDataController = scene.userDataController;
+			var canvas = MakeCanvas();
+			var play = UiButton("Play", canvas, TitlePlay - Centre, scene.LoadHome);
+			scene.playBtnAnimator = play.gameObject.AddComponent<Animator>();
+			scene.specialPromoPopUp = Make<ConfigSpecialPromoPopUp>("SpecialPromoPopUp", canvas, p =>
+			{
+				p.animator = p.gameObject.AddComponent<Animator>();
+				p.animator.AddStateEndEvent("Hide", "HideAnimationFinished");
+				p.fillBlack = UiBox<Image>("FillBlack", p.transform, Vector2.zero, new Vector2(1280, 720)).gameObject;
+				p.fillBlack.AddComponent<Button>().onClick.AddPersistentListener(p.HidePopUp);
+				var image = UiBox<Image>("Button", p.transform, Vector2.zero, new Vector2(400, 300));
+				p.popupButton = image.gameObject.AddComponent<SpecialPromoButton>();
+				p.popupButton.buttonImage = image;
+				image.gameObject.AddComponent<Button>().onClick.AddPersistentListener(p.popupButton.ButtonPushed);
+				p.gameObject.SetActive(false);
+			});
+		}
+
+		// Home: a camera that pans (drag) and moves to a pressed button, the activity buttons with their entry points and reward markers.
+		static void MakeHome()
+		{
+			var scene = MakeAppScene<HomeScene, HomeInitState>(ScenesDefinitions.SCENE_HOME, PurchaseDefs.NONE, PurchasePopupDefs.SCENE_HOME);
+			scene.gameObject.AddComponent<UserDataInitialization>().userDataController = scene.userDataController;
+			var cam = scene.sceneCamera;
+			cam.gameObject.AddComponent<Physics2DRaycaster>();
+			scene.cameraMovement = cam.gameObject.AddComponent<CameraMovement>();
+			scene.cameraMovement.curve = AnimationCurve.EaseInOut(0, 0, 1, 1);
+			scene.cameraMovement.movementTime = 1f;
+			scene.touchCamera = cam.gameObject.AddComponent<TouchCameraControl>();
+			scene.touchCamera._camera = cam;
+			scene.touchCamera.moveUnitsPerScreen = new Vector2(1280 / 72f, 10f);
+			scene.touchCamera.movementMin = Make<Transform>("PanMin");
+			scene.touchCamera.movementMin.position = new Vector3(HomeButtonX(0), 0, 0);
+			scene.touchCamera.movementMax = Make<Transform>("PanMax");
+			scene.touchCamera.movementMax.position = new Vector3(HomeButtonX(HomeButtonScenes.Length - 1), 0, 0);
+			var pan = Make<HomePanCameraSetup>("PanCameraSetup", null, p => { p.panCamera = cam; p.scrollPositions = new HomePanCameraSetup.ScrollPositionConfig[HomeButtonScenes.Length]; });
+			var rewards = Make<RewardPointsController>("RewardPoints", null, r => r.userDataController = scene.userDataController);
+			for (int i = 0; i < HomeButtonScenes.Length; i++)
+			{
+				string name = HomeButtonScenes[i];
+				float x = HomeButtonX(i);
+				var entry = Make<Transform>(name + "Entry");
+				entry.position = new Vector3(x, 0, -10);
+				pan.scrollPositions[i] = new HomePanCameraSetup.ScrollPositionConfig { scene = name, transform = entry };
+				var button = Make<ButtonHomeGoToScene>("Button" + name, null, b =>
+				{
+					b.sceneName = name;
+					b.cameraTarget = entry;
+					b.animator = b.gameObject.AddComponent<Animator>();
+					b.animationName = "Press";
+				});
+				button.transform.position = new Vector3(x, -1, 0);
+				button.gameObject.AddComponent<SpriteRenderer>();
+				button.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
+				var marker = Make<RewardPointsActionObject>("RewardPoints" + name, rewards.transform, m =>
+				{
+					m.sceneId = name;
+					m.sprites = new[] { m.gameObject.AddComponent<SpriteRenderer>() };
+					m.animator = m.gameObject.AddComponent<Animator>();
+					m.hideState = "Hide";
+				});
+				marker.transform.position = new Vector3(x, 2, 0);
+				marker.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(1.2f, 1.2f);
+			}
+			var counter = Make<CounterToHallOfFameScene>("CounterToHallOfFame");
+			MakeMenuTop(MakeCanvas(), scene, false, counter.OnTap);
+		}
+
+		// An activity: its top menu, the win and go-home prefabs shown under a placeholder, and its waits.
+		static void MakeActivity<T>(string name, PurchaseDefs purchase, PurchasePopupDefs popup) where T : AppScene
+		{
+			var scene = MakeAppScene<T, SceneStateBase>(name, purchase, popup);
+			var canvas = MakeCanvas();
+			MakeMenuTop(canvas, scene, true, null);
+			scene.goHomePlaceholder = Make<RectTransform>("GoHomePlaceholder", canvas);
+			scene.prefabWin = EngineHost.MakePrefab("Win", go => go.AddComponent<RectTransform>());
+			scene.prefabGoHome = EngineHost.MakePrefab("GoHome", go => go.AddComponent<RectTransform>());
+			scene.timeWin = 1f;
+			scene.timeToGoHomeAfterWinPrefab = 2f;
+			scene.timeGoHome = 3f;
+		}
+	}
+}
