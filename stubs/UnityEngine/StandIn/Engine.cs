@@ -174,6 +174,7 @@ namespace UnityEngine.StandIn
 			_destroyQueue.Clear();
 			bool first = ActiveScene == "";
 			ActiveScene = name;
+			Time.levelLoadTime = Time.time;
 			ActiveSceneIndex = SceneOrder.IndexOf(name);
 			BeginDefer();
 			try { moreRootObjects?.Invoke(); build(); } finally { EndDefer(); }
