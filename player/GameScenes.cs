@@ -43,6 +43,7 @@ namespace Player
 			MakeGuiObjects();
 			MakeAnalyticsObjects();
 			MakeStoreObjects();
+			MakeAdsObjects();
 		}
 
 		static partial void RegisterAudioTestScenes();
@@ -54,6 +55,7 @@ namespace Player
 		static partial void MakeGuiObjects();
 		static partial void MakeAnalyticsObjects();
 		static partial void MakeStoreObjects();
+		static partial void MakeAdsObjects();
 
 		/// A GameObject with one component, the fields set by the caller.
 		public static T Make<T>(string name, Transform parent = null, Action<T> set = null) where T : Component

@@ -12,7 +12,12 @@ public static class AdsLibManager
 	public static int InterstitialsShown;
 	public static bool BannersServing;
 
-	public static void Init(string receiverName) { Debug.Log("[AdsLib stand-in] Init " + receiverName); }
+	// The library answers its receiver that its config is loaded, on a later frame
+	public static void Init(string receiverName)
+	{
+		Debug.Log("[AdsLib stand-in] Init " + receiverName);
+		Later.Run(() => GameObject.Find(receiverName)?.SendMessage("OnAdManagerLoaded", "stand-in", SendMessageOptions.DontRequireReceiver));
+	}
 	public static bool IsInterstitialCached() { return _cached; }
 	public static void CacheInterstitial(string receiverName) { _cached = true; Debug.Log("[AdsLib stand-in] interstitial cached"); }
 	public static void ShowCachedInterstitial(string receiverName)
