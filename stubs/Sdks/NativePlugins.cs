@@ -1,5 +1,5 @@
-// Stand-ins for the game's native Android plugins: the ads library (interstitials and banners, recorded, nothing shown), the
-// gallery (ScreenshotManager writes a real PNG under persistentDataPath/Gallery, or answers "DENIED" when a test says so) and
+// Stand-ins for the game's native Android plugins: the ads library (answers its config loaded; interstitials and banners
+// recorded, nothing shown), the gallery (ScreenshotManager writes a real PNG under persistentDataPath/Gallery, or answers "DENIED" when a test says so) and
 // the immersive-mode switch (DisableSystemUI, recorded).
 using System;
 using System.Collections.Generic;

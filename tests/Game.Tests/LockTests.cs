@@ -80,6 +80,7 @@ namespace Game.Tests
 			var popup = (PurchasePopupDefs)Enum.Parse(typeof(PurchasePopupDefs), "SCENE_" + name.ToUpper());
 			GameScenes.MakeCamera().gameObject.AddComponent<Physics2DRaycaster>();
 			overlays = GameScenes.Make<Canvas>("SceneCanvas").transform;
+			overlays.gameObject.AddComponent<GraphicRaycaster>();
 			var overlay = EngineHost.MakePrefab("LockScenePurchase", go =>
 			{
 				go.AddComponent<Image>();
@@ -163,6 +164,13 @@ namespace Game.Tests
 			NoExceptions();
 		}
 
+		void CloseStore()
+		{
+			Assert.True(EngineHost.RunUntil(() => Find<PaymentsPopUpController>() != null && Find<PaymentsPopUpController>().buttons.Length > 0 && Find<PaymentsPopUpController>().buttons.All(b => b.button.interactable), 5f));
+			Find<PaymentsPopUpController>().CloseStore();
+			Assert.True(EngineHost.RunUntil(() => Find<PaymentsPopUpController>() == null, 5f));
+		}
+
 		string InfoText() { var info = gui.popupSource.GetPopupLayer(PopupDefs.POPUP_INFO) as PopUpInfoLayer; return info != null ? info.text.text : null; }
 
 		[Fact]
@@ -203,6 +211,87 @@ namespace Game.Tests
 			Play(ScenesDefinitions.SCENE_BODYPAINT);
 			Assert.Same(purchaseSprite, Item(0).lockBase.image.sprite);
 			Assert.Equal(LockModeEnum.PURCHASE_LOCK, scene.lockManager.LockMode);
+			NoExceptions();
+		}
+
+		[Fact]
+		public void Where_the_loaded_ads_config_grants_it_no_video_still_unlocks_but_no_internet_shows_the_video_error()
+		{
+			StartGame(ABType.A, 48);
+			Play(ScenesDefinitions.SCENE_BODYPAINT);
+			ads.currentConfig.rewardAfterVideoNotAvailable = true;
+			Application.internetReachability = NetworkReachability.NotReachable;
+			TapItem(1);
+			Assert.True(EngineHost.RunUntil(() => InfoText() != null, 5f));
+			Assert.True(Item(1).isLocked);
+			gui.CloseCurrentPopup();
+			Assert.True(EngineHost.RunUntil(() => Find<PopUpInfoLayer>() == null, 5f));
+
+			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			TapItem(1);
+			Assert.True(EngineHost.RunUntil(() => !Item(1).isLocked, 5f));
+			Assert.Equal(1, SponsorPayPlugin.RequestsMade);
+			Assert.Equal(0, SponsorPayPlugin.VideosStarted);
+			Assert.True(Item(0).isLocked);
+			NoExceptions();
+		}
+
+		[Fact]
+		public void After_its_free_sessions_the_scene_lock_engages_on_its_slot_event_shows_its_overlay_and_opens_the_store()
+		{
+			StartGame(ABType.A);
+			Play(ScenesDefinitions.SCENE_BABYSHOP);   // the one free session
+			Assert.False(Item(0).isLocked);
+			scene.HandleSceneEvent(new SceneEventDataSlot("2"));
+			EngineHost.Step(5);
+			Assert.False(scene.lockManager.isMainLockLocked);
+			Assert.Equal(1, VideoSessionDataController.GetUserVideoSessionCount(ScenesDefinitions.SCENE_BABYSHOP));
+
+			server.Dispose();
+			Restart();
+			StartGame(ABType.A);
+			Play(ScenesDefinitions.SCENE_BABYSHOP);
+			Assert.False(Item(0).isLocked);   // the scene lock covers the items
+			scene.HandleSceneEvent(new SceneEventDataSlot("1"));
+			EngineHost.Step(5);
+			Assert.False(scene.lockManager.isMainLockLocked);
+			scene.HandleSceneEvent(new SceneEventDataSlot("2"));
+			EngineHost.Step(5);
+			Assert.True(scene.lockManager.isMainLockLocked);
+			Assert.NotNull(overlays.GetComponentInChildren<LockScenePurchaseMode>());
+			Assert.False(scene.menuTop.settingsGameObject.activeSelf);
+			Assert.True(EngineHost.RunUntil(() => gui.popupSource.GetPopupLayer(PopupDefs.POPUP_PURCHASE_X2) != null, 5f));
+			CloseStore();
+			EngineHost.RunSeconds(2f);
+			EngineHost.Tap((Vector2)overlays.GetComponentInChildren<LockScenePurchaseMode>().transform.position + new Vector2(10, 10));   // the overlay opens the store
+			Assert.True(EngineHost.RunUntil(() => gui.popupSource.GetPopupLayer(PopupDefs.POPUP_PURCHASE_X2) != null, 5f));
+			Assert.True(scene.lockManager.isMainLockLocked);
+			Assert.Equal(1, VideoSessionDataController.GetUserVideoSessionCount(ScenesDefinitions.SCENE_BABYSHOP));
+			NoExceptions();
+		}
+
+		[Fact]
+		public void The_scene_lock_engages_on_its_timer_in_one_scene_and_on_its_action_count_in_another()
+		{
+			PersistenceManager.SaveString("USER_VIDEO_SESSIONS", "{\"DressUp\":1}");   // its free session used
+			StartGame(ABType.A);
+			Play(ScenesDefinitions.SCENE_CATERING);
+			EngineHost.RunSeconds(59f);
+			Assert.False(scene.lockManager.isMainLockLocked);
+			EngineHost.RunSeconds(1.5f);
+			Assert.True(scene.lockManager.isMainLockLocked);
+			Assert.NotNull(overlays.GetComponentInChildren<LockScenePurchaseMode>());
+			CloseStore();
+
+			Play(ScenesDefinitions.SCENE_DRESSUP);
+			scene.HandleSceneEvent(new SceneEventDataActionCount(4));
+			EngineHost.RunSeconds(100f);
+			Assert.False(scene.lockManager.isMainLockLocked);
+			scene.HandleSceneEvent(new SceneEventDataActionCount(5));
+			EngineHost.Step(2);
+			Assert.True(scene.lockManager.isMainLockLocked);
+			Assert.NotNull(overlays.GetComponentInChildren<LockScenePurchaseMode>());
+			NoExceptions();
 		}
 	}
 }
