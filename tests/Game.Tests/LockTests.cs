@@ -201,6 +201,12 @@ namespace Game.Tests
 			Assert.Equal(new[] { "Item0" }, items.taps);
 			Assert.True(Item(1).isLocked);
 			Assert.Null(Find<PaymentsPopUpController>());
+
+			EngineHost.ApplicationPause(true);
+			EngineHost.RunSeconds(31f);   // longer in the background than the config's 30 s: the video's unlock ends
+			EngineHost.ApplicationPause(false);
+			Assert.True(Item(0).isLocked);
+			Assert.True(Item(0).lockBase.gameObject.activeSelf);
 			NoExceptions();
 		}
 
