@@ -45,6 +45,7 @@ namespace Player
 			MakeAnalyticsObjects();
 			MakeStoreObjects();
 			MakeHomeCollectionObjects();
+			MakeAdsObjects();
 		}
 
 		static partial void RegisterAudioTestScenes();
@@ -58,6 +59,7 @@ namespace Player
 		static partial void MakeStoreObjects();
 		static partial void RegisterHomeCollectionScenes();
 		static partial void MakeHomeCollectionObjects();
+		static partial void MakeAdsObjects();
 
 		/// A GameObject with one component, the fields set by the caller.
 		public static T Make<T>(string name, Transform parent = null, Action<T> set = null) where T : Component

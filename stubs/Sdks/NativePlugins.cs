@@ -1,5 +1,5 @@
-// Stand-ins for the game's native Android plugins: the ads library (interstitials and banners, recorded, nothing shown), the
-// gallery (ScreenshotManager writes a real PNG under persistentDataPath/Gallery, or answers "DENIED" when a test says so) and
+// Stand-ins for the game's native Android plugins: the ads library (answers its config loaded; interstitials and banners
+// recorded, nothing shown), the gallery (ScreenshotManager writes a real PNG under persistentDataPath/Gallery, or answers "DENIED" when a test says so) and
 // the immersive-mode switch (DisableSystemUI, recorded).
 using System;
 using System.Collections.Generic;
@@ -12,7 +12,12 @@ public static class AdsLibManager
 	public static int InterstitialsShown;
 	public static bool BannersServing;
 
-	public static void Init(string receiverName) { Debug.Log("[AdsLib stand-in] Init " + receiverName); }
+	// The library answers its receiver that its config is loaded, on a later frame
+	public static void Init(string receiverName)
+	{
+		Debug.Log("[AdsLib stand-in] Init " + receiverName);
+		Later.Run(() => GameObject.Find(receiverName)?.SendMessage("OnAdManagerLoaded", "stand-in", SendMessageOptions.DontRequireReceiver));
+	}
 	public static bool IsInterstitialCached() { return _cached; }
 	public static void CacheInterstitial(string receiverName) { _cached = true; Debug.Log("[AdsLib stand-in] interstitial cached"); }
 	public static void ShowCachedInterstitial(string receiverName)
