@@ -20,14 +20,6 @@ namespace Game.Tests
 		{
 			server = server ?? GameScenes.StartContentServer();
 			GameScenes.Start(GameScenes.FirstScene);
-			// The ads and home collection managers come with their own areas' first-scene objects; made here only while those are absent
-			EngineHost.MakeObjects(() =>
-			{
-				if (Find<AdsManager>() == null)
-					GameScenes.Make<AdsManager>("AdsManager", null, a => { a.gameObject.AddComponent<DontDestroyOnLoadGameObject>(); a.localConfig = EngineHost.MakeAsset<AdsConfigAsset>(c => c.localConfig = Resources.Load<TextAsset>("adsConfiguration")); });
-				if (Find<HomeCollectionManager>() == null)
-					GameScenes.Make<HomeCollectionManager>("HomeCollectionManager", null, m => { m.gameObject.AddComponent<DontDestroyOnLoadGameObject>(); m.localConfig = EngineHost.MakeAsset<HomeCollectionConfigAsset>(a => { a.localConfig = Resources.Load<TextAsset>("homeCollectionConfig"); a.ImportFromLocalConfig(); }); });
-			});
 		}
 
 		protected static bool Loaded(string scene) { return Application.loadedLevelName == scene && !GameManager.Instance.isLoading; }
