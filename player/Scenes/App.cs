@@ -31,8 +31,7 @@ namespace Player
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_PHARMACY, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_PHARMACY, PurchaseDefs.SCENE_PHARMACY, PurchasePopupDefs.SCENE_PHARMACY));
 			// activity scene class not in the build yet
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_CATERING, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_CATERING, PurchaseDefs.SCENE_CATERING, PurchasePopupDefs.SCENE_CATERING));
-			// activity scene class not in the build yet
-			EngineHost.RegisterScene(ScenesDefinitions.SCENE_HALLOFFAME, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_HALLOFFAME, PurchaseDefs.SCENE_HALLOFFAME, PurchasePopupDefs.SCENE_HALLOFFAME));
+			EngineHost.RegisterScene(ScenesDefinitions.SCENE_HALLOFFAME, () => MakeHallOfFame());
 		}
 
 		/// The Home buttons, left to right, as the activities they load.
