@@ -21,8 +21,7 @@ namespace Player
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_HOME, () => MakeHome());
 			// activity scene class not in the build yet
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_BABYSHOP, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_BABYSHOP, PurchaseDefs.SCENE_BABYSHOP, PurchasePopupDefs.SCENE_BABYSHOP));
-			// activity scene class not in the build yet
-			EngineHost.RegisterScene(ScenesDefinitions.SCENE_DRESSUP, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_DRESSUP, PurchaseDefs.SCENE_DRESSUP, PurchasePopupDefs.SCENE_DRESSUP));
+			EngineHost.RegisterScene(ScenesDefinitions.SCENE_DRESSUP, () => MakeDressup());
 			// activity scene class not in the build yet
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_BODYPAINT, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_BODYPAINT, PurchaseDefs.SCENE_BODYPAINT, PurchasePopupDefs.SCENE_BODYPAINT));
 			// activity scene class not in the build yet

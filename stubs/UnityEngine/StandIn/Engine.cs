@@ -204,14 +204,21 @@ namespace UnityEngine.StandIn
 			foreach (var t in _timers.Where(t => t.time <= Time.time).ToArray()) { _timers.Remove(t); t.action(); }
 			Coroutines.Resume(Coroutines.Phase.Frame);
 			Broadcast("LateUpdate");
+			// Destroyed objects are gone before rendering, so before end-of-frame coroutines; those destroyed there go after them
+			FlushDestroyed();
 			Coroutines.Resume(Coroutines.Phase.EndOfFrame);
+			FlushDestroyed();
+			Input.EndFrame();
+		}
+
+		static void FlushDestroyed()
+		{
 			while (_destroyQueue.Count > 0)
 			{
 				var batch = _destroyQueue.ToArray();
 				_destroyQueue.Clear();
 				foreach (var o in batch) DestroyNow(o);
 			}
-			Input.EndFrame();
 		}
 
 		internal static void Reset()
