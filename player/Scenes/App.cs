@@ -29,8 +29,7 @@ namespace Player
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_KINDERGARTEN, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_KINDERGARTEN, PurchaseDefs.SCENE_KINDERGARTEN, PurchasePopupDefs.SCENE_KINDERGARTEN));
 			// activity scene class not in the build yet
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_PHARMACY, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_PHARMACY, PurchaseDefs.SCENE_PHARMACY, PurchasePopupDefs.SCENE_PHARMACY));
-			// activity scene class not in the build yet
-			EngineHost.RegisterScene(ScenesDefinitions.SCENE_CATERING, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_CATERING, PurchaseDefs.SCENE_CATERING, PurchasePopupDefs.SCENE_CATERING));
+			EngineHost.RegisterScene(ScenesDefinitions.SCENE_CATERING, () => MakeCatering());
 			// activity scene class not in the build yet
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_HALLOFFAME, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_HALLOFFAME, PurchaseDefs.SCENE_HALLOFFAME, PurchasePopupDefs.SCENE_HALLOFFAME));
 		}

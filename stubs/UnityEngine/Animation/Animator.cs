@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (no renderer): Animator without a controller graph. A state plays when Play names it (or a trigger
 // of the same name is set); its normalizedTime runs on the engine clock from the last Play over the state's length (1 s unless the
-// host sets it). The host can attach StateMachineBehaviours and animation events fired at a state's end.
+// host sets it). The host can attach StateMachineBehaviours, animation events fired at a state's end and a transition at its end.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -28,7 +28,7 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		[Serializable] internal class StateDef { public string name; public float length = 1f; public List<string> endEvents = new List<string>(); }
+		[Serializable] internal class StateDef { public string name; public float length = 1f; public string next; public List<string> endEvents = new List<string>(); }
 		[Serializable] internal class Link { public string state; public StateMachineBehaviour behaviour; }
 		[Serializable] internal class Run { public string state; public float start; public bool ended; }
 
@@ -51,6 +51,8 @@ namespace UnityEngine
 		public void AttachBehaviour(StateMachineBehaviour behaviour, string state = null) { _behaviours.Add(new Link { state = state, behaviour = behaviour }); }
 		/// An animation event at the state's end: the method is sent to the GameObject when normalizedTime passes 1.
 		public void AddStateEndEvent(string state, string methodName) { Def(state, true).endEvents.Add(methodName); }
+		/// A transition on exit time: when the state ends the animator goes on to the next state (e.g. "Angry" back to "Idle").
+		public void AddExitTransition(string state, string next) { Def(state, true).next = next; }
 
 		public static int StringToHash(string name)
 		{
@@ -75,7 +77,7 @@ namespace UnityEngine
 			run.state = stateName;
 			run.start = Time.time - normalizedTime * Def(stateName, false).length;
 			run.ended = false;
-			if (Def(stateName, false).endEvents.Count > 0 && !_watched.Contains(this)) _watched.Add(this);
+			if ((Def(stateName, false).endEvents.Count > 0 || Def(stateName, false).next != null) && !_watched.Contains(this)) _watched.Add(this);
 			if (!Engine.InputHooks.Contains(_tick)) Engine.InputHooks.Add(_tick);
 			foreach (var b in Behaviours(stateName)) b.OnStateEnter(this, Info(layer), layer);
 		}
@@ -138,7 +140,9 @@ namespace UnityEngine
 					var run = a._layers[i];
 					if (run.state == null || run.ended || a.Info(i).normalizedTime < 1f) continue;
 					run.ended = true;
-					foreach (var m in a.Def(run.state, false).endEvents) a.gameObject.SendMessage(m, SendMessageOptions.DontRequireReceiver);
+					var def = a.Def(run.state, false);
+					foreach (var m in def.endEvents) a.gameObject.SendMessage(m, SendMessageOptions.DontRequireReceiver);
+					if (def.next != null && run.state == def.name) a.Play(def.next, i, 0f);
 				}
 			}
 		}
