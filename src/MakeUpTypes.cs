@@ -14,7 +14,9 @@ public enum TextureSettersDropMode
 // Main make-up tool; each name other than NONE is the id of the tool's prefab group in the scene setup.
 public enum BodyPaintToolType
 {
-	NONE
+	NONE,
+	LIPSTICK,
+	BRUSH
 }
 
 // How a brush stroke mixes the coloured source into the painted texture.

@@ -23,8 +23,7 @@ namespace Player
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_BABYSHOP, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_BABYSHOP, PurchaseDefs.SCENE_BABYSHOP, PurchasePopupDefs.SCENE_BABYSHOP));
 			// activity scene class not in the build yet
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_DRESSUP, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_DRESSUP, PurchaseDefs.SCENE_DRESSUP, PurchasePopupDefs.SCENE_DRESSUP));
-			// activity scene class not in the build yet
-			EngineHost.RegisterScene(ScenesDefinitions.SCENE_BODYPAINT, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_BODYPAINT, PurchaseDefs.SCENE_BODYPAINT, PurchasePopupDefs.SCENE_BODYPAINT));
+			EngineHost.RegisterScene(ScenesDefinitions.SCENE_BODYPAINT, () => MakeBodyPaint());
 			// activity scene class not in the build yet
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_KINDERGARTEN, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_KINDERGARTEN, PurchaseDefs.SCENE_KINDERGARTEN, PurchasePopupDefs.SCENE_KINDERGARTEN));
 			// activity scene class not in the build yet
