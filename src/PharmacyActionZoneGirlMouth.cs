@@ -32,8 +32,8 @@ public class PharmacyActionZoneGirlMouth : ActionZoneCollision {
                 }
                 // Gives the syrup controller this zone so that FinishSirup can reset the held
                 // spoon.
-                if (controller.tool != null) { 
-                    controller.tool.GetComponent<PharmacySirupToolController>().zone = this;
+                if (controller.toolInstantiate != null) { 
+                    controller.toolInstantiate.GetComponent<PharmacySirupToolController>().zone = this;
                 }
                 controller.girlAnim.Play("Mama_SirupOn");
                 actionObject.GetComponent<PharmacyActionObjectSirup>().hideLiquid(); 

@@ -7,6 +7,6 @@ public class PharmacyInitState : PharmacyBaseState
 	/// </summary>
 	public override void InitState()
 	{
-		UpdateState();
+		(currentScene as PharmacyScene).ChangeSceneState(nextState);
 	}
 }

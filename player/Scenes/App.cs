@@ -27,8 +27,7 @@ namespace Player
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_BODYPAINT, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_BODYPAINT, PurchaseDefs.SCENE_BODYPAINT, PurchasePopupDefs.SCENE_BODYPAINT));
 			// activity scene class not in the build yet
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_KINDERGARTEN, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_KINDERGARTEN, PurchaseDefs.SCENE_KINDERGARTEN, PurchasePopupDefs.SCENE_KINDERGARTEN));
-			// activity scene class not in the build yet
-			EngineHost.RegisterScene(ScenesDefinitions.SCENE_PHARMACY, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_PHARMACY, PurchaseDefs.SCENE_PHARMACY, PurchasePopupDefs.SCENE_PHARMACY));
+			EngineHost.RegisterScene(ScenesDefinitions.SCENE_PHARMACY, () => MakePharmacy());
 			// activity scene class not in the build yet
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_CATERING, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_CATERING, PurchaseDefs.SCENE_CATERING, PurchasePopupDefs.SCENE_CATERING));
 			// activity scene class not in the build yet

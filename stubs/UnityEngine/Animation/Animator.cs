@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (no renderer): Animator without a controller graph. A state plays when Play names it (or a trigger
-// of the same name is set); its normalizedTime runs on the engine clock from the last Play over the state's length (1 s unless the
-// host sets it). The host can attach StateMachineBehaviours and animation events fired at a state's end.
+// of the same name is set, or an int parameter is set to a value the host links to it); its normalizedTime runs on the engine clock from
+// the last Play over the state's length (1 s unless the host sets it). The host can attach StateMachineBehaviours and animation events
+// fired at a state's end.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -31,9 +32,11 @@ namespace UnityEngine
 		[Serializable] internal class StateDef { public string name; public float length = 1f; public List<string> endEvents = new List<string>(); }
 		[Serializable] internal class Link { public string state; public StateMachineBehaviour behaviour; }
 		[Serializable] internal class Run { public string state; public float start; public bool ended; }
+		[Serializable] internal class Transition { public string parameter, state; public int value; }
 
 		List<StateDef> _states = new List<StateDef>();
 		List<Link> _behaviours = new List<Link>();
+		List<Transition> _transitions = new List<Transition>();
 		[NonSerialized] List<Run> _layers = new List<Run>();
 		[NonSerialized] List<string> _fired = new List<string>();
 		[NonSerialized] Dictionary<string, object> _params = new Dictionary<string, object>();
@@ -51,6 +54,8 @@ namespace UnityEngine
 		public void AttachBehaviour(StateMachineBehaviour behaviour, string state = null) { _behaviours.Add(new Link { state = state, behaviour = behaviour }); }
 		/// An animation event at the state's end: the method is sent to the GameObject when normalizedTime passes 1.
 		public void AddStateEndEvent(string state, string methodName) { Def(state, true).endEvents.Add(methodName); }
+		/// A transition of the controller graph: setting the int parameter to the value plays the state.
+		public void AddTransition(string parameter, int value, string state) { _transitions.Add(new Transition { parameter = parameter, value = value, state = state }); }
 
 		public static int StringToHash(string name)
 		{
@@ -91,7 +96,12 @@ namespace UnityEngine
 		public void ResetTrigger(string name) { _params.Remove(name); }
 		public void SetBool(string name, bool value) { _params[name] = value; }
 		public bool GetBool(string name) { return _params.TryGetValue(name, out var v) && v is bool b && b; }
-		public void SetInteger(string name, int value) { _params[name] = value; }
+		public void SetInteger(string name, int value)
+		{
+			_params[name] = value;
+			var t = _transitions.Find(x => x.parameter == name && x.value == value);
+			if (t != null) Play(t.state, 0, 0f);
+		}
 		public int GetInteger(string name) { return _params.TryGetValue(name, out var v) && v is int i ? i : 0; }
 
 		/// Back to the default state with parameters cleared.
