@@ -25,8 +25,7 @@ namespace Player
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_BODYPAINT, () => MakeBodyPaint());
 			// activity scene class not in the build yet
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_KINDERGARTEN, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_KINDERGARTEN, PurchaseDefs.SCENE_KINDERGARTEN, PurchasePopupDefs.SCENE_KINDERGARTEN));
-			// activity scene class not in the build yet
-			EngineHost.RegisterScene(ScenesDefinitions.SCENE_PHARMACY, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_PHARMACY, PurchaseDefs.SCENE_PHARMACY, PurchasePopupDefs.SCENE_PHARMACY));
+			EngineHost.RegisterScene(ScenesDefinitions.SCENE_PHARMACY, () => MakePharmacy());
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_CATERING, () => MakeCatering());
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_HALLOFFAME, () => MakeHallOfFame());
 		}
