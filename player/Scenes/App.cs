@@ -19,8 +19,7 @@ namespace Player
 			});
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_TITLE, () => MakeTitle());
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_HOME, () => MakeHome());
-			// activity scene class not in the build yet
-			EngineHost.RegisterScene(ScenesDefinitions.SCENE_BABYSHOP, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_BABYSHOP, PurchaseDefs.SCENE_BABYSHOP, PurchasePopupDefs.SCENE_BABYSHOP));
+			EngineHost.RegisterScene(ScenesDefinitions.SCENE_BABYSHOP, () => MakeBabyShop());
 			// activity scene class not in the build yet
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_DRESSUP, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_DRESSUP, PurchaseDefs.SCENE_DRESSUP, PurchasePopupDefs.SCENE_DRESSUP));
 			// activity scene class not in the build yet
