@@ -22,8 +22,7 @@ namespace Player
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_BABYSHOP, () => MakeBabyShop());
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_DRESSUP, () => MakeDressup());
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_BODYPAINT, () => MakeBodyPaint());
-			// activity scene class not in the build yet
-			EngineHost.RegisterScene(ScenesDefinitions.SCENE_KINDERGARTEN, () => MakeActivity<AppScene>(ScenesDefinitions.SCENE_KINDERGARTEN, PurchaseDefs.SCENE_KINDERGARTEN, PurchasePopupDefs.SCENE_KINDERGARTEN));
+			EngineHost.RegisterScene(ScenesDefinitions.SCENE_KINDERGARTEN, () => MakeKindergarten());
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_PHARMACY, () => MakePharmacy());
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_CATERING, () => MakeCatering());
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_HALLOFFAME, () => MakeHallOfFame());
