@@ -9,7 +9,7 @@ namespace Player
 	/// <summary>
 	/// The start: makes the first scene's objects as its scene file would, tells the engine stand-in how every scene is made,
 	/// then runs frames, handing the lines read on standard input to the engine as input:
-	///   tap X Y | drag X1 Y1 X2 Y2 | key NAME | wait SECONDS
+	///   tap X Y | drag X1 Y1 X2 Y2 | down X Y | move X Y | up X Y (a held pointer) | key NAME | wait SECONDS
 	/// Usage: dotnet run --project player -- [--scene NAME] [--seconds N]
 	/// </summary>
 	public static class Program
@@ -48,6 +48,9 @@ namespace Player
 			{
 				case "tap": EngineHost.Tap(new Vector2(F(p[1]), F(p[2]))); break;
 				case "drag": EngineHost.Drag(new Vector2(F(p[1]), F(p[2])), new Vector2(F(p[3]), F(p[4]))); break;
+				case "down": EngineHost.PointerDown(new Vector2(F(p[1]), F(p[2]))); EngineHost.Step(); break;
+				case "move": EngineHost.PointerMove(new Vector2(F(p[1]), F(p[2]))); EngineHost.Step(); break;
+				case "up": EngineHost.PointerUp(new Vector2(F(p[1]), F(p[2]))); EngineHost.Step(); break;
 				case "key": EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), p[1], true)); break;
 				case "wait": EngineHost.RunSeconds(F(p[1])); break;
 				default: Console.WriteLine("unknown input: " + line); break;
