@@ -15,13 +15,13 @@ public class RewardPointsActionObject : ActionObjectTap {
 	public ParticlesController touchParticles;
 
 	public string sceneId = string.Empty;
-	private BoxCollider2D myCollider;
+	private BoxCollider myCollider;
 
 	public event Action<RewardPointsActionObject> OnHide;
 
 	private void SetColliderActive(bool active) {
 		if (myCollider == null) {
-			myCollider = GetComponent<BoxCollider2D>();
+			myCollider = GetComponent<BoxCollider>();
 		}
 		if (myCollider != null) {
 			myCollider.enabled = active;
