@@ -174,10 +174,10 @@ namespace Player
 			MakeMenuTop(MakeCanvas(), scene, false, counter.OnTap);
 		}
 
-		// An activity: its top menu, the win and go-home prefabs shown under a placeholder, and its waits.
-		static void MakeActivity<T>(string name, PurchaseDefs purchase, PurchasePopupDefs popup) where T : AppScene
+		// An activity's common objects: its top menu, the win and go-home prefabs shown under a placeholder, and its waits; returns the
+		// top menu's canvas.
+		static Transform MakeActivityFrame(AppScene scene)
 		{
-			var scene = MakeAppScene<T, SceneStateBase>(name, purchase, popup);
 			var canvas = MakeCanvas();
 			MakeMenuTop(canvas, scene, true, null);
 			scene.goHomePlaceholder = Make<RectTransform>("GoHomePlaceholder", canvas);
@@ -186,6 +186,7 @@ namespace Player
 			scene.timeWin = 1f;
 			scene.timeToGoHomeAfterWinPrefab = 2f;
 			scene.timeGoHome = 3f;
+			return canvas;
 		}
 	}
 }

@@ -18,14 +18,7 @@ namespace Player
 		static void MakeBabyShop()
 		{
 			var scene = MakeAppScene<BabyShopScene, BabyShopInitState>(ScenesDefinitions.SCENE_BABYSHOP, PurchaseDefs.SCENE_BABYSHOP, PurchasePopupDefs.SCENE_BABYSHOP);
-			var menu = MakeCanvas();
-			MakeMenuTop(menu, scene, true, null);
-			scene.goHomePlaceholder = Make<RectTransform>("GoHomePlaceholder", menu);
-			scene.prefabWin = EngineHost.MakePrefab("Win", go => go.AddComponent<RectTransform>());
-			scene.prefabGoHome = EngineHost.MakePrefab("GoHome", go => go.AddComponent<RectTransform>());
-			scene.timeWin = 1f;
-			scene.timeToGoHomeAfterWinPrefab = 2f;
-			scene.timeGoHome = 3f;
+			var menu = MakeActivityFrame(scene);
 			var cam = scene.sceneCamera;
 			cam.gameObject.AddComponent<Physics2DRaycaster>();
 

@@ -25,14 +25,7 @@ namespace Player
 			string name = ScenesDefinitions.SCENE_BODYPAINT;
 			var scene = MakeAppScene<BodyPaintScene, SceneStateBase>(name, PurchaseDefs.SCENE_BODYPAINT, PurchasePopupDefs.SCENE_BODYPAINT);
 			scene.sceneCamera.gameObject.AddComponent<Physics2DRaycaster>();
-			var canvas = MakeCanvas();
-			MakeMenuTop(canvas, scene, true, null);
-			scene.goHomePlaceholder = Make<RectTransform>("GoHomePlaceholder", canvas);
-			scene.prefabWin = EngineHost.MakePrefab("Win", go => go.AddComponent<RectTransform>());
-			scene.prefabGoHome = EngineHost.MakePrefab("GoHome", go => go.AddComponent<RectTransform>());
-			scene.timeWin = 1f;
-			scene.timeToGoHomeAfterWinPrefab = 2f;
-			scene.timeGoHome = 3f;
+			var canvas = MakeActivityFrame(scene);
 			var zone = scene.actionZone = Make<BodyPaintActionZone>("ActionZone", null, z =>
 			{
 				z.scene = scene;

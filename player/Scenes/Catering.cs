@@ -25,14 +25,7 @@ namespace Player
 			selection.nextState = serving;
 			serving.nextState = Make<CateringFinishState>("FinishState", scene.transform);
 			scene.sceneCamera.gameObject.AddComponent<Physics2DRaycaster>();
-			var menuCanvas = MakeCanvas();
-			MakeMenuTop(menuCanvas, scene, true, null);
-			scene.goHomePlaceholder = Make<RectTransform>("GoHomePlaceholder", menuCanvas);
-			scene.prefabWin = EngineHost.MakePrefab("Win", go => go.AddComponent<RectTransform>());
-			scene.prefabGoHome = EngineHost.MakePrefab("GoHome", go => go.AddComponent<RectTransform>());
-			scene.timeWin = 1f;
-			scene.timeToGoHomeAfterWinPrefab = 2f;
-			scene.timeGoHome = 3f;
+			var menuCanvas = MakeActivityFrame(scene);
 
 			// The game canvas, in front of the tables (5 units from the camera, the tables at 10).
 			var canvas = Make<Canvas>("GameCanvas", null, c => { c.renderMode = RenderMode.ScreenSpaceCamera; c.worldCamera = scene.sceneCamera; c.planeDistance = 5; }).transform;

@@ -20,14 +20,7 @@ namespace Player
 		static void MakeDressup()
 		{
 			var scene = MakeAppScene<DressupScene, DressupInitState>(ScenesDefinitions.SCENE_DRESSUP, PurchaseDefs.SCENE_DRESSUP, PurchasePopupDefs.SCENE_DRESSUP);
-			var top = MakeCanvas();
-			MakeMenuTop(top, scene, true, null);
-			scene.goHomePlaceholder = Make<RectTransform>("GoHomePlaceholder", top);
-			scene.prefabWin = EngineHost.MakePrefab("Win", go => go.AddComponent<RectTransform>());
-			scene.prefabGoHome = EngineHost.MakePrefab("GoHome", go => go.AddComponent<RectTransform>());
-			scene.timeWin = 1f;
-			scene.timeToGoHomeAfterWinPrefab = 2f;
-			scene.timeGoHome = 3f;
+			var top = MakeActivityFrame(scene);
 
 			var cam = scene.sceneCamera;
 			Material Mat(string name) { var m = new Material(Shader.Find("Sprites/Default")); m.name = name; return m; }

@@ -20,14 +20,7 @@ namespace Player
 			var scene = MakeAppScene<KindergartenScene, KindergartenInitState>(name, PurchaseDefs.SCENE_KINDERGARTEN, PurchasePopupDefs.SCENE_KINDERGARTEN);
 			var cam = scene.sceneCamera;
 			cam.gameObject.AddComponent<Physics2DRaycaster>();
-			var overlay = MakeCanvas();
-			MakeMenuTop(overlay, scene, true, null);
-			scene.goHomePlaceholder = Make<RectTransform>("GoHomePlaceholder", overlay);
-			scene.prefabWin = EngineHost.MakePrefab("Win", go => go.AddComponent<RectTransform>());
-			scene.prefabGoHome = EngineHost.MakePrefab("GoHome", go => go.AddComponent<RectTransform>());
-			scene.timeWin = 1f;
-			scene.timeToGoHomeAfterWinPrefab = 2f;
-			scene.timeGoHome = 3f;
+			var overlay = MakeActivityFrame(scene);
 			scene.lockManager = MakeKinderLock(overlay);
 			scene.audioConfig = Make<AudioManagerPerScene>("SceneAudio");
 			Make<AudioGroupLayered>("LayeredMusic", scene.audioConfig.transform, g => g.layers = new[] { Clip("Kinder_layer1", 8f), Clip("Kinder_layer2", 8f), Clip("Kinder_layer3", 8f) });
