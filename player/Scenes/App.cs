@@ -174,6 +174,19 @@ namespace Player
 			MakeMenuTop(MakeCanvas(), scene, false, counter.OnTap);
 		}
 
+		// The photo session's flash and the locator's animations, and the name its shots are saved under.
+		static void MakePhotoAnimations(PhotoSessionManager p, string galleryName)
+		{
+			p.locatorAnimator = p.screenShotLocator.gameObject.AddComponent<Animator>();
+			p.locatorAnimationDoInName = "In";
+			p.locatorAnimationDoOutName = "Out";
+			p.flashAnimator = Make<Animator>("Flash", p.transform);
+			p.flashGameObject = p.flashAnimator.gameObject;
+			p.flashAnimtationDoInName = "FlashIn";
+			p.flashAnimtationDoOutName = "FlashOut";
+			p.galleryScreenShotName = galleryName;
+		}
+
 		// An activity's common objects: its top menu, the win and go-home prefabs shown under a placeholder, and its waits; returns the
 		// top menu's canvas.
 		static Transform MakeActivityFrame(AppScene scene)

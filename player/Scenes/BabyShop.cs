@@ -317,14 +317,7 @@ namespace Player
 				p.deviceScreenShot = ShopScreenShot("DeviceShot", p.transform, 32, 24);
 				p.screenShotLocator = Make<ScreenShotLocatorManager>("Locator", p.transform, l => l.content = Make<TextureSetter>("Photo", l.transform).gameObject);
 				p.screenShotLocator.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(4, 3);
-				p.locatorAnimator = p.screenShotLocator.gameObject.AddComponent<Animator>();
-				p.locatorAnimationDoInName = "In";
-				p.locatorAnimationDoOutName = "Out";
-				p.flashAnimator = Make<Animator>("Flash", p.transform);
-				p.flashGameObject = p.flashAnimator.gameObject;
-				p.flashAnimtationDoInName = "FlashIn";
-				p.flashAnimtationDoOutName = "FlashOut";
-				p.galleryScreenShotName = "BabyShop";
+				MakePhotoAnimations(p, "BabyShop");
 			});
 		}
 

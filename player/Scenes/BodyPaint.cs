@@ -169,14 +169,7 @@ namespace Player
 				p.screenShotLocator.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(4, 3);
 				var locatorCamera = Make<Camera>("LocatorCamera", p.screenShotLocator.transform, c => { c.orthographicSize = 5; c.depth = 1; c.transform.position = new Vector3(0, 0, -10); });
 				locatorCamera.gameObject.AddComponent<Physics2DRaycaster>();
-				p.locatorAnimator = p.screenShotLocator.gameObject.AddComponent<Animator>();
-				p.locatorAnimationDoInName = "In";
-				p.locatorAnimationDoOutName = "Out";
-				p.flashAnimator = Make<Animator>("Flash", p.transform);
-				p.flashGameObject = p.flashAnimator.gameObject;
-				p.flashAnimtationDoInName = "FlashIn";
-				p.flashAnimtationDoOutName = "FlashOut";
-				p.galleryScreenShotName = name;
+				MakePhotoAnimations(p, name);
 				p.screenShotLocator.gameObject.SetActive(false);
 			});
 

@@ -170,14 +170,7 @@ namespace Player
 				p.screenShotLocator.gameObject.AddComponent<Image>();
 				p.screenShotLocator.content = Make<TextureSetter>("Photo", p.screenShotLocator.transform).gameObject;
 				p.screenShotLocator.gameObject.SetActive(false);
-				p.locatorAnimator = p.screenShotLocator.gameObject.AddComponent<Animator>();
-				p.locatorAnimationDoInName = "In";
-				p.locatorAnimationDoOutName = "Out";
-				p.flashAnimator = Make<Animator>("Flash", p.transform);
-				p.flashGameObject = p.flashAnimator.gameObject;
-				p.flashAnimtationDoInName = "FlashIn";
-				p.flashAnimtationDoOutName = "FlashOut";
-				p.galleryScreenShotName = "DressUp";
+				MakePhotoAnimations(p, "DressUp");
 			});
 		}
 	}
