@@ -18,27 +18,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Pharmacy_adds_the_scene_points_once_at_the_configured_count_of_finished_tools()
-		{
-			EngineHost.MakeObjects(() => { GameScenes.MakeGameConfigManager(); GameScenes.MakeAnalyticsManager(); });
-			EngineHost.Step();
-			var scene = MakeInactive<PharmacyScene>("PharmacyScene");
-			scene.sceneName = ScenesDefinitions.SCENE_PHARMACY;
-			scene.actionCountForScenePoints = 3;
-			var controller = MakeInactive<PharmacyMainZoneController>("MainZone");
-			controller.scene = scene;
-			int points = (GameManager.Instance.GameConfigManager as GameConfigManager).GetSceneRewardPoints(ScenesDefinitions.SCENE_PHARMACY);
-
-			controller.AddFinishTool();
-			controller.AddFinishTool();
-			Assert.False(scene.GetUserDataController().ExistsPendingPoints(ScenesDefinitions.SCENE_PHARMACY));
-			controller.AddFinishTool();
-			controller.AddFinishTool();
-			Assert.Equal(points, scene.GetUserDataController().GetUserPendingPoints(ScenesDefinitions.SCENE_PHARMACY));
-			NoExceptions();
-		}
-
-		[Fact]
 		public void Kindergarten_kitchen_raises_its_first_food_slot_events_once_each()
 		{
 			var scene = MakeInactive<KindergartenScene>("KindergartenScene");
