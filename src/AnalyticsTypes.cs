@@ -10,8 +10,7 @@ public enum DeployMode
 
 public enum Device
 {
-	ANDROID,
-	IOS
+	ANDROID
 }
 
 public enum AnalyticsStoreSource

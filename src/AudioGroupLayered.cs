@@ -7,7 +7,6 @@ using UnityEngine;
 public class AudioGroupLayered : AudioGroup
 {
 	public AudioClip[] layers = new AudioClip[0];
-	public int startLayers = 1;
 
 	private AudioSource[] _layerSources;
 	private int _activeLayers;
@@ -32,7 +31,8 @@ public class AudioGroupLayered : AudioGroup
 		AudioManager.Instance.RegisterPrivateAudioGroup(this);
 		_registered = true;
 
-		for (int i = _activeLayers; i < startLayers; i++)
+		// the first layer plays from the start
+		if (_activeLayers == 0)
 		{
 			AddLayer();
 		}

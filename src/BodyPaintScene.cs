@@ -9,7 +9,7 @@ public class BodyPaintScene : AppScene
 	public BodyPaintActionZone actionZone;
 
 	// Kept when there is no config manager or it returns a negative value.
-	public int actionCountForScenePoints = 5;
+	int actionCountForScenePoints = 5;
 	bool addedScenePoints;
 
 	public override void Init()

@@ -25,7 +25,7 @@ public class CateringSetup : CustomMono
 	[RedNull]
 	public Animator progressBarAnimator;
 
-	// Attended clients that finish the serving state (the game config may override it).
+	// Attended clients that finish the serving state; also the clients served unless the game config gives that count.
 	public int clientsAttendedToFinish = 5;
 
 	const string DO_IN = "DoIn";

@@ -6,13 +6,6 @@ public class ClientActionZone : ActionZoneCollision
 	[RedNull]
 	public ClientController client;
 
-	protected override void Awake()
-	{
-		base.Awake();
-		if (client == null)
-			client = GetComponentInParent<ClientController>();
-	}
-
 	public override void DoActionWithActionObject(ActionObject actionObject)
 	{
 		base.DoActionWithActionObject(actionObject);

@@ -3,11 +3,10 @@
 /// </summary>
 public class DragDefinitions
 {
-	// Axis along which a drag is measured; ANY measures the full distance.
+	// Axis along which a drag is measured.
 	public enum MovementDirection
 	{
 		HORIZONTAL,
-		VERTICAL,
-		ANY
+		VERTICAL
 	}
 }

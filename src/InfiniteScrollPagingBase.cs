@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Scroll of pages: the children of content (this object when none is set), gathered once on start.
+// Scroll of pages: the children of this object, gathered once on start.
 public class InfiniteScrollPagingBase : MonoBehaviour
 {
-	public RectTransform content;
-
 	protected bool _initialized;
 	protected List<RectTransform> _childRectTransformList = new List<RectTransform>();
 
@@ -17,7 +15,7 @@ public class InfiniteScrollPagingBase : MonoBehaviour
 	protected virtual void Initialize()
 	{
 		_childRectTransformList.Clear();
-		foreach (Transform child in content != null ? content : transform)
+		foreach (Transform child in transform)
 		{
 			if (child is RectTransform)
 			{

@@ -1,5 +1,5 @@
 /// <summary>
-/// What engages a scene lock; read from the payments JSON as a number (0 the timer, "TimerTrigger").
+/// What engages a scene lock; read from the payments JSON as a number in this order (0 timer, 1 event, 2 mix).
 /// </summary>
 public enum LockTriggerModeEnum
 {

@@ -25,7 +25,7 @@ public class OnVisibleAndNotFirstPotentialDragHelpTrigger : BasicHelpTrigger
 
 		if(necessaryVisibility)
 		{
-			// With necessaryVisibility set, going off-screen or leaving NotDone ends the help and
+			// With necessaryVisibility set, going off-screen or leaving IDLE ends the help and
 			// the deactivator group permanently. PlayHelpItems is called every frame while
 			// visible.
 			if (GeometryUtility.TestPlanesAABB (planes, collider.bounds) && notDraggableObject.state == ActionObjectDrag.ActionObjectDragState.IDLE)
@@ -49,7 +49,7 @@ public class OnVisibleAndNotFirstPotentialDragHelpTrigger : BasicHelpTrigger
 				PlayHelpItems ();
 			}
 
-			// Without necessaryVisibility, only leaving NotDone ends it; going off-screen just
+			// Without necessaryVisibility, only leaving IDLE ends it; going off-screen just
 			// stops the repeated play calls.
 			if(notDraggableObject.state != ActionObjectDrag.ActionObjectDragState.IDLE)
 			{
