@@ -25,7 +25,7 @@ public class AudioGroupLayered : AudioGroup
 		}
 	}
 
-	// the AudioManager of the first scene is made after the scene's objects, so it is looked for here
+	// registered on Start, once every object of the scene, the AudioManager too, has woken
 	void Start()
 	{
 		AudioManager.Instance.RegisterPrivateAudioGroup(this);
