@@ -10,7 +10,8 @@ public enum DeployMode
 
 public enum Device
 {
-	ANDROID
+	ANDROID,
+	IOS
 }
 
 public enum AnalyticsStoreSource

@@ -3,10 +3,11 @@
 /// </summary>
 public class DragDefinitions
 {
-	// Axis along which a drag is measured.
+	// Axis along which a drag is measured; ANY measures the full distance.
 	public enum MovementDirection
 	{
 		HORIZONTAL,
-		VERTICAL
+		VERTICAL,
+		ANY
 	}
 }
