@@ -8,7 +8,7 @@ namespace GameAnalyticsSDK
 {
 	public enum GAProgressionStatus { Start, Complete, Fail }
 	public enum GAResourceFlowType { Source, Sink }
-	public enum GAErrorSeverity { Warning, Error }
+	public enum GAErrorSeverity { }
 
 	public static class GameAnalytics
 	{

@@ -18,7 +18,6 @@ namespace UnityEngine
 
 		public void Call(string methodName, params object[] args) { Answer(methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { return (T)Answer(methodName, args); }
-		public void CallStatic(string methodName, params object[] args) { Answer(methodName, args); }
 		public T CallStatic<T>(string methodName, params object[] args) { return (T)Answer(methodName, args); }
 		public T GetStatic<T>(string fieldName) { return (T)Answer(fieldName, null); }
 		public void Dispose() { }

@@ -19,8 +19,6 @@ namespace UnityEngine
 		public bool IsName(string name) { return _name != null && (name == _name || name == _layer + "." + _name); }
 	}
 
-	public class RuntimeAnimatorController : Object { }
-
 	public abstract class StateMachineBehaviour : ScriptableObject
 	{
 		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
@@ -43,7 +41,6 @@ namespace UnityEngine
 		static readonly List<Animator> _watched = new List<Animator>();
 		static readonly Action _tick = Tick;
 
-		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 		/// State played when the animator is first read (the controller's default state); set by the host.
 		public string defaultState;
 		/// Triggers set on this animator, in order (for hosts and tests).
@@ -51,7 +48,6 @@ namespace UnityEngine
 		public int layerCount { get { return Math.Max(1, _layers.Count); } }
 
 		public void SetStateLength(string state, float seconds) { Def(state, true).length = seconds; }
-		public void AttachBehaviour(StateMachineBehaviour behaviour, string state = null) { _behaviours.Add(new Link { state = state, behaviour = behaviour }); }
 		/// An animation event at the state's end: the method is sent to the GameObject when normalizedTime passes 1.
 		public void AddStateEndEvent(string state, string methodName) { Def(state, true).endEvents.Add(methodName); }
 		/// A transition on exit time: when the state ends the animator goes on to the next state (e.g. "Angry" back to "Idle").

@@ -2,7 +2,7 @@
 // follow timeScale): a clip plays for its length over the pitch, then stops unless it loops; Pause freezes the position.
 namespace UnityEngine
 {
-	public enum AudioRolloffMode { Logarithmic = 0, Linear = 1, Custom = 2 }
+	public enum AudioRolloffMode { Logarithmic = 0 }
 
 	public class AudioSource : Behaviour
 	{

@@ -6,29 +6,17 @@ using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hungarian = 18 }
-	public enum LogType { Error, Assert, Warning, Log, Exception }
+	public enum SystemLanguage { English = 10, German = 15, Spanish = 34 }
 
 	public static class Application
 	{
 		public static string loadedLevelName { get { return Engine.ActiveScene; } }
-		public static int loadedLevel { get { return Engine.ActiveSceneIndex; } }
-		public static void LoadLevel(string name) { Engine.RequestScene(name); }
-		public static void LoadLevel(int index) { Engine.RequestScene(Engine.SceneOrder[index]); }
-		public static AsyncOperation LoadLevelAsync(string name) { return SceneManagement.SceneManager.LoadSceneAsync(name); }
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isMobilePlatform { get { return true; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
-		public static string version { get; set; } = "1.0.0";
-		public static string bundleIdentifier { get { return identifier; } }
-		public static string identifier { get; set; } = "com.example.kidsapp";
 		public static string persistentDataPath
 		{
 			get
@@ -39,9 +27,6 @@ namespace UnityEngine
 				return p;
 			}
 		}
-		public static string temporaryCachePath { get { return persistentDataPath; } }
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
-		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
 
 		/// URLs the game asked the device to open, in order (the stand-in opens nothing).
 		public static readonly List<string> OpenedUrls = new List<string>();
@@ -54,17 +39,11 @@ namespace UnityEngine
 	{
 		public static int width { get; set; } = 1280;
 		public static int height { get; set; } = 720;
-		public static float dpi { get; set; } = 160f;
-		public static int sleepTimeout { get; set; }
-		public static bool fullScreen { get; set; } = true;
 	}
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
 	public static class SystemInfo
 	{
 		public static string deviceUniqueIdentifier { get { return "standin-device-0001"; } }
-		public static string deviceModel { get { return "Stand-in device"; } }
-		public static string operatingSystem { get { return "Android OS (stand-in)"; } }
 	}
 }
 
@@ -74,14 +53,10 @@ namespace UnityEngine.SceneManagement
 	{
 		public string name { get; internal set; }
 		public int buildIndex { get; internal set; }
-		public bool isLoaded { get { return true; } }
 	}
-	public enum LoadSceneMode { Single, Additive }
 
 	public static class SceneManager
 	{
-		public static void LoadScene(string name) { Engine.RequestScene(name); }
-		public static void LoadScene(int index) { Engine.RequestScene(Engine.SceneOrder[index]); }
 		public static AsyncOperation LoadSceneAsync(string name)
 		{
 			Engine.RequestScene(name);
@@ -91,6 +66,5 @@ namespace UnityEngine.SceneManagement
 			Engine.SceneLoaded += h;
 			return new AsyncOperation { _isDone = () => done };
 		}
-		public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene, buildIndex = Engine.ActiveSceneIndex }; }
 	}
 }

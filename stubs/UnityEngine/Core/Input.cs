@@ -23,20 +23,9 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get { return _pointer; } }
 		public static bool multiTouchEnabled { get; set; }
-		public static bool anyKey { get { return _held.Count > 0 || _pointerHeld; } }
-		public static bool anyKeyDown { get { return _down.Count > 0 || _pointerDown; } }
-		public static bool GetKey(KeyCode k) { return _held.Contains(k) || (k == KeyCode.Mouse0 && _pointerHeld); }
 		public static bool GetKeyDown(KeyCode k) { return _down.Contains(k) || (k == KeyCode.Mouse0 && _pointerDown); }
 		public static bool GetKeyUp(KeyCode k) { return _up.Contains(k) || (k == KeyCode.Mouse0 && _pointerUp); }
-		public static bool GetKey(string name) { return GetKey(Parse(name)); }
-		public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(Parse(name)); }
-		static KeyCode Parse(string name) { return System.Enum.TryParse(name.Replace(" ", ""), true, out KeyCode k) ? k : KeyCode.None; }
 		public static bool GetMouseButton(int button) { return button == 0 && _pointerHeld; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && _pointerDown; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && _pointerUp; }
-		public static bool GetButtonDown(string name) { return false; }
-		public static float GetAxis(string name) { return 0f; }
 
 		public static int touchCount { get { return _pointerHeld || _pointerUp ? 1 : 0; } }
 		public static Touch GetTouch(int index)
@@ -72,6 +61,5 @@ namespace UnityEngine
 		}
 		internal static void EndFrame() { _down.Clear(); _up.Clear(); _pointerDown = _pointerUp = _pointerMoved = false; }
 		internal static void Reset() { _held.Clear(); EndFrame(); _queuedKeys.Clear(); _queuedPointer.Clear(); _pointerHeld = false; _pointer = _lastPointer = Vector2.zero; }
-		internal static bool HasQueued { get { return _queuedPointer.Count > 0 || _queuedKeys.Count > 0; } }
 	}
 }

@@ -39,7 +39,6 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
 		public static bool Quiet { get; set; } = Environment.GetEnvironmentVariable("UNITY_STANDIN_QUIET") == "1";
 		public static readonly List<string> Lines = new List<string>();
 		static void Write(string kind, object message)
@@ -49,19 +48,12 @@ namespace UnityEngine
 			if (!Quiet) Console.WriteLine(line);
 		}
 		public static void Log(object message) { Write("", message); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 		public static void LogWarning(object message) { Write("Warning: ", message); }
 		public static void LogWarning(object message, Object context) { LogWarning(message); }
-		public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
 		public static void LogError(object message) { Write("Error: ", message); }
 		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 		public static void LogException(Exception e) { Write("Exception: ", e); }
-		public static void LogException(Exception e, Object context) { LogException(e); }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c = default(Color), float duration = 0f) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c = default(Color), float duration = 0f) { }
-		public static void Break() { }
 	}
 
 	public class ScriptableObject : Object
@@ -87,7 +79,6 @@ namespace UnityEngine
 		public TextAsset(string text) { _bytes = Encoding.UTF8.GetBytes(text); }
 		internal TextAsset(string name, byte[] bytes) { this.name = name; _bytes = bytes; }
 		public string text { get { var s = Encoding.UTF8.GetString(_bytes); return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s; } }
-		public byte[] bytes { get { return _bytes; } }
 		public override string ToString() { return text; }
 	}
 
@@ -139,7 +130,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 		public static AsyncOperation UnloadUnusedAssets() { _loaded.Clear(); return new AsyncOperation(); }
-		public static void UnloadAsset(Object o) { foreach (var k in _loaded.Where(p => p.Value == (object)o).Select(p => p.Key).ToArray()) _loaded.Remove(k); }
 		internal static void Reset() { _loaded.Clear(); Registered.Clear(); }
 	}
 }

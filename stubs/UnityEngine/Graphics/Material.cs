@@ -26,7 +26,6 @@ namespace UnityEngine
         internal Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
         internal ShaderPropertyStore Copy() => new ShaderPropertyStore { colors = new Dictionary<string, Color>(colors), floats = new Dictionary<string, float>(floats), vectors = new Dictionary<string, Vector4>(vectors), textures = new Dictionary<string, Texture>(textures) };
         internal bool Has(string n) => colors.ContainsKey(n) || floats.ContainsKey(n) || vectors.ContainsKey(n) || textures.ContainsKey(n);
-        internal bool IsEmpty => colors.Count + floats.Count + vectors.Count + textures.Count == 0;
         internal void Clear() { colors.Clear(); floats.Clear(); vectors.Clear(); textures.Clear(); }
     }
 
@@ -46,7 +45,6 @@ namespace UnityEngine
         public Shader shader { get; set; }
         public int renderQueue { get; set; } = 2000;
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 
         public bool HasProperty(string name) => name == "_MainTex" || name == "_Color" || P.Has(name);
         public void SetTexture(string name, Texture value) => P.textures[name] = value;
@@ -56,24 +54,13 @@ namespace UnityEngine
         public Color GetColor(string name) => P.colors.TryGetValue(name, out var c) ? c : name == "_Color" ? new Color(1f, 1f, 1f, 1f) : default;
         public void SetFloat(string name, float value) => P.floats[name] = value;
         public float GetFloat(string name) => P.floats.TryGetValue(name, out var f) ? f : 0f;
-        public void SetInt(string name, int value) => SetFloat(name, value);
-        public int GetInt(string name) => (int)GetFloat(name);
         public void SetVector(string name, Vector4 value) => P.vectors[name] = value;
-        public Vector4 GetVector(string name) => P.vectors.TryGetValue(name, out var v) ? v : default;
     }
 
     public sealed class MaterialPropertyBlock
     {
         internal ShaderPropertyStore props = new ShaderPropertyStore();
-        public bool isEmpty => props.IsEmpty;
         public void Clear() => props.Clear();
         public void SetTexture(string name, Texture value) => props.textures[name] = value;
-        public Texture GetTexture(string name) => props.textures.TryGetValue(name, out var t) ? t : null;
-        public void SetColor(string name, Color value) => props.colors[name] = value;
-        public Color GetColor(string name) => props.colors.TryGetValue(name, out var c) ? c : default;
-        public void SetFloat(string name, float value) => props.floats[name] = value;
-        public float GetFloat(string name) => props.floats.TryGetValue(name, out var f) ? f : 0f;
-        public void SetVector(string name, Vector4 value) => props.vectors[name] = value;
-        public Vector4 GetVector(string name) => props.vectors.TryGetValue(name, out var v) ? v : default;
     }
 }

@@ -6,7 +6,6 @@ namespace UnityEngine
         Color32[] pixels;
         object owner;
 
-        public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
         {
             this.width = width; this.height = height; this.depth = depth; this.format = format;
@@ -23,7 +22,6 @@ namespace UnityEngine
         // A created render texture is blank (transparent); as in Unity, using one creates it.
         public bool Create() { if (pixels == null) { pixels = new Color32[width * height]; owner = this; } return true; }
         public void Release() => pixels = null;
-        public bool IsCreated() => pixels != null;
 
         internal override Color32[] PixelBuffer()
         {

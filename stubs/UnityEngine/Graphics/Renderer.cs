@@ -10,16 +10,13 @@ namespace UnityEngine
         ShaderPropertyStore block;
 
         public bool enabled { get; set; } = true;
-        public bool isVisible => true;
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
 
         public Material sharedMaterial
         {
             get => mats.Length > 0 ? mats[0] : null;
             set { var m = mats.Length > 0 ? (Material[])mats.Clone() : new Material[1]; m[0] = value; mats = m; instanced = false; }
         }
-        public Material[] sharedMaterials { get => (Material[])mats.Clone(); set { mats = value == null ? new Material[0] : (Material[])value.Clone(); instanced = false; } }
 
         // As in Unity, reading material/materials first replaces the shared materials with copies
         // owned by this renderer ("<name> (Instance)"); a material assigned here is used as is.
@@ -28,7 +25,6 @@ namespace UnityEngine
             get { OwnMaterials(); return sharedMaterial; }
             set { sharedMaterial = value; instanced = true; }
         }
-        public Material[] materials { get { OwnMaterials(); return (Material[])mats.Clone(); } set { sharedMaterials = value; instanced = true; } }
         void OwnMaterials()
         {
             if (instanced) return;
@@ -41,14 +37,11 @@ namespace UnityEngine
         public virtual Bounds bounds => new Bounds(transform != null ? transform.position : default, default);
 
         public void SetPropertyBlock(MaterialPropertyBlock properties) => block = properties?.props.Copy();
-        public void GetPropertyBlock(MaterialPropertyBlock properties) => properties.props = block?.Copy() ?? new ShaderPropertyStore();
-        public bool HasPropertyBlock() => block != null && !block.IsEmpty;
     }
 
     public class SpriteRenderer : Renderer
     {
         static Material spritesDefault;
-        Vector2? explicitSize;
 
         public SpriteRenderer() { sharedMaterial = spritesDefault ??= new Material(Shader.Find("Sprites/Default")) { name = "Sprites-Default" }; }
 
@@ -56,11 +49,6 @@ namespace UnityEngine
         public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
         public bool flipX { get; set; }
         public bool flipY { get; set; }
-        public Vector2 size
-        {
-            get => explicitSize ?? (sprite != null ? new Vector2(sprite.bounds.size.x, sprite.bounds.size.y) : default);
-            set => explicitSize = value;
-        }
 
         // The sprite's bounds scaled by transform.lossyScale (and flipped) around the transform's
         // position; rotation is ignored.

@@ -8,7 +8,6 @@ namespace UnityEngine
         Sprite() { }
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Rect textureRect => rect;
         // In pixels from the rect's bottom-left corner.
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; }

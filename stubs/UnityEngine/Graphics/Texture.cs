@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine (no renderer): the Texture base class and the texture enums.
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+    public enum TextureFormat { RGBA32 = 4, ARGB32 = 5 }
+    public enum FilterMode { Bilinear = 1, Trilinear = 2 }
     public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
     public enum RenderTextureFormat { ARGB32 = 0, Default = 7 }
 
@@ -13,7 +13,6 @@ namespace UnityEngine
         public int height { get; protected set; }
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
-        public int anisoLevel { get; set; } = 1;
 
         // The pixel buffer (row 0 = bottom) that Graphics.Blit reads; null for textures without pixels.
         internal virtual Color32[] PixelBuffer() => null;

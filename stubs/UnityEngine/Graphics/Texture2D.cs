@@ -15,11 +15,9 @@ namespace UnityEngine
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear) { Allocate(width, height); format = textureFormat; }
 
         public TextureFormat format { get; private set; }
-        public int mipmapCount => 1;
 
-        static Texture2D white, black;
+        static Texture2D white;
         public static Texture2D whiteTexture => white ??= Filled("UnityWhite", new Color32(255, 255, 255, 255));
-        public static Texture2D blackTexture => black ??= Filled("UnityBlack", new Color32(0, 0, 0, 0));
         static Texture2D Filled(string name, Color32 c)
         {
             var t = new Texture2D(4, 4, TextureFormat.RGBA32, false) { name = name };
@@ -55,16 +53,6 @@ namespace UnityEngine
         public Color GetPixel(int x, int y) => width == 0 || height == 0 ? default : ToColor(Pixels[Index(x, y)]);
         public void SetPixel(int x, int y, Color color) { if (width > 0 && height > 0) Pixels[Index(x, y)] = ToColor32(color); }
 
-        public Color GetPixelBilinear(float u, float v)
-        {
-            if (width == 0 || height == 0) return default;
-            float fx = u * width - 0.5f, fy = v * height - 0.5f;
-            int x0 = (int)Math.Floor(fx), y0 = (int)Math.Floor(fy);
-            float tx = fx - x0, ty = fy - y0;
-            return Lerp(Lerp(GetPixel(x0, y0), GetPixel(x0 + 1, y0), tx), Lerp(GetPixel(x0, y0 + 1), GetPixel(x0 + 1, y0 + 1), tx), ty);
-        }
-        static Color Lerp(Color a, Color b, float t) => new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-
         public Color[] GetPixels(int miplevel = 0) => GetPixels(0, 0, width, height);
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight, int miplevel = 0)
         {
@@ -74,7 +62,6 @@ namespace UnityEngine
                 for (int i = 0; i < blockWidth; i++) r[j * blockWidth + i] = ToColor(px[(y + j) * width + x + i]);
             return r;
         }
-        public void SetPixels(Color[] colors, int miplevel = 0) => SetPixels(0, 0, width, height, colors);
         public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors, int miplevel = 0)
         {
             CheckBlock(x, y, blockWidth, blockHeight);
@@ -91,10 +78,6 @@ namespace UnityEngine
         }
 
         public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { }
-
-        // Like Unity, resizing leaves the contents undefined; here they are cleared.
-        public bool Resize(int width, int height) { Allocate(width, height); return true; }
-        public bool Resize(int width, int height, TextureFormat format, bool hasMipMap) { Allocate(width, height); this.format = format; return true; }
 
         // Copies a block of RenderTexture.active into this texture at (destX, destY). With no active
         // render texture (there is no screen) the block reads as transparent.

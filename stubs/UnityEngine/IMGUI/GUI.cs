@@ -2,7 +2,7 @@
 // buttons are never pressed.
 namespace UnityEngine
 {
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+	public enum FontStyle { BoldAndItalic = 3 }
 
 	public class GUIStyleState { public Color textColor { get; set; } }
 

@@ -89,7 +89,6 @@ namespace UnityEngine.StandIn
 
 		internal static void Add(MonoBehaviour owner, string name, float delay, float repeat) { _entries.Add(new Entry { owner = owner, name = name, time = Time.time + delay, repeat = repeat }); }
 		internal static void Cancel(MonoBehaviour owner, string name) { _entries.RemoveAll(e => e.owner == (object)owner && (name == null || e.name == name)); }
-		internal static bool IsInvoking(MonoBehaviour owner, string name) { return _entries.Any(e => e.owner == (object)owner && (name == null || e.name == name)); }
 		internal static void Clear() { _entries.Clear(); }
 		internal static void Run()
 		{

@@ -44,8 +44,6 @@ namespace UnityEngine.UI
 			SetContent(pos);
 		}
 		public virtual void OnEndDrag(PointerEventData eventData) { _dragging = false; }
-		// The host has no scroll wheel, so no scroll delta ever arrives.
-		public virtual void OnScroll(PointerEventData data) { }
 		public void StopMovement() { velocity = Vector2.zero; }
 
 		static float Rubber(float over, float viewSize) { return (1 - 1 / (Mathf.Abs(over) * 0.55f / viewSize + 1)) * viewSize * Mathf.Sign(over); }

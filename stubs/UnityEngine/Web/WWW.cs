@@ -90,7 +90,6 @@ namespace UnityEngine
 		// No packet is sent: only a loopback address answers (after a frame); any other stays unanswered.
 		public Ping(string address) { ip = address; _loopback = WWW.IsLoopback(address ?? ""); }
 		public bool isDone { get { return _loopback && Time.frameCount > _frame; } }
-		public int time { get { return isDone ? 0 : -1; } }
 	}
 }
 
