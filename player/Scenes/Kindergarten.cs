@@ -14,6 +14,22 @@ namespace Player
 		// kitchen table in the middle; the tool scroll at the bottom (screen y 110). Zones are off until their state turns them on.
 		public static readonly float[] KinderBabyX = { -4f, 4f };
 
+		/// A recycling tool scroll at the bottom of a canvas: a 400x100 view whose items are laid along a 670 px wide content.
+		public static KidergartenScroll MakeToolScroll(Transform canvas)
+		{
+			var view = UiBox<Image>("Scroll", canvas, new Vector2(0, -250), new Vector2(400, 100));
+			var content = UiBox<RectTransform>("Content", view.transform, Vector2.zero, new Vector2(670, 100));
+			var rect = view.gameObject.AddComponent<ScrollRect>();
+			rect.content = content;
+			rect.vertical = false;
+			rect.inertia = false;
+			rect.movementType = ScrollRect.MovementType.Unrestricted;
+			var scroll = view.gameObject.AddComponent<KidergartenScroll>();
+			scroll.content = content;
+			scroll.padding = 10;
+			return scroll;
+		}
+
 		static void MakeKindergarten()
 		{
 			string name = ScenesDefinitions.SCENE_KINDERGARTEN;
@@ -30,17 +46,8 @@ namespace Player
 			// The tool scroll on a camera canvas, its controller and the scroll groups of the three rooms
 			var canvas = Make<Canvas>("ToolsCanvas", null, c => { c.renderMode = RenderMode.ScreenSpaceCamera; c.worldCamera = cam; c.planeDistance = 10; });
 			canvas.gameObject.AddComponent<GraphicRaycaster>();
-			var view = UiBox<Image>("Scroll", canvas.transform, new Vector2(0, -250), new Vector2(400, 100));
-			var content = UiBox<RectTransform>("Content", view.transform, Vector2.zero, new Vector2(670, 100));
-			var rect = view.gameObject.AddComponent<ScrollRect>();
-			rect.content = content;
-			rect.vertical = false;
-			rect.inertia = false;
-			rect.movementType = ScrollRect.MovementType.Unrestricted;
-			var scroll = view.gameObject.AddComponent<KidergartenScroll>();
-			scroll.content = content;
-			scroll.padding = 10;
-			scene.scrollContent = view.gameObject.AddComponent<Animator>();
+			var scroll = MakeToolScroll(canvas.transform);
+			scene.scrollContent = scroll.gameObject.AddComponent<Animator>();
 			var tools = Make<KindergartenActionObjectController>("ToolsController", null, c => { c.scroll = scroll; c.dragPlaceholder = Make<RectTransform>("DragPlaceholder", canvas.transform); });
 			scene.ScrollManager = tools;
 			scene.rooms = Make<Animator>("Rooms");

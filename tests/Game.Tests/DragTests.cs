@@ -41,16 +41,8 @@ namespace Game.Tests
 				GameScenes.Make<EventSystem>("EventSystem");
 				var canvas = GameScenes.Make<Canvas>("Canvas", null, c => { c.renderMode = RenderMode.ScreenSpaceCamera; c.worldCamera = cam; c.planeDistance = 10; });
 				canvas.gameObject.AddComponent<GraphicRaycaster>();
-				var view = GameScenes.Make<Image>("Scroll", canvas.transform, i => { i.rectTransform.sizeDelta = new Vector2(400, 100); i.rectTransform.anchoredPosition = new Vector2(0, -250); });
-				content = GameScenes.Make<RectTransform>("Content", view.transform, r => r.sizeDelta = new Vector2(670, 100));
-				var rect = view.gameObject.AddComponent<ScrollRect>();
-				rect.content = content;
-				rect.vertical = false;
-				rect.inertia = false;
-				rect.movementType = ScrollRect.MovementType.Unrestricted;
-				var scroll = view.gameObject.AddComponent<KidergartenScroll>();
-				scroll.content = content;
-				scroll.padding = 10;
+				var scroll = GameScenes.MakeToolScroll(canvas.transform);
+				content = scroll.content;
 				controller = GameScenes.Make<AppActionObjectController>("Tools", null, c => { c.scroll = scroll; c.dragPlaceholder = GameScenes.Make<RectTransform>("DragPlaceholder", canvas.transform); });
 				more?.Invoke();
 			});
