@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine.Events;
 
-// Blender of a recipe pop-up: takes each ingredient of the recipe (its allowed types) once and is
-// finished when all are in; OnIngredientReceived lets the pop-up check completion.
+/// <summary>
+/// Blender of a recipe pop-up: takes each ingredient of the recipe (its allowed types) once and is
+/// finished when all are in; OnIngredientReceived lets the pop-up check completion.
+/// </summary>
 public class ActionZoneBlender : ActionZoneCollision
 {
 	public UnityEvent OnIngredientReceived;

@@ -1,6 +1,8 @@
 using UnityEngine.Events;
 
-// Slot of a puzzle pop-up: finished once its piece is dropped on it; OnFinished lets the pop-up check completion.
+/// <summary>
+/// Slot of a puzzle pop-up: finished once its piece is dropped on it; OnFinished lets the pop-up check completion.
+/// </summary>
 public class ActionZonePuzzle : ActionZoneCollision
 {
 	public UnityEvent OnFinished;

@@ -1,5 +1,7 @@
-// Enums of the analytics managers (GAManager, AdjustManager, AnalyticsManager) and their config assets.
-// The GA and Adjust ones are sent by name (ToString), so the names are the values the services receive.
+/// <summary>
+/// Enums of the analytics managers (GAManager, AdjustManager, AnalyticsManager) and their config assets.
+/// The GA and Adjust ones are sent by name (ToString), so the names are the values the services receive.
+/// </summary>
 
 public enum DeployMode
 {

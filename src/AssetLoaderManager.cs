@@ -26,29 +26,18 @@ public class AssetLoaderManager : SingletonGameObject<AssetLoaderManager>
 		package.loader = loader;
 		_packages[packageId] = package;
 
-		// Progress is the share of paths done (loaded or failed), reported whenever it changes
-		int reported = 0;
-		Func<bool> checkProgress = () =>
-		{
-			if (package.isFinished || loader == null) return false;
-			int done = loader._loadedAssetList.Count;
-			if (done != reported && onProgress != null) onProgress(packageId, (float)done / paths.Count);
-			reported = done;
-			return true;
-		};
-		_progressChecks.Add(checkProgress);
+		PackageLoad<T> load = new PackageLoad<T>();
+		load.packageId = packageId;
+		load.paths = paths;
+		load.package = package;
+		load.loader = loader;
+		load.onFinish = onFinish;
+		load.onProgress = onProgress;
+		load.onError = onError;
+		_progressChecks.Add(load.CheckProgress);
 
-		loader.OnError += (id, error) => { if (onError != null) onError(id, error); };
-		loader.OnFinish += (id, assets) =>
-		{
-			checkProgress();
-			for (int i = 0; i < assets.Count; i++)
-			{
-				package.assetDict[paths[i]] = new AssetItem(paths[i], typeof(T), assets[i]);
-			}
-			package.isFinished = true;
-			if (onFinish != null) onFinish(id);
-		};
+		loader.OnError += load.HandleError;
+		loader.OnFinish += load.HandleFinish;
 		loader.LoadAssetPackage(paths);
 	}
 
@@ -72,6 +61,57 @@ public class AssetLoaderManager : SingletonGameObject<AssetLoaderManager>
 
 	void Update()
 	{
-		_progressChecks.RemoveAll(check => !check());
+		// A check that returns false is done and dropped
+		int i = 0;
+		while (i < _progressChecks.Count)
+		{
+			if (_progressChecks[i]())
+			{
+				i++;
+			}
+			else
+			{
+				_progressChecks.RemoveAt(i);
+			}
+		}
+	}
+
+	// One package being loaded: reports its progress and fills the package when its loader finishes.
+	class PackageLoad<T> where T : UnityEngine.Object
+	{
+		public string packageId;
+		public List<string> paths;
+		public AssetPackage package;
+		public AssetLoader<T> loader;
+		public Action<string> onFinish;
+		public Action<string, float> onProgress;
+		public Action<string, string> onError;
+		int reported = 0;
+
+		// Progress is the share of paths done (loaded or failed), reported whenever it changes
+		public bool CheckProgress()
+		{
+			if (package.isFinished || loader == null) return false;
+			int done = loader._loadedAssetList.Count;
+			if (done != reported && onProgress != null) onProgress(packageId, (float)done / paths.Count);
+			reported = done;
+			return true;
+		}
+
+		public void HandleError(string id, string error)
+		{
+			if (onError != null) onError(id, error);
+		}
+
+		public void HandleFinish(string id, List<UnityEngine.Object> assets)
+		{
+			CheckProgress();
+			for (int i = 0; i < assets.Count; i++)
+			{
+				package.assetDict[paths[i]] = new AssetItem(paths[i], typeof(T), assets[i]);
+			}
+			package.isFinished = true;
+			if (onFinish != null) onFinish(id);
+		}
 	}
 }

@@ -79,7 +79,13 @@ public class AudioGroup : MonoBehaviour
 
 	public void RemoveCustomSound(GameObject go)
 	{
-		customSources.RemoveAll(s => s == null || s.gameObject == go);
+		for (int i = customSources.Count - 1; i >= 0; i--)
+		{
+			if (customSources[i] == null || customSources[i].gameObject == go)
+			{
+				customSources.RemoveAt(i);
+			}
+		}
 	}
 
 	AudioSource Play(AudioSource source, AudioClip clip, float vol, float pit, bool loop)
@@ -108,12 +114,18 @@ public class AudioGroup : MonoBehaviour
 
 	protected List<AudioSource> Sources()
 	{
-		var list = new List<AudioSource>(customSources);
+		List<AudioSource> list = new List<AudioSource>(customSources);
 		if (pool != null)
 		{
 			list.AddRange(pool.GetPool());
 		}
-		list.RemoveAll(s => s == null);
+		for (int i = list.Count - 1; i >= 0; i--)
+		{
+			if (list[i] == null)
+			{
+				list.RemoveAt(i);
+			}
+		}
 		return list;
 	}
 
@@ -163,7 +175,7 @@ public class AudioGroup : MonoBehaviour
 	//master or group values changed: every source is scaled again
 	public void UpdateVolume()
 	{
-		foreach (var source in Sources())
+		foreach (AudioSource source in Sources())
 		{
 			Apply(source);
 		}
@@ -177,7 +189,7 @@ public class AudioGroup : MonoBehaviour
 	//CONTROL
 	public void Pause()
 	{
-		foreach (var source in Sources())
+		foreach (AudioSource source in Sources())
 		{
 			if (source.isPlaying)
 			{
@@ -190,7 +202,7 @@ public class AudioGroup : MonoBehaviour
 	//only what Pause stopped goes on; finished sounds stay quiet
 	public void Resume()
 	{
-		foreach (var source in pausedSources)
+		foreach (AudioSource source in pausedSources)
 		{
 			if (source != null)
 			{
@@ -202,7 +214,7 @@ public class AudioGroup : MonoBehaviour
 
 	public void Stop()
 	{
-		foreach (var source in Sources())
+		foreach (AudioSource source in Sources())
 		{
 			source.Stop();
 		}
@@ -222,7 +234,7 @@ public class AudioGroup : MonoBehaviour
 	void SetMute(bool mute)
 	{
 		isMute = mute;
-		foreach (var source in Sources())
+		foreach (AudioSource source in Sources())
 		{
 			source.mute = mute;
 		}
@@ -234,7 +246,7 @@ public class AudioGroup : MonoBehaviour
 	public void FreeResources()
 	{
 		Stop();
-		foreach (var source in Sources())
+		foreach (AudioSource source in Sources())
 		{
 			source.clip = null;
 		}

@@ -1,8 +1,10 @@
 using UnityEngine;
 using com.CYNORIX.GameManagerFramework;
 
-// Make-up scene: starts its action zone; the scene points are given once, when enough distinct
-// objectives (completed zones, photo) are reached; the threshold comes from the game config.
+/// <summary>
+/// Make-up scene: starts its action zone; the scene points are given once, when enough distinct
+/// objectives (completed zones, photo) are reached; the threshold comes from the game config.
+/// </summary>
 public class BodyPaintScene : AppScene
 {
 	[RedNull]

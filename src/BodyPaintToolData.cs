@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// Tool type of a main make-up scroll item.
+/// <summary>
+/// Tool type of a main make-up scroll item.
+/// </summary>
 public class BodyPaintToolData : MonoBehaviour
 {
 	public BodyPaintToolType toolType;

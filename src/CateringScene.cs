@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// Catering scene: its states seat the clients, serve them and finish; the objects they use are in the setup.
+/// <summary>
+/// Catering scene: its states seat the clients, serve them and finish; the objects they use are in the setup.
+/// </summary>
 public class CateringScene : AppScene
 {
 	[RedNull]

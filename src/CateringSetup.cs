@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// Objects of the catering scene used by its states and the restaurant controller.
+/// <summary>
+/// Objects of the catering scene used by its states and the restaurant controller.
+/// </summary>
 public class CateringSetup : CustomMono
 {
 	[RedNull]

@@ -1,6 +1,8 @@
 using UnityEngine.Events;
 
-// State of a catering client (table, mommy or baby); the ids of the client state machines.
+/// <summary>
+/// State of a catering client (table, mommy or baby); the ids of the client state machines.
+/// </summary>
 public enum ClientState
 {
 	IDLE,

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// Drop zone of a client (a table): an allowed item dropped on it is handed to the client.
+/// <summary>
+/// Drop zone of a client (a table): an allowed item dropped on it is handed to the client.
+/// </summary>
 public class ClientActionZone : ActionZoneCollision
 {
 	[RedNull]

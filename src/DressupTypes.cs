@@ -1,4 +1,6 @@
-// Skin zone of a puppet (a PuppetSkinZoneConfig key); no value is named in code.
+/// <summary>
+/// Skin zone of a puppet (a PuppetSkinZoneConfig key); no value is named in code.
+/// </summary>
 public enum PuppetSkinZone
 {
 }

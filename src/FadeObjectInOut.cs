@@ -1,7 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// Fades the sprites and UI graphics of this object and its children in or out over fadeTime seconds.
+/// <summary>
+/// Fades the sprites and UI graphics of this object and its children in or out over fadeTime seconds.
+/// </summary>
 public class FadeObjectInOut : MonoBehaviour
 {
 	public float fadeTime = 0.5f;

@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Scroll list whose elements, children of content, are recycled: once the first element has left the view and the last one
-// shows its far edge, the first moves after the last (and the other way round), so the list never ends.
+/// <summary>
+/// Scroll list whose elements, children of content, are recycled: once the first element has left the view and the last one
+/// shows its far edge, the first moves after the last (and the other way round), so the list never ends.
+/// </summary>
 public class InfiniteScrollBase : MonoBehaviour
 {
 	public RectTransform content;

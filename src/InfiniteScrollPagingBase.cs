@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Scroll of pages: the children of this object, gathered once on start.
+/// <summary>
+/// Scroll of pages: the children of this object, gathered once on start.
+/// </summary>
 public class InfiniteScrollPagingBase : MonoBehaviour
 {
 	protected bool _initialized;

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 
-// One choosable make-up: the component assets applied together to a zone's painters and setters.
+/// <summary>
+/// One choosable make-up: the component assets applied together to a zone's painters and setters.
+/// </summary>
 [System.Serializable]
 public class MakeUpComponentsConfiguration
 {

@@ -1,8 +1,10 @@
 using System;
 using UnityEngine;
 
-// Holds the make-up zones under it and the database of choosable make-ups; applying one shows it on
-// its zone and makes that zone the one the tool works on.
+/// <summary>
+/// Holds the make-up zones under it and the database of choosable make-ups; applying one shows it on
+/// its zone and makes that zone the one the tool works on.
+/// </summary>
 public class MakeUpManager : MonoBehaviour
 {
 	public MakeUpDatabase makeUpDatabase;
@@ -13,7 +15,15 @@ public class MakeUpManager : MonoBehaviour
 	void Awake()
 	{
 		foreach (MakeUpZone zone in GetComponentsInChildren<MakeUpZone>(true))
-			zone.OnCompleted += z => { if (OnCompleted != null) OnCompleted(z.name); };
+		{
+			zone.OnCompleted += ZoneCompleted;
+		}
+	}
+
+	void ZoneCompleted(MakeUpZone zone)
+	{
+		if (OnCompleted != null)
+			OnCompleted(zone.name);
 	}
 
 	public MakeUpZone ApplyComponentConfiguration(string id)
@@ -31,18 +41,32 @@ public class MakeUpManager : MonoBehaviour
 		{
 			if (zoneConfig.zoneComponentsConfig == null)
 				continue;
-			MakeUpComponentsConfiguration config = zoneConfig.zoneComponentsConfig.Find(c => c.componetConfigId == id);
+			MakeUpComponentsConfiguration config = null;
+			foreach (MakeUpComponentsConfiguration componentsConfig in zoneConfig.zoneComponentsConfig)
+			{
+				if (componentsConfig.componetConfigId == id)
+				{
+					config = componentsConfig;
+					break;
+				}
+			}
 			if (config == null)
 				continue;
 			MakeUpZone zone = GetMakeUpZone(zoneConfig.zoneId);
 			if (zone == null)
 				break;
 			if (config.componentsConfig != null)
+			{
 				foreach (MakeUpComponentToolConfig component in config.componentsConfig)
+				{
 					zone.Apply(component, material);
+				}
+			}
 			foreach (MakeUpZone other in GetComponentsInChildren<MakeUpZone>(true))
+			{
 				if (other != zone)
 					other.Stop();
+			}
 			zone.Run();
 			return zone;
 		}
@@ -53,8 +77,10 @@ public class MakeUpManager : MonoBehaviour
 	public MakeUpZone GetMakeUpZone(string zoneId)
 	{
 		foreach (MakeUpZone zone in GetComponentsInChildren<MakeUpZone>(true))
+		{
 			if (zone.name == zoneId)
 				return zone;
+		}
 		return null;
 	}
 

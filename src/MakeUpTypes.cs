@@ -1,4 +1,6 @@
-// How a make-up zone shows a chosen component: painted with the tool, set at once, or painted in full when applied.
+/// <summary>
+/// How a make-up zone shows a chosen component: painted with the tool, set at once, or painted in full when applied.
+/// </summary>
 public enum MakeUpZoneType
 {
 	TEXTURE_PAINTER,

@@ -1,8 +1,10 @@
 using System;
 using UnityEngine;
 
-// One area of the face or body: its painters and setters show the make-up applied to it. It passes
-// on their painting events and reports completion to the MakeUpManager above it.
+/// <summary>
+/// One area of the face or body: its painters and setters show the make-up applied to it. It passes
+/// on their painting events and reports completion to the MakeUpManager above it.
+/// </summary>
 public class MakeUpZone : MonoBehaviour
 {
 	public MakeUpZoneType type;
@@ -17,13 +19,35 @@ public class MakeUpZone : MonoBehaviour
 	{
 		foreach (TexturePainter painter in GetPainterComponets())
 		{
-			painter.OnInitPainting += () => Raise(OnTexturePaintersInitPaiting);
-			painter.OnFinishPainting += () => Raise(OnTexturePaintersFinishPaiting);
-			painter.OnInitErasing += () => Raise(OnTexturePaintersInitErasing);
+			painter.OnInitPainting += PainterInitPainting;
+			painter.OnFinishPainting += PainterFinishPainting;
+			painter.OnInitErasing += PainterInitErasing;
 			painter.OnCompleted += Completed;
 		}
 		foreach (TextureSetter setter in GetSetterComponets())
-			setter.OnCompleted += s => Completed();
+		{
+			setter.OnCompleted += SetterCompleted;
+		}
+	}
+
+	void PainterInitPainting()
+	{
+		Raise(OnTexturePaintersInitPaiting);
+	}
+
+	void PainterFinishPainting()
+	{
+		Raise(OnTexturePaintersFinishPaiting);
+	}
+
+	void PainterInitErasing()
+	{
+		Raise(OnTexturePaintersInitErasing);
+	}
+
+	void SetterCompleted(TextureSetter setter)
+	{
+		Completed();
 	}
 
 	public TexturePainter[] GetPainterComponets()
@@ -60,8 +84,10 @@ public class MakeUpZone : MonoBehaviour
 				painter.ChangeTexture(config.sourceTexture, m);
 		}
 		foreach (TextureSetter setter in GetSetterComponets())
+		{
 			if (setter.id == config.makeUpComponentId)
 				setter.ChangeSprite(config.sprite, m);
+		}
 	}
 
 	// The zone becomes the one the tool works on: its painters take strokes.
@@ -69,7 +95,9 @@ public class MakeUpZone : MonoBehaviour
 	{
 		enabled = true;
 		foreach (TexturePainter painter in GetPainterComponets())
+		{
 			painter.Activate();
+		}
 		Raise(OnRunZone);
 	}
 
@@ -77,27 +105,37 @@ public class MakeUpZone : MonoBehaviour
 	{
 		enabled = false;
 		foreach (TexturePainter painter in GetPainterComponets())
+		{
 			painter.Deactivate();
+		}
 	}
 
 	public void Clean()
 	{
 		foreach (TexturePainter painter in GetPainterComponets())
+		{
 			painter.Clean();
+		}
 		foreach (TextureSetter setter in GetSetterComponets())
+		{
 			setter.Clean();
+		}
 	}
 
 	public void SetDebugMode(bool debugMode)
 	{
 		foreach (TexturePainter painter in GetPainterComponets())
+		{
 			painter.debugMode = debugMode;
+		}
 	}
 
 	public void SetEraseMode(bool eraseMode)
 	{
 		foreach (TexturePainter painter in GetPainterComponets())
+		{
 			painter.debugEraseColor = eraseMode;
+		}
 	}
 
 	void Completed()

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// Swipe zone of a pharmacy pop-up (turned on by the cuff drop): a swipe finishes it and asks the pop-up to check its zones.
+/// <summary>
+/// Swipe zone of a pharmacy pop-up (turned on by the cuff drop): a swipe finishes it and asks the pop-up to check its zones.
+/// </summary>
 public class PharmacyActionZonePopUpSwipe : ActionZoneDrag
 {
 	public PharmacyPopUpActivityBase managerPopUp;

@@ -1,3 +1,6 @@
+/// <summary>
+/// URL scheme that PathUtils.AddProtocolPrefix puts before a path.
+/// </summary>
 public enum ProtocolType
 {
 	FILE,

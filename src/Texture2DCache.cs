@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Shared store of generated textures by name, so painters with the same texture and material build it once.
+/// <summary>
+/// Shared store of generated textures by name, so painters with the same texture and material build it once.
+/// </summary>
 public class Texture2DCache : ScriptableObject
 {
 	Dictionary<string, Texture2D> textures = new Dictionary<string, Texture2D>();

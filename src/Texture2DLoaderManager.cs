@@ -15,13 +15,27 @@ public class Texture2DLoaderManager : SingletonGameObject<Texture2DLoaderManager
 	{
 		string key = VERSION_KEY + url;
 		bool sameVersion = PersistenceManager.ExistKey(key) && PersistenceManager.GetString(key) == version;
-		StartCoroutine(FileDownloader.DownloadTexture(url, (error, fileName, response, texture, readedFromServer) =>
+		TextureRequest request = new TextureRequest();
+		request.key = key;
+		request.version = version;
+		request.callback = callback;
+		StartCoroutine(FileDownloader.DownloadTexture(url, request.HandleDownload, sameVersion));
+	}
+
+	// One requested image: a copy newly downloaded from the server is saved with its version, then the caller gets the texture.
+	class TextureRequest
+	{
+		public string key;
+		public string version;
+		public OnDownloadTextureFinished callback;
+
+		public void HandleDownload(bool error, string fileName, string response, Texture2D texture, bool readedFromServer)
 		{
 			if (!error && readedFromServer)
 			{
 				PersistenceManager.SaveString(key, version);
 			}
 			callback(error, texture);
-		}, sameVersion));
+		}
 	}
 }

@@ -21,11 +21,11 @@ namespace Player
 		// The audio test scenes: a key mutes the effects and, after a wait, loads the other scene.
 		static partial void RegisterAudioTestScenes()
 		{
-			EngineHost.RegisterScene("Scene01", () => MakeAudioTestScene<Scene01>("Scene01", "Scene02", "LayeredAudio01", s => { s.key = KeyCode.Space; s.scene = "Scene02"; }));
-			EngineHost.RegisterScene("Scene02", () => MakeAudioTestScene<Scene02>("Scene02", "Scene01", "LayeredAudio02", s => { s.key = KeyCode.Space; s.scene = "Scene01"; }));
+			EngineHost.RegisterScene("Scene01", () => MakeAudioTestScene<Scene01>("Scene01", "LayeredAudio01", s => { s.key = KeyCode.Space; s.scene = "Scene02"; }));
+			EngineHost.RegisterScene("Scene02", () => MakeAudioTestScene<Scene02>("Scene02", "LayeredAudio02", s => { s.key = KeyCode.Space; s.scene = "Scene01"; }));
 		}
 
-		static void MakeAudioTestScene<T>(string name, string next, string layered, System.Action<T> set) where T : Component
+		static void MakeAudioTestScene<T>(string name, string layered, System.Action<T> set) where T : Component
 		{
 			MakeCamera();
 			Make(name, null, set);

@@ -18,7 +18,7 @@ namespace Player
 		static void MakeBabyShop()
 		{
 			var scene = MakeAppScene<BabyShopScene, BabyShopInitState>(ScenesDefinitions.SCENE_BABYSHOP, PurchaseDefs.SCENE_BABYSHOP, PurchasePopupDefs.SCENE_BABYSHOP);
-			var menu = MakeActivityFrame(scene);
+			MakeActivityFrame(scene);
 			var cam = scene.sceneCamera;
 			cam.gameObject.AddComponent<Physics2DRaycaster>();
 

@@ -25,7 +25,7 @@ namespace Player
 			selection.nextState = serving;
 			serving.nextState = Make<CateringFinishState>("FinishState", scene.transform);
 			scene.sceneCamera.gameObject.AddComponent<Physics2DRaycaster>();
-			var menuCanvas = MakeActivityFrame(scene);
+			MakeActivityFrame(scene);
 
 			// The game canvas, in front of the tables (5 units from the camera, the tables at 10).
 			var canvas = Make<Canvas>("GameCanvas", null, c => { c.renderMode = RenderMode.ScreenSpaceCamera; c.worldCamera = scene.sceneCamera; c.planeDistance = 5; }).transform;

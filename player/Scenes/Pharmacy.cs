@@ -14,7 +14,7 @@ namespace Player
 		static void MakePharmacy()
 		{
 			var scene = MakeAppScene<PharmacyScene, PharmacyInitState>(ScenesDefinitions.SCENE_PHARMACY, PurchaseDefs.SCENE_PHARMACY, PurchasePopupDefs.SCENE_PHARMACY);
-			var ui = MakeActivityFrame(scene);
+			MakeActivityFrame(scene);
 			var cam = scene.sceneCamera;
 			cam.gameObject.AddComponent<Physics2DRaycaster>();
 			var canvas = Make<Canvas>("SceneCanvas", null, c => { c.renderMode = RenderMode.ScreenSpaceCamera; c.worldCamera = cam; c.planeDistance = 10; }).transform;

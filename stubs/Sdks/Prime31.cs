@@ -84,9 +84,7 @@ public class GoogleSkuInfo
 
 public static class GoogleIAB
 {
-	static List<string> _consumed;
-	public static List<string> Consumed { get { return _consumed ?? (_consumed = new List<string>()); } }
-	public static void consumeProduct(string sku) { Consumed.Add(sku); Prime31.IAP.StandInOwned.Remove(sku); Debug.Log("[GoogleIAB stand-in] consume " + sku); }
+	public static void consumeProduct(string sku) { Prime31.IAP.StandInOwned.Remove(sku); Debug.Log("[GoogleIAB stand-in] consume " + sku); }
 }
 
 public static class GoogleIABManager

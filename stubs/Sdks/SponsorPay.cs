@@ -1,6 +1,5 @@
 // Stand-in for the SponsorPay rewarded-video plugin. No ad network is reached: an offer request answers "no offers" unless a
-// test sets StandInOffersAvailable (or StandInRequestError); a started video ends with StandInVideoResult. Answers come on a
-// later frame.
+// test sets StandInOffersAvailable; a started video ends with StandInVideoResult. Answers come on a later frame.
 using UnityEngine;
 
 namespace SponsorPay
@@ -13,7 +12,6 @@ namespace SponsorPay
 	public class SponsorPayPlugin
 	{
 		public static bool StandInOffersAvailable;
-		public static string StandInRequestError;
 		static string _result;
 		public static string StandInVideoResult { get { return _result ?? "CLOSE_ABORTED"; } set { _result = value; } }
 		public static int RequestsMade, VideosStarted;
@@ -31,14 +29,9 @@ namespace SponsorPay
 		public void RequestBrandEngageOffers(string currencyName, bool queryVCS)
 		{
 			RequestsMade++;
-			string error = StandInRequestError;
 			bool offers = StandInOffersAvailable;
-			Debug.Log("[SponsorPay stand-in] request: " + (error ?? (offers ? "offers available" : "no offers available")));
-			Later.Run(() =>
-			{
-				if (error != null) OnBrandEngageRequestErrorReceived?.Invoke(error);
-				else OnBrandEngageRequestResponseReceived?.Invoke(offers);
-			});
+			Debug.Log("[SponsorPay stand-in] request: " + (offers ? "offers available" : "no offers available"));
+			Later.Run(() => OnBrandEngageRequestResponseReceived?.Invoke(offers));
 		}
 
 		public void StartBrandEngage()

@@ -1,4 +1,6 @@
-// Framework namespaces that files import but take no type from; declared so their using directives resolve.
+/// <summary>
+/// Framework namespaces that files import but take no type from; declared so their using directives resolve.
+/// </summary>
 namespace com.CYNORIX.BaseDelegates
 {
 }

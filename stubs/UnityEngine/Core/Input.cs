@@ -38,7 +38,6 @@ namespace UnityEngine
 		internal static bool pointerHeld { get { return _pointerHeld; } }
 		internal static bool pointerDown { get { return _pointerDown; } }
 		internal static bool pointerUp { get { return _pointerUp; } }
-		internal static bool pointerMoved { get { return _pointerMoved; } }
 
 		internal static void QueueKey(KeyCode k, bool down) { _queuedKeys.Add((k, down)); }
 		internal static void QueuePointer(Vector2 pos, int kind) { _queuedPointer.Add((pos, kind)); }

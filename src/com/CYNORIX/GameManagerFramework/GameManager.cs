@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 namespace com.CYNORIX.GameManagerFramework
@@ -15,17 +14,29 @@ namespace com.CYNORIX.GameManagerFramework
 
 		public void Add(Func<IEnumerator> func, int order)
 		{
-			_funcs.Add(new KeyValuePair<int, Func<IEnumerator>>(order, func));
+			// Kept sorted by order; funcs of the same order stay in the order they were added
+			int i = _funcs.Count;
+			while (i > 0 && _funcs[i - 1].Key > order)
+			{
+				i--;
+			}
+			_funcs.Insert(i, new KeyValuePair<int, Func<IEnumerator>>(order, func));
 		}
 
 		public void RemoveFunc(Func<IEnumerator> func)
 		{
-			_funcs.RemoveAll(f => f.Value.Equals(func));
+			for (int i = _funcs.Count - 1; i >= 0; i--)
+			{
+				if (_funcs[i].Value.Equals(func))
+				{
+					_funcs.RemoveAt(i);
+				}
+			}
 		}
 
 		public IEnumerator Run()
 		{
-			foreach (var f in _funcs.OrderBy(f => f.Key).ToArray())
+			foreach (KeyValuePair<int, Func<IEnumerator>> f in _funcs.ToArray())
 			{
 				yield return f.Value();
 			}
@@ -70,7 +81,10 @@ namespace com.CYNORIX.GameManagerFramework
 
 		private void Start()
 		{
-			foreach (var plug in Resources.FindObjectsOfTypeAll<ScenePlug>()) plug.GameInit();
+			foreach (ScenePlug plug in Resources.FindObjectsOfTypeAll<ScenePlug>())
+			{
+				plug.GameInit();
+			}
 
 			if (!string.IsNullOrEmpty(firstLevel))
 			{
@@ -98,7 +112,10 @@ namespace com.CYNORIX.GameManagerFramework
 		{
 			yield return BeforeUnloadLevelCoroutine.Run();
 
-			foreach (var plug in Resources.FindObjectsOfTypeAll<ScenePlug>()) plug.SceneUnload();
+			foreach (ScenePlug plug in Resources.FindObjectsOfTypeAll<ScenePlug>())
+			{
+				plug.SceneUnload();
+			}
 			currentScene = null;
 
 			AsyncOperation load = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(levelName);
@@ -115,7 +132,10 @@ namespace com.CYNORIX.GameManagerFramework
 			currentScene = FindObjectOfType<BaseScene>();
 			if (currentScene == null) return;
 			currentScene.Init();
-			foreach (var plug in Resources.FindObjectsOfTypeAll<ScenePlug>()) plug.SceneInit(currentScene);
+			foreach (ScenePlug plug in Resources.FindObjectsOfTypeAll<ScenePlug>())
+			{
+				plug.SceneInit(currentScene);
+			}
 		}
 	}
 }

@@ -13,7 +13,9 @@ namespace com.CYNORIX.GameManagerFramework
 	{
 	}
 
-	// Scene with a chain of states, a help manager, a per-scene audio configuration and scene events.
+	/// <summary>
+	/// Scene with a chain of states, a help manager, a per-scene audio configuration and scene events.
+	/// </summary>
 	public class Scene : BaseScene
 	{
 		// First state of the chain; each state names the next one.

@@ -34,7 +34,15 @@ namespace com.CYNORIX.PopUpsManager
 
 		public void OpenPopUp(string id)
 		{
-			PopUpAsset asset = Array.Find(popUps, p => p != null && p.id == id);
+			PopUpAsset asset = null;
+			for (int i = 0; i < popUps.Length; i++)
+			{
+				if (popUps[i] != null && popUps[i].id == id)
+				{
+					asset = popUps[i];
+					break;
+				}
+			}
 			if (asset == null)
 			{
 				Debug.LogWarning("[PopUpsSource] No popup group " + id);
@@ -48,7 +56,14 @@ namespace com.CYNORIX.PopUpsManager
 
 		public PopUpLayer GetPopupLayer(string id)
 		{
-			return _layers.Find(l => l != null && l.id == id);
+			for (int i = 0; i < _layers.Count; i++)
+			{
+				if (_layers[i] != null && _layers[i].id == id)
+				{
+					return _layers[i];
+				}
+			}
+			return null;
 		}
 
 		// Unloads the open group, if any, and raises popUpGroupUnloaded
