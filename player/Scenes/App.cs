@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using com.CYNORIX.GameManagerFramework;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -200,6 +201,51 @@ namespace Player
 			scene.timeToGoHomeAfterWinPrefab = 2f;
 			scene.timeGoHome = 3f;
 			return canvas;
+		}
+
+		// An activity's help: the scene's HelpManager, with its timed groups; hints are shown in front of its placeholder.
+		static HelpManager MakeHelpManager(Scene scene, params HelpGroupTimeConfiguration[] timedGroups)
+		{
+			return scene.helpManager = Make<HelpManager>("HelpManager", null, m =>
+			{
+				m.elementPlaceholder = Make<Transform>("HelpPlaceholder", m.transform, t => t.position = new Vector3(0, 0, -6));
+				m.helpGroupTemporizedConfigurations = new List<HelpGroupTimeConfiguration>(timedGroups);
+			});
+		}
+
+		// A timed group: shown after init seconds for end seconds, again after repeat seconds, times in all (-1: always); a touch
+		// stops it and starts its wait again. A group a trigger plays every frame keeps its progress (resetEveryPlay false).
+		static HelpGroupTimeConfiguration HelpTimes(string groupId, float init, float end, float repeat, int times = -1, bool resetEveryPlay = true)
+		{
+			return new HelpGroupTimeConfiguration { groupId = groupId, configuration = new HelpTimeConfiguration
+				{ initHelpTime = init, endHelpTime = end, repeatHelpTime = repeat, repetitions = times, resetEveryPlay = resetEveryPlay } };
+		}
+
+		static T HelpItem<T>(HelpManager m, string name, string groupId, Vector3 at) where T : AbstractHelpItem
+		{
+			return Make<T>(name, m.transform, h => { h.id = name; h.groupId = groupId; h.transform.position = at; h.gameObject.AddComponent<SpriteRenderer>().sprite = BlankSprite("Hand"); });
+		}
+
+		// Hints: a hand shown at a world point; a hand moving from one point to another (the drag to make); a hand played by its
+		// animator's state.
+		static BasicHelpItem HelpHand(HelpManager m, string name, string groupId, Vector3 at) { return HelpItem<BasicHelpItem>(m, name, groupId, at); }
+
+		static MoveToHelpItem HelpMove(HelpManager m, string name, string groupId, Vector3 from, Vector3 to)
+		{
+			var item = HelpItem<MoveToHelpItem>(m, name, groupId, from);
+			item.initTransform = Make<Transform>(name + "From", m.transform, t => t.position = from);
+			item.destinationTransform = Make<Transform>(name + "To", m.transform, t => t.position = to);
+			item.curve = AnimationCurve.EaseInOut(0, 0, 1, 1);
+			item.movementTime = 1.5f;
+			return item;
+		}
+
+		static AnimatorHelpItem HelpAnimated(HelpManager m, string name, string groupId, Vector3 at, string state)
+		{
+			var item = HelpItem<AnimatorHelpItem>(m, name, groupId, at);
+			item.GetComponent<Animator>().SetStateLength(state, 1f);
+			item.animatorStateToPlay = state;
+			return item;
 		}
 	}
 }

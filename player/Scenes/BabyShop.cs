@@ -319,6 +319,7 @@ namespace Player
 				p.screenShotLocator.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(4, 3);
 				MakePhotoAnimations(p, "BabyShop");
 			});
+			MakeBabyShopHelp(scene, view.transform, body, roller, needle, new[] { sewL, sewR }, slot, creditCard);
 		}
 
 		static CustomScreenShotManager ShopScreenShot(string name, Transform parent, int width, int height)
@@ -399,6 +400,33 @@ namespace Player
 			texture.SetPixels32(Enumerable.Repeat(new Color32(255, 255, 255, 255), size * size).ToArray());
 			texture.Apply();
 			return Sprite.Create(texture, new Rect(0, 0, size, size), new Vector2(0.5f, 0.5f));
+		}
+
+		// BabyShop's hints: at each step of the scroll a hand from the scroll to the body (the scene's states name their group); the
+		// body while the roller is first dragged; the sleeves to sew while the needle is dragged (a sewn sleeve's hint goes); a hand
+		// from the card to the machine's slot once the slot is shown, gone once the card is in.
+		static void MakeBabyShopHelp(BabyShopScene scene, Transform scroll, ActionZone body, ActionObjectCollision roller, ActionObjectCollision needle, ActionZone[] sews, ActionZone slot, ActionObjectCollision card)
+		{
+			var help = MakeHelpManager(scene, HelpTimes("Scroll", 4, 3, 6), HelpTimes("Card", 2, 3, 5));
+			HelpMove(help, "HelpScroll", "Scroll", scroll.position, body.transform.position);
+			var status = scene.gameObject.AddComponent<OnStatusChangeHelpTrigger>();
+			status.statusConfiguration = new List<GroupByStatusHelpConfiguration>();
+			for (var state = scene.initialState.nextState; !(state is BabyShopCreditCardState); state = state.nextState)
+			{
+				state.id = state.name;
+				status.statusConfiguration.Add(new GroupByStatusHelpConfiguration { stateId = state.id, helpGroupId = "Scroll" });
+			}
+			HelpHand(help, "HelpPaint", "Paint", body.transform.position);
+			roller.gameObject.AddComponent<UntilEndOfFirstDragHelpTrigger>().groupId = "Paint";
+			needle.gameObject.AddComponent<OnDragHelpTrigger>().groupId = "Sew";
+			foreach (var sew in sews)
+			{
+				HelpHand(help, "Help" + sew.name, "Sew", sew.transform.position);
+				sew.gameObject.AddComponent<OnFinishedActionZoneHelpDeactivator>().helpIdList = new List<string> { "Help" + sew.name };
+			}
+			HelpMove(help, "HelpCard", "Card", card.transform.position, slot.transform.position);
+			slot.gameObject.AddComponent<OnVisibleObjectHelpTrigger>().groupId = "Card";
+			slot.gameObject.AddComponent<OnFinishedActionZoneHelpDeactivator>().helpIdList = new List<string> { "HelpCard" };
 		}
 	}
 }

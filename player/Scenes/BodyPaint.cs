@@ -190,6 +190,27 @@ namespace Player
 				eraseTool = eraser,
 			};
 			zone.photoConfig = new BodyPaintPhotoConfig { photoSessionManager = photo };
+			MakeBodyPaintHelp(scene, main, face, placeholder);
+		}
+
+		// BodyPaint's hints: once a session a hand on the lipstick as the scene starts (its buttons off meanwhile); for two seconds
+		// after a main tool is tapped, the colours of the secondary scroll (the trigger sits under the main tools' controller); once
+		// a zone of the face runs and its tool is at the tool place, a hand from the tool to the zone until painting starts.
+		static void MakeBodyPaintHelp(BodyPaintScene scene, AppSelectableActionObjectController main, MakeUpManager face, Transform toolPlace)
+		{
+			Vector3 World(Vector2 screen) { return scene.sceneCamera.ScreenToWorldPoint(new Vector3(screen.x, screen.y, 10)); }
+			var help = MakeHelpManager(scene, HelpTimes("Lips", 1, 3, 4), HelpTimes("Eyes", 1, 3, 4));
+			help.firstHelpMode = FirstHelpMode.ONCE_PER_SESSION;
+			help.firstHelpList = new List<AbstractHelpItem> { HelpAnimated(help, "HelpFirst", null, World(BodyPaintLipstick), "Point") };
+			HelpHand(help, "HelpColours", "Colours", World(new Vector2(640, 70)));
+			Make<OnTapHelpTrigger>("TapHelpTrigger", Make<Transform>("TapHelp", main.transform)).groupId = "Colours";
+			foreach (var zone in face.GetComponentsInChildren<MakeUpZone>())
+			{
+				HelpMove(help, "Help" + zone.name, zone.name, toolPlace.position, zone.transform.position);
+				var trigger = zone.gameObject.AddComponent<OnDragPainterZoneHelpTrigger>();
+				trigger.groupId = zone.name;
+				trigger.actionObjectToolParent = toolPlace.gameObject;
+			}
 		}
 	}
 }

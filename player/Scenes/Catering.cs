@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using com.Ralrotro.StateMachine;
 using UnityEngine;
@@ -82,6 +83,7 @@ namespace Player
 			});
 			setup.restaurantController = restaurant;
 			setup.tableControllers = restaurant.tableControllers = new[] { Table("Table1", -4f), Table("Table2", 4f) };
+			MakeCateringHelp(scene, food, restaurant);
 		}
 
 		static ClientAsset ClientOf(string id)
@@ -233,6 +235,35 @@ namespace Player
 				popup.ingredients = types.Select(t => EngineHost.MakeAsset<IngredientAsset>(a => { a.actionObjectType = t; a.sprite = BlankSprite(t.ToString()); })).ToArray();
 				for (int i = 0; i < types.Length; i++) Piece(types[i].ToString(), go.transform, new Vector2(-200 + 200 * i, -130), types[i]);
 			}).GetComponent<PopupRecipe>();
+		}
+
+		// Catering's hints: while clients are seated (the selection state names its group) a hand tapping the first table; a hand
+		// from the food scroll to the first table until a meal is first touched (either item's first touch turns off both); while
+		// the puzzle pop-up is open (at the pop-up place, its pieces in pixels) a hand from the first piece to its slot until that
+		// slot is done, and in the recipe pop-up the blender.
+		static void MakeCateringHelp(CateringScene scene, AppActionObjectController food, RestaurantController restaurant)
+		{
+			var help = MakeHelpManager(scene, HelpTimes("Table", 3, 2, 4), HelpTimes("Food", 8, 3, 6, -1, false), HelpTimes("Puzzle", 1, 3, 3), HelpTimes("Recipe", 1, 3, 3));
+			var table = restaurant.tableControllers[0].transform;
+			HelpAnimated(help, "HelpTable", "Table", table.position, "Tap");
+			var selection = scene.initialState.nextState;
+			selection.id = selection.name;
+			scene.gameObject.AddComponent<OnStatusChangeHelpTrigger>().statusConfiguration = new List<GroupByStatusHelpConfiguration> { new GroupByStatusHelpConfiguration { stateId = selection.id, helpGroupId = "Table" } };
+			HelpMove(help, "HelpFood", "Food", food.actionObjects[0].transform.position, table.position);
+			var deactivator = food.gameObject.AddComponent<DeactivateGroupHelpTrigger>();
+			deactivator.deactivatorHelpTriggers = new List<BasicHelpTrigger>();
+			foreach (var item in food.actionObjects)
+			{
+				var trigger = item.gameObject.AddComponent<OnVisibleAndNotFirstPotentialDragHelpTrigger>();
+				trigger.groupId = "Food";
+				trigger.deactivator = deactivator;
+				deactivator.deactivatorHelpTriggers.Add(trigger);
+			}
+			Vector3 PopUp(float x, float y) { return scene.popupPlaceholder.position + new Vector3(x, y, 0) / 72f; }
+			HelpMove(help, "HelpPuzzle", "Puzzle", PopUp(-150, -100), PopUp(-150, 100));
+			restaurant.activityConfiguration[0].popupActivity.GetComponent<PopupPuzzle>().puzzleZones[0].gameObject.AddComponent<OnEnableHelpTrigger>().groupId = "Puzzle";
+			HelpAnimated(help, "HelpRecipe", "Recipe", PopUp(0, 100), "Pulse");
+			restaurant.activityConfiguration[1].popupActivity.GetComponent<PopupRecipe>().blenderZone.gameObject.AddComponent<OnEnableHelpTrigger>().groupId = "Recipe";
 		}
 	}
 }

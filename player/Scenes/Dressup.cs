@@ -172,6 +172,19 @@ namespace Player
 				p.screenShotLocator.gameObject.SetActive(false);
 				MakePhotoAnimations(p, "DressUp");
 			});
+			MakeDressupHelp(scene, garmentPrefab);
+		}
+
+		// DressUp's hints: once an installation a hand on the wardrobes as the scene starts (its buttons off meanwhile); a hand from
+		// the garment scroll to the mommy while a garment is in view.
+		static void MakeDressupHelp(DressupScene scene, GameObject garmentPrefab)
+		{
+			Vector3 World(Vector2 screen) { return scene.sceneCamera.ScreenToWorldPoint(new Vector3(screen.x, screen.y, 10)); }
+			var help = MakeHelpManager(scene, HelpTimes("Garment", 3, 3, 6));
+			help.firstHelpMode = FirstHelpMode.ONCE_PER_INSTALLATION;
+			help.firstHelpList = new List<AbstractHelpItem> { HelpHand(help, "HelpFirst", null, World(DressupWardrobe(0))) };
+			HelpMove(help, "HelpGarment", "Garment", World(DressupGarment(0)), World(DressupMommy));
+			garmentPrefab.AddComponent<OnVisibleObjectWithoutColliderHelpTrigger>().groupId = "Garment";
 		}
 	}
 }

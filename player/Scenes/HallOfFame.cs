@@ -81,6 +81,7 @@ namespace Player
 			girls.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(3, 1.5f);
 
 			MakeMenuTop(MakeCanvas(), scene, true, null);
+			MakeHallOfFameHelp(scene, manager.transform.GetChild(0).gameObject);
 		}
 
 		// The purchase pop-up: header, preview placeholder, price, OK and Cancel; its animator hides the buttons during the buy animation.
@@ -99,6 +100,14 @@ namespace Player
 				UiButton("Cancel", go.transform, FameCancel - Centre, popup.OnCancelBtnClick);
 			});
 			return popup;
+		}
+
+		// Hall of Fame's hint: a hand tapping the first fame object while it is in view, three times.
+		static void MakeHallOfFameHelp(HallOfFameScene scene, GameObject first)
+		{
+			var help = MakeHelpManager(scene, HelpTimes("Fame", 3, 2, 5, 3));
+			HelpAnimated(help, "HelpFame", "Fame", first.transform.position, "Tap");
+			first.AddComponent<OnVisibleObjectHelpTrigger>().groupId = "Fame";
 		}
 	}
 }

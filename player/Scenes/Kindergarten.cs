@@ -286,6 +286,7 @@ namespace Player
 			bathState.nextState = roomState;
 			roomState.nextState = kitchenState;
 			kitchenState.nextState = finish;
+			MakeKindergartenHelp(scene, scroll.transform, water, kitchen, mouths);
 		}
 
 		// The scene lock: the lock manager with the scene's main lock and its purchase overlay on the given canvas
@@ -409,6 +410,27 @@ namespace Player
 					box.isTrigger = true;
 				});
 			});
+		}
+
+		// Kindergarten's hints: in each room a hand from the scroll to the middle (the scene's states name their group); the bath
+		// water until something is put in it; the babies' mouths while a bottle, fork or spoon is on the table, until it is first
+		// dragged.
+		static void MakeKindergartenHelp(KindergartenScene scene, Transform scroll, ActionZone water, KindergartenKitchenController kitchen, KindergartenBabyMouthActionZone[] mouths)
+		{
+			var help = MakeHelpManager(scene, HelpTimes("Scroll", 4, 3, 6), HelpTimes("Water", 2, 3, 4));
+			HelpMove(help, "HelpScroll", "Scroll", scroll.position, water.transform.position);
+			var status = scene.gameObject.AddComponent<OnStatusChangeHelpTrigger>();
+			status.statusConfiguration = new List<GroupByStatusHelpConfiguration>();
+			for (var state = scene.initialState.nextState; !(state is KindergartenFinishState); state = state.nextState)
+			{
+				state.id = state.name;
+				status.statusConfiguration.Add(new GroupByStatusHelpConfiguration { stateId = state.id, helpGroupId = "Scroll" });
+			}
+			HelpHand(help, "HelpWater", "Water", water.transform.position);
+			water.gameObject.AddComponent<OnNoTouchedZoneHelpTrigger>().groupId = "Water";
+			foreach (var mouth in mouths) HelpHand(help, "Help" + mouth.name, "Feed", mouth.transform.position);
+			foreach (var food in new[] { kitchen.feedingBottleBoyPrefab, kitchen.feedingBottleGirlPrefab, kitchen.fruitPlateBoyPrefab, kitchen.fruitPlateGirlPrefab, kitchen.porridgePlateBoyPrefab, kitchen.porridgePlateGirlPrefab })
+				food.GetComponentInChildren<ActionObjectCollision>().gameObject.AddComponent<OnVisibleAndNotFirstDragHelpTrigger>().groupId = "Feed";
 		}
 	}
 }

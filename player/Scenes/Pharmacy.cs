@@ -117,6 +117,7 @@ namespace Player
 				PhAnim(go, 0.3f, "Out");
 			});
 			MakePharmacyTools(controller);
+			MakePharmacyHelp(scene, controller, sources, hearts, view.transform);
 		}
 
 		// The tools brought in by a finished pop-up or by a drag from the scroll, as prefabs the controller instantiates at the tool place.
@@ -304,6 +305,7 @@ namespace Player
 				swipe.managerPopUp = popUp;
 				swipe.enabled = false;
 				var help = swipe.gameObject.AddComponent<OnNotFinishedActionZoneHelpTrigger>();
+				help.groupId = "Swipe";
 				help.enabled = false;
 				arm.zonesToActivate.Add(swipe);
 				arm.helpsToActivate.Add(help);
@@ -368,6 +370,24 @@ namespace Player
 			var anim = go.AddComponent<Animator>();
 			foreach (var s in states) anim.SetStateLength(s, seconds);
 			return anim;
+		}
+
+		// Pharmacy's hints: a hand from the scale (first in the scroll) to the girl until the scale is first touched; the hearts not yet
+		// listened to while the stethoscope is dragged; in the blood pressure pop-up (at the pop-up place, its content in pixels) the
+		// cuff onto the arm until first dragged, then the swipe until it is done.
+		static void MakePharmacyHelp(PharmacyScene scene, PharmacyMainZoneController controller, List<GameObject> sources, PharmacyActionZoneHeart[] hearts, Transform scroll)
+		{
+			var help = MakeHelpManager(scene, HelpTimes("Tool", 3, 3, 5, -1, false), HelpTimes("Cuff", 1, 3, 3), HelpTimes("Swipe", 1, 3, 3));
+			HelpMove(help, "HelpTool", "Tool", scroll.position + new Vector3(-275 / 72f, 0, 0), controller.mainZone.transform.position);
+			sources[0].AddComponent<OnVisibleAndNotFirstPotentialDragHelpTrigger>().groupId = "Tool";
+			var stethoscope = sources[5].GetComponent<AppActionObjectInstantiate>().prefab.AddComponent<OnDragAndNotFinishZoneHelpTrigger>();
+			stethoscope.groupId = stethoscope.searchedZone = hearts[0].name;
+			stethoscope.groupId2 = stethoscope.searchedZone2 = hearts[1].name;
+			foreach (var heart in hearts) HelpHand(help, "Help" + heart.name, heart.name, heart.transform.position);
+			Vector3 PopUp(float x, float y) { return controller.prefabActivityPlaceHolder.position + new Vector3(x, y, 0) / 72f; }
+			HelpMove(help, "HelpCuff", "Cuff", PopUp(120, -120), PopUp(-100, 60));
+			controller.prefabActivityBloodPresure.GetComponentInChildren<PharmacyActionObjectMetalBloodPressureActivity>().gameObject.AddComponent<OnVisibleAndNotFirstDragHelpTrigger>().groupId = "Cuff";
+			HelpMove(help, "HelpSwipe", "Swipe", PopUp(-200, -120), PopUp(0, -120));
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using com.CYNORIX.GameManagerFramework;
 using Player;
 using UnityEngine;
@@ -9,8 +10,45 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class HelpTests : GameTest
+	public class HelpTests : AppTest
 	{
+		static Vector2 At(Component c) { return Camera.main.WorldToScreenPoint(c.transform.position); }
+
+		[Fact]
+		public void Pharmacy_hints_play_after_their_time_stop_on_touch_play_while_a_tool_is_dragged_and_end_with_the_first_drag_of_their_tool()
+		{
+			StartAtTitle();
+			Go(ScenesDefinitions.SCENE_PHARMACY);
+			var scene = Scene<PharmacyScene>();
+			var hints = scene.helpManager.GetComponentsInChildren<AbstractHelpItem>(true);
+			Func<string, bool> playing = id => hints.Single(h => h.id == id).IsPlaying();
+			var tools = scene.ScrollManager;
+			Assert.True(EngineHost.RunUntil(() => tools.actionObjects.Count == 6 && !tools.rebuilding, 3f));
+			Vector2 Tool(ActionObjectType t) { return At(tools.actionObjects.First(a => a.type == t)); }
+
+			// The hand from the scale to the girl: 3 s after the scroll is in (2 s after the loading ends); a touch stops it.
+			Assert.False(playing("HelpTool"));
+			Assert.True(EngineHost.RunUntil(() => playing("HelpTool"), 2f));
+			EngineHost.Tap(new Vector2(640, 700));
+			EngineHost.RunSeconds(1f);
+			Assert.False(playing("HelpTool"));
+
+			// The hearts while the stethoscope is dragged, until it is let go.
+			Vector2 from = Tool(ActionObjectType.STETHOSCOPE), to = from + new Vector2(-200, 150);
+			EngineHost.PointerDown(from);
+			for (int i = 1; i <= 10; i++) EngineHost.PointerMove(Vector2.Lerp(from, to, i / 10f));
+			EngineHost.RunSeconds(0.5f);
+			Assert.True(playing("HelpMotherHeart") && playing("HelpBabyHeart"));
+			EngineHost.PointerUp(to);
+			EngineHost.RunSeconds(1.5f);
+			Assert.False(playing("HelpMotherHeart") || playing("HelpBabyHeart"));
+
+			// The scale's first drag ends its hand: it does not come back (it would 8 s after a touch).
+			EngineHost.Drag(Tool(ActionObjectType.BASCULE), Tool(ActionObjectType.BASCULE) + new Vector2(0, 60));
+			Assert.False(EngineHost.RunUntil(() => playing("HelpTool"), 12f));
+			NoExceptions();
+		}
+
 		// A scene "Help" with its Scene, HelpManager and what the test adds, started through the GameManager.
 		static HelpManager StartHelpScene(Action<HelpManager> setManager, Action<HelpManager> addObjects)
 		{
@@ -43,23 +81,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Timed_help_groups_play_stop_and_repeat_by_their_timers_and_a_touch_stops_them()
+		public void Timed_help_groups_play_stop_and_repeat_by_their_timers_and_stop_for_good_after_their_repetitions()
 		{
-			BasicHelpItem timed = null, touched = null;
+			BasicHelpItem timed = null;
 			StartHelpScene(m => m.helpGroupTemporizedConfigurations = new List<HelpGroupTimeConfiguration>
 			{
 				new HelpGroupTimeConfiguration { groupId = "timed", configuration = Timed(1f, 2f, 3f, 2, false) },
-				new HelpGroupTimeConfiguration { groupId = "touch", configuration = Timed(0f, -1f, -1f, -1, true) },
 			}, m =>
 			{
 				timed = Item("TimedHelp", "timed");
-				touched = Item("TouchHelp", "touch", false);
-				foreach (var group in new[] { "timed", "touch" })
-					GameScenes.Make<ActionZone>("Zone-" + group, null, z =>
-					{
-						z.gameObject.AddComponent<BoxCollider2D>();
-						z.gameObject.AddComponent<OnNotFinishedActionZoneHelpTrigger>().groupId = group;
-					});
+				GameScenes.Make<ActionZone>("Zone", null, z =>
+				{
+					z.gameObject.AddComponent<BoxCollider2D>();
+					z.gameObject.AddComponent<OnNotFinishedActionZoneHelpTrigger>().groupId = "timed";
+				});
 			});
 
 			var seen = new List<bool>();
@@ -70,14 +105,6 @@ namespace Game.Tests
 			}
 			// Plays at 1 s, stops at 3 s, plays again at 6 s, stops for good at 8 s (two repetitions).
 			Assert.Equal(new[] { false, true, false, true, false, false }, seen);
-
-			Assert.True(touched.IsPlaying());
-			EngineHost.PointerDown(new Vector2(10, 10));
-			EngineHost.Step();
-			EngineHost.PointerUp(new Vector2(10, 10));
-			EngineHost.RunSeconds(3f);
-			Assert.False(touched.IsPlaying());
-			Assert.False(touched.gameObject.activeSelf);
 			NoExceptions();
 		}
 

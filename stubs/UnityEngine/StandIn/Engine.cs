@@ -154,7 +154,9 @@ namespace UnityEngine.StandIn
 		static bool Runs(MonoBehaviour mb) { return !mb._destroyed && mb._awoken && mb.enabled && mb.gameObject != null && mb.gameObject.activeInHierarchy; }
 		static void Broadcast(string message, object arg = null)
 		{
-			foreach (var mb in _behaviours.ToArray()) if (Runs(mb) && Messages.Has(mb.GetType(), message)) Messages.Send(mb, message, arg, false);
+			// As in the engine, the frame messages wait for Start: a behaviour woken during this frame's Update gets its Start next frame
+			bool frame = message.EndsWith("Update");
+			foreach (var mb in _behaviours.ToArray()) if (Runs(mb) && (mb._started || !frame) && Messages.Has(mb.GetType(), message)) Messages.Send(mb, message, arg, false);
 		}
 		static void RunStarts()
 		{
