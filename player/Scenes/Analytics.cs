@@ -45,7 +45,45 @@ namespace Player
 			{
 				a.gaSettings = settings;
 				a.gameAnalyticsPrefab = ga;
-				a.activateAdjust = false;
+				a.adjustPrefab = MakeAdjustPrefab();
+				a.activateAdjust = true;
+			});
+		}
+
+		// The Adjust prefab: the SDK's Adjust component and the AdjustManager with its config assets (tokens are placeholders): an event
+		// per purchase (EVENT_TYPE mode) and per activity kind.
+		static GameObject MakeAdjustPrefab()
+		{
+			var purchases = new List<AdjustPurchaseConfig>();
+			foreach (PurchaseDefs p in System.Enum.GetValues(typeof(PurchaseDefs)))
+				if (PurchaseUtils.GetPurchaseId(p) != string.Empty && System.Enum.TryParse(p.ToString().Replace("SCENE_", "").Replace("SUPER_", ""), out AdjustPurchaseEventType type))
+					purchases.Add(new AdjustPurchaseConfig { purchaseId = PurchaseUtils.GetPurchaseId(p), purchaseEventType = type });
+			var scenes = new List<AdjustSceneConfig> { new AdjustSceneConfig { sceneId = ScenesDefinitions.SCENE_DRESSUP, sceneEvent = AdjustSceneEventType.DREESUP } };
+			foreach (var id in new[] { ScenesDefinitions.SCENE_BABYSHOP, ScenesDefinitions.SCENE_KINDERGARTEN, ScenesDefinitions.SCENE_CATERING })
+				scenes.Add(new AdjustSceneConfig { sceneId = id, sceneEvent = AdjustSceneEventType.GUIDED_GAME });
+			foreach (var id in new[] { ScenesDefinitions.SCENE_PHARMACY, ScenesDefinitions.SCENE_BODYPAINT })
+				scenes.Add(new AdjustSceneConfig { sceneId = id, sceneEvent = AdjustSceneEventType.TOOL });
+			return EngineHost.MakePrefab("Adjust", go =>
+			{
+				go.AddComponent<com.adjust.sdk.Adjust>();
+				var m = go.AddComponent<AdjustManager>();
+				m.androidConfig = AdjustTokens("android");
+				m.iOSConfig = AdjustTokens("ios");
+				m.purchaseEventsConfig = EngineHost.MakeAsset<AdjustPurchaseEventsConfig>(c => c.purchaseConfig = purchases);
+				m.sceneEventsConfig = EngineHost.MakeAsset<AdjustSceneEventsConfig>(c => c.sceneConfig = scenes);
+				m.mode = AdjustPurchaseMode.EVENT_TYPE;
+			});
+		}
+
+		static AdjustEventsConfig AdjustTokens(string platform)
+		{
+			return EngineHost.MakeAsset<AdjustEventsConfig>(c =>
+			{
+				c.id = platform; c.appToken = platform + "_app";
+				c.eventAllPurchase = platform + "_buy_all"; c.eventBabyShopPurchase = platform + "_buy_babyshop"; c.eventDressUpPurchase = platform + "_buy_dressup";
+				c.eventKindergartenPurchase = platform + "_buy_kindergarten"; c.eventPharmacyPurchase = platform + "_buy_pharmacy";
+				c.eventCateringPurchase = platform + "_buy_catering"; c.eventBodyPaintPurchase = platform + "_buy_bodypaint";
+				c.eventSceneDressUp = platform + "_scene_dressup"; c.eventSceneGuidedGames = platform + "_scene_guided"; c.eventSceneTool = platform + "_scene_tool";
 			});
 		}
 	}

@@ -60,9 +60,9 @@ namespace Player
 			return scene;
 		}
 
-		static Transform MakeCanvas()
+		static Transform MakeCanvas(Transform parent = null)
 		{
-			var canvas = Make<Canvas>("Canvas");
+			var canvas = Make<Canvas>("Canvas", parent);
 			canvas.gameObject.AddComponent<GraphicRaycaster>();
 			return canvas.transform;
 		}
@@ -93,6 +93,7 @@ namespace Player
 			menu.muteButton.icon = mute.GetComponent<Image>();
 			menu.muteButton.muteSprite = BlankSprite("Mute");
 			menu.muteButton.unMuteSprite = BlankSprite("UnMute");
+			MakeMenuIngamePromo(menu, canvas);
 			scene.menuTop = menu;
 			scene.userDataViewController = menu.userDataView;
 			return menu;
@@ -131,6 +132,7 @@ namespace Player
 			scene.gameObject.AddComponent<UserDataInitialization>().userDataController = scene.userDataController;
 			var cam = scene.sceneCamera;
 			cam.gameObject.AddComponent<Physics2DRaycaster>();
+			cam.gameObject.AddComponent<PhysicsRaycaster>();
 			scene.cameraMovement = cam.gameObject.AddComponent<CameraMovement>();
 			scene.cameraMovement.curve = AnimationCurve.EaseInOut(0, 0, 1, 1);
 			scene.cameraMovement.movementTime = 1f;
@@ -168,10 +170,11 @@ namespace Player
 					m.hideState = "Hide";
 				});
 				marker.transform.position = new Vector3(x, 2, 0);
-				marker.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(1.2f, 1.2f);
+				marker.gameObject.AddComponent<BoxCollider>().size = new Vector3(1.2f, 1.2f, 0.2f);
 			}
 			var counter = Make<CounterToHallOfFameScene>("CounterToHallOfFame");
-			MakeMenuTop(MakeCanvas(), scene, false, counter.OnTap);
+			MakeMenuTop(MakeCanvas(scene.transform), scene, false, counter.OnTap);   // the scene's canvas, where notifications go
+			MakeMoreAppsButton(scene.menuTop.transform.parent);
 		}
 
 		// The photo session's flash and the locator's animations, and the name its shots are saved under.

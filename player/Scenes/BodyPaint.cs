@@ -78,6 +78,7 @@ namespace Player
 				go.AddComponent<BoxCollider2D>().size = new Vector2(1, 2);
 				go.AddComponent<Rigidbody2D>();
 				go.AddComponent<Animator>();
+				go.AddComponent<ToolsFacade>().objectsToColorize = new[] { go };
 				var tip = Make<BoxCollider2D>("Tip", go.transform, b => { b.size = new Vector2(0.2f, 0.2f); b.enabled = false; });
 				tip.gameObject.AddComponent<PointPainter>().type = type;
 				return go;
@@ -136,6 +137,7 @@ namespace Player
 			});
 			var lipsticks = new List<GameObject> { Item("red_lipstick", "lips_red"), Item("pink_lipstick", "lips_pink") };
 			var brushes = new List<GameObject> { Item("blue_shadow", "eyes_blue"), Item("green_shadow", "eyes_green") };
+			MakeUpItemMaterials(new[] { lipsticks[0], lipsticks[1], brushes[0], brushes[1] }, new[] { Color.red, BodyPaintPink, Color.blue, Color.green });
 			foreach (var prefab in lipsticks)
 			{
 				var ao = Object.Instantiate(prefab, content).GetComponent<ActionObject>();
@@ -190,6 +192,21 @@ namespace Player
 				eraseTool = eraser,
 			};
 			zone.photoConfig = new BodyPaintPhotoConfig { photoSessionManager = photo };
+		}
+
+		// Each secondary item's colour material (the colourising shader's properties) goes to its make-up and to the drag tool.
+		static void MakeUpItemMaterials(GameObject[] items, Color[] colours)
+		{
+			for (int i = 0; i < items.Length; i++)
+			{
+				var data = items[i].GetComponent<MakeUpSecondaryData>();
+				data.material = new Material(Shader.Find("Sprites/Colorize")) { name = data.id };
+				data.material.SetColor("_HSL", colours[i]);
+				data.material.SetColor("_BackColor", Color.white);
+				data.material.SetFloat("_Contrast", 1f);
+				data.material.SetFloat("_ApplyPattern", 0f);
+				data.applyMaterialForMakeUp = data.applyMaterialForTool = true;
+			}
 		}
 	}
 }

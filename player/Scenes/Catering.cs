@@ -82,6 +82,14 @@ namespace Player
 			});
 			setup.restaurantController = restaurant;
 			setup.tableControllers = restaurant.tableControllers = new[] { Table("Table1", -4f), Table("Table2", 4f) };
+			scene.popupPlaceholder.SetSiblingIndex(canvas.childCount);   // pop-ups in front of the game canvas's scroll and bar
+		}
+
+		// An activity pop-up's full-screen background, behind its pieces: as a modal pop-up, it takes the pointer from what is below.
+		static void ModalBackground(GameObject popup)
+		{
+			popup.AddComponent<Image>();
+			((RectTransform)popup.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
 		}
 
 		static ClientAsset ClientOf(string id)
@@ -203,6 +211,7 @@ namespace Player
 			return EngineHost.MakePrefab("PopupPuzzle", go =>
 			{
 				go.AddComponent<RectTransform>();
+				ModalBackground(go);
 				var popup = go.AddComponent<PopupPuzzle>();
 				popup.animator = PopupAnimator(go);
 				var types = new[] { ActionObjectType.FORKBOY, ActionObjectType.FORKGIRL };
@@ -223,6 +232,7 @@ namespace Player
 			return EngineHost.MakePrefab("PopupRecipe", go =>
 			{
 				go.AddComponent<RectTransform>();
+				ModalBackground(go);
 				var popup = go.AddComponent<PopupRecipe>();
 				popup.animator = PopupAnimator(go);
 				popup.recipeIngredientCount = 2;

@@ -14,6 +14,15 @@ namespace Player
 			loading.gameObject.AddComponent<DontDestroyOnLoadGameObject>();
 			loading.canvasGroup = Make<CanvasGroup>("Cover", loading.transform, c => c.alpha = 0f);
 			loading.canvasGroup.gameObject.SetActive(false);
+			MakeLoadingCover(loading.canvasGroup);
+		}
+
+		// The cover is a full-screen overlay canvas above every other (a black image), so it takes the pointer while it is shown.
+		static void MakeLoadingCover(CanvasGroup cover)
+		{
+			cover.gameObject.AddComponent<Canvas>().sortingOrder = 1000;
+			cover.gameObject.AddComponent<UnityEngine.UI.GraphicRaycaster>();
+			UiBox<UnityEngine.UI.Image>("Black", cover.transform, Vector2.zero, new Vector2(Screen.width, Screen.height)).color = Color.black;
 		}
 
 		/// A scene camera, tagged as the main camera.

@@ -88,10 +88,20 @@ namespace Player
 			{
 				confirmation = PopupRoot<PopupConfirmationLayer>("PopupConfirmation", go, PopupDefs.POPUP_CONFIRMATION);
 				confirmation.text = UiBox<Text>("Text", go.transform, new Vector2(0, 50), new Vector2(600, 200));
+				LocalizedText(confirmation.text, InfoLocalizationDefs.PHOTO_CONFIRMATION);   // its one message: the photo's
 				UiButton("OK", go.transform, new Vector2(-120, -150), confirmation.OkClicked);
 				UiButton("Cancel", go.transform, new Vector2(120, -150), confirmation.CancelClicked);
 			});
 			return confirmation;
+		}
+
+		// A fixed text naming a key of the shipped localisation table, translated when it starts.
+		static void LocalizedText(Text text, string key)
+		{
+			text.text = key;
+			var localize = text.gameObject.AddComponent<LocalizeUIText>();
+			localize.text = text;
+			localize.id = key;
 		}
 
 		/// Store popup with `count` product buttons of 200x200 in a row at y = 50, 250 apart; close at (500, 280), restore at (-500, -280).

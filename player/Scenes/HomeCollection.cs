@@ -92,6 +92,27 @@ namespace Player
 			});
 		}
 
+		/// Home's more-apps button (840, 660): it opens the HomeCollection scene.
+		public static readonly Vector2 HomeMoreApps = new Vector2(840, 660);
+
+		static void MakeMoreAppsButton(Transform canvas)
+		{
+			var button = UiBox<Image>("MoreApps", canvas, HomeMoreApps - Centre, new Vector2(160, 80)).gameObject;
+			button.AddComponent<Button>().onClick.AddPersistentListener(button.AddComponent<MoreAppsButton>().gotoHomeCollection);
+			button.transform.SetSiblingIndex(0);   // under the top menu and its pop-ups
+		}
+
+		/// The top menu's in-game promo button, 120x120 below the screen's top centre: its holder's place is (-10, -215) on Home
+		/// (centre (630, 445)) and (88, -205) in an activity (centre (728, 455)); off until the menu shows it for the scene.
+		static void MakeMenuIngamePromo(MenuTopController menu, Transform canvas)
+		{
+			var holder = MakeIngamePromoButton(canvas).parentRect;
+			holder.anchorMin = holder.anchorMax = holder.pivot = new Vector2(0.5f, 1f);
+			holder.sizeDelta = new Vector2(120, 120);
+			holder.gameObject.SetActive(false);
+			menu.ingamePromoBtn = holder;
+		}
+
 		/// The title's special promo popup, off until its image loads: a shade, the promo image of 600x400 that opens the app or its
 		/// store page and a close button at (350, 250).
 		public static ConfigSpecialPromoPopUp MakeSpecialPromoPopUp(Transform parent)

@@ -21,12 +21,13 @@ namespace Player
 		}
 
 		/// Update popup (art blank): its image of 600x400, the text under it, "Update" at (-120, -280) opens the store, "Close" at
-		/// (120, -280) closes it.
+		/// (120, -280) closes it. Saved at the screen centre, where the scene canvas keeps it (SetParent keeps the world position).
 		public static GameObject UpdateNotificationPopup()
 		{
 			return EngineHost.MakePrefab("UpdateNotificationPopUp", go =>
 			{
 				go.AddComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
+				go.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
 				go.AddComponent<Animator>();
 				var popup = go.AddComponent<UpdateNotificationPopUpController>();
 				popup.backgroundImage = UiBox<Image>("Image", go.transform, new Vector2(0, 50), new Vector2(600, 400));

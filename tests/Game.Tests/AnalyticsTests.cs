@@ -82,6 +82,7 @@ namespace Game.Tests
 				"Business(EUR, 99, SCENE, com.elvetec.mnb3.pharmacy, Pharmacy, {\"productId\":\"com.elvetec.mnb3.pharmacy\"}, google_play, stand-in)",
 				"Design(iap:INGAME:com.elvetec.mnb3.pharmacy:OK:Pharmacy)",
 			}, GA_Wrapper.Recorded.Select(e => e.ToString()));
+			Assert.Equal(new[] { "start android_app Production Error", "event android_scene_tool", "event android_buy_pharmacy" }, Adjust.Recorded);   // the Adjust prefab
 			NoExceptions();
 		}
 	}

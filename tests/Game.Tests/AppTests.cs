@@ -69,8 +69,12 @@ namespace Game.Tests
 		[Fact]
 		public void Play_button_animates_stops_the_music_and_loads_Home_and_the_special_promo_shows_after_four_seconds()
 		{
-			StartAtTitle();
+			Boot();
+			Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == ScenesDefinitions.SCENE_TITLE, 5f));
 			var title = Scene<AppTitleScene>();
+			EngineHost.Tap(GameScenes.TitlePlay);   // the Loading cover is still up: it takes the tap
+			Assert.False(title.playBtnAnimator.GetCurrentAnimatorStateInfo(0).IsName("Play"));
+			Assert.True(EngineHost.RunUntil(() => Loaded(ScenesDefinitions.SCENE_TITLE), 5f));
 			var promo = title.specialPromoPopUp.gameObject;
 			Assert.False(promo.activeSelf);
 			Assert.True(EngineHost.RunUntil(() => promo.activeSelf, 5f));
@@ -190,6 +194,9 @@ namespace Game.Tests
 			int before = home.userDataController.GetUserPoints(), pending = home.userDataController.GetUserPendingPoints(ScenesDefinitions.SCENE_PHARMACY);
 			Assert.Equal(10, pending);   // the server's config
 			Assert.Equal(before.ToString(), home.userDataViewController.pointsText.text);
+			EngineHost.Tap(GameScenes.RewardMarkerScreen(0));   // a hidden marker takes no tap
+			EngineHost.RunSeconds(1f);
+			Assert.DoesNotContain(GA_Wrapper.Recorded, e => e.kind == "Resource");
 
 			EngineHost.Tap(GameScenes.RewardMarkerScreen(i));
 			Assert.True(EngineHost.RunUntil(() => home.userDataViewController.pointsText.text != before.ToString(), 2f));

@@ -51,6 +51,8 @@ namespace Game.Tests
 
 			EngineHost.Tap(GameScenes.BodyPaintItem1);
 			Assert.Equal((Color32)GameScenes.BodyPaintPink, (Color32)lips.sourceTexture.GetPixel(0, 0));
+			Assert.Equal("pink_lipstick", lips.colorizeMaterial.name);   // the item's material on its make-up and on the drag tool
+			Assert.Equal(GameScenes.BodyPaintPink, zone.toolsConfig.dragToolPlaceholder.GetChild(0).GetComponent<SpriteRenderer>().material.GetColor("_HSL"));
 			Assert.Equal(0, lips.destinationTexture.GetPixel(4, 8).a);
 
 			// The tool dragged onto the lips' left half paints only there, then along to the right until the zone is complete

@@ -72,6 +72,8 @@ namespace Game.Tests
 				EngineHost.Drag(tables[i].GetExpectedMeal().clientType == ClientType.MOMMY ? GameScenes.CateringPorridge : GameScenes.CateringBottle, GameScenes.CateringTables[i]);
 				Assert.True(EngineHost.RunUntil(() => Find<PopupActivity>() != null, 1f));
 				EngineHost.RunSeconds(1);
+				EngineHost.Drag(GameScenes.CateringPorridge, new Vector2(640, 360));   // the pop-up's background takes it: no copy
+				Assert.Equal(0, setup.foodScrollController.dragPlaceholder.childCount);
 				solved.Add(Solve());
 				Assert.True(EngineHost.RunUntil(() => Find<PopupActivity>() == null, 4f));
 				Assert.Equal(served < 3 ? ClientState.EATING : ClientState.IDLE, tables[i].State);   // the last one: the restaurant is reset

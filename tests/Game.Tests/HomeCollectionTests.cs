@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class HomeCollectionTests : GameTest
+	public class HomeCollectionTests : AppTest
 	{
 		const string STORE = "https://play.google.com/store/apps/details?id=";
 		IDisposable server;
@@ -52,11 +52,18 @@ namespace Game.Tests
 		[Fact]
 		public void More_apps_opens_the_home_collection_with_the_template_of_the_configured_buttons_and_a_press_opens_the_app_page()
 		{
-			StartGame();
+			PersistenceManager.SaveInt("AB_TYPE", (int)ABType.B);
+			StartAtTitle();
+			manager = HomeCollectionManager.Instance;
+			Go(ScenesDefinitions.SCENE_HOME);
 			Assert.Equal(Schemes(1, 2, 3), manager.GetFinalButtons().Select(b => b.scheme));
+			// The top menu's in-game promo button is on, at its Home place, with its images
+			var promo = Scene<HomeScene>().menuTop.ingamePromoBtn.GetComponentInChildren<ConfigIngamePromoButton>();
+			Assert.Equal(new Vector2(-10, -215), promo.parentRect.anchoredPosition);
+			Assert.True(EngineHost.RunUntil(() => promo.imageDowloaded && promo.popup.popupButton.imageDowloaded, 5f));
 
-			new GameObject("MoreApps").AddComponent<MoreAppsButton>().gotoHomeCollection();
-			Assert.True(EngineHost.RunUntil(() => Find<ConfigureHomeCollectionPrefab>() != null && Find<ConfigureHomeCollectionPrefab>().buttons.All(b => b.imageDowloaded), 5f));
+			EngineHost.Tap(GameScenes.HomeMoreApps);
+			Assert.True(EngineHost.RunUntil(() => Loaded(ScenesDefinitions.SCENE_HOMECOLLECTION) && Find<ConfigureHomeCollectionPrefab>() != null && Find<ConfigureHomeCollectionPrefab>().buttons.All(b => b.imageDowloaded), 10f));
 			var template = Find<ConfigureHomeCollectionPrefab>();
 			Assert.Equal("HomeCollection3Buttons_MULTI(Clone)", template.name);
 			Assert.Same(Find<HomeCollection>().prefabParentTransform, template.transform.parent);

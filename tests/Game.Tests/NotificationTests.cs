@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class NotificationTests : GameTest
+	public class NotificationTests : AppTest
 	{
 		IDisposable server;
 		Canvas homeCanvas;
@@ -38,19 +38,20 @@ namespace Game.Tests
 		[Fact]
 		public void The_update_notification_shows_in_Home_after_its_delay_when_the_server_version_differs()
 		{
-			StartGame();
-			EngineHost.LoadScene(ScenesDefinitions.SCENE_HOME);
+			StartAtTitle();
+			GameManager.Instance.LoadLevel(ScenesDefinitions.SCENE_HOME);
+			Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == ScenesDefinitions.SCENE_HOME, 5f));
 			Assert.False(Shown(2.9f));
 			Assert.True(Shown(1f));
 			var popup = Popup();
-			Assert.Same(homeCanvas.transform, popup.transform.parent);
+			Assert.Same(Scene<HomeScene>().menuTop.transform.parent, popup.transform.parent);   // the scene's canvas
 			Assert.NotNull(popup.backgroundImage.sprite);
 			Assert.Equal("A new version is available!\nUpdate now to get the latest fun.", popup.text.text);
 			Assert.True(popup.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("DoIn"));
 
-			popup.OpenDeviceStore();
+			EngineHost.Tap(new Vector2(520, 80));   // Update
 			Assert.Single(Application.OpenedUrls);
-			popup.Close();
+			EngineHost.Tap(new Vector2(760, 80));   // Close
 			Assert.True(EngineHost.RunUntil(() => Popup() == null, 2f));
 			NoExceptions();
 		}

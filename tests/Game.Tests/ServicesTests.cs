@@ -32,6 +32,9 @@ namespace Game.Tests
 			GameScenes.RegisterServiceResources();
 			Application.systemLanguage = SystemLanguage.Spanish;
 			Assert.Equal("No se ha podido guardar la foto.", LocalizationManager.Instance.GetLocalizedString(InfoLocalizationDefs.PHOTO_ERROR));
+			EngineHost.MakeObjects(() => GameScenes.MakeMainGui().popupSource.OpenPopUp(PopupDefs.POPUP_CONFIRMATION));
+			EngineHost.Step(2);   // the pop-up's fixed text (LocalizeUIText)
+			Assert.Equal("Tu foto se ha guardado en la galería.", Find<PopupConfirmationLayer>().text.text);
 			Application.systemLanguage = SystemLanguage.German;
 			Assert.Equal("The photo could not be saved.", LocalizationManager.Instance.GetLocalizedString(InfoLocalizationDefs.PHOTO_ERROR));
 			// Every id the game asks for has a text in each shipped language

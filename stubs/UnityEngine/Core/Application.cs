@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine (no renderer): Application (Android device), level loading, SceneManager, Screen and SystemInfo.
+// Stand-in for the Unity engine (no renderer): Application (Android device; its system language from the environment variable
+// UNITY_SYSTEM_LANGUAGE, a SystemLanguage name, English when unset), level loading, SceneManager, Screen and SystemInfo.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,7 +15,11 @@ namespace UnityEngine
 		public static string loadedLevelName { get { return Engine.ActiveScene; } }
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
-		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+		public static SystemLanguage systemLanguage { get; set; } = DeviceLanguage();
+		internal static SystemLanguage DeviceLanguage()
+		{
+			return Enum.TryParse(Environment.GetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE"), true, out SystemLanguage language) ? language : SystemLanguage.English;
+		}
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static int targetFrameRate { get; set; } = -1;
 		public static string persistentDataPath

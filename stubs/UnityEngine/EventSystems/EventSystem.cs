@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (no renderer): the event system. Each frame it raycasts the host's pointer through every active
-// raycaster (UI graphics, 2D colliders) and sends the pointer and drag interfaces as Unity's touch input module does.
+// raycaster (UI graphics, 2D colliders, 3D box colliders) and sends the pointer and drag interfaces as Unity's touch input module does.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -82,6 +82,24 @@ namespace UnityEngine.EventSystems
 				resultAppendList.Add(new RaycastResult { gameObject = c.gameObject, module = this, index = i++, worldPosition = new Vector3(world.x, world.y, c.transform.position.z),
 					distance = Vector3.Dot(c.transform.position - cam.transform.position, cam.transform.forward), screenPosition = eventData.position, sortingOrder = r != null ? r.sortingOrder : 0 });
 			}
+		}
+	}
+
+	// Hits the 3D box colliders that the camera's ray through the pointer meets, nearest first.
+	[RequireComponent(typeof(Camera))]
+	public class PhysicsRaycaster : BaseRaycaster
+	{
+		public override Camera eventCamera { get { return GetComponent<Camera>(); } }
+		public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
+		{
+			var cam = eventCamera;
+			if (cam == null) return;
+			var ray = cam.ScreenPointToRay(eventData.position);
+			var hits = Engine.LiveObjects().Where(g => g.activeInHierarchy && (cam.cullingMask & (1 << g.layer)) != 0 && g.layer != 2).SelectMany(g => g.GetComponents<BoxCollider>())
+				.Where(c => c.enabled).Select(c => (c, t: c.Cast(ray))).Where(h => h.t >= 0).OrderBy(h => h.t).ToList();
+			int i = resultAppendList.Count;
+			foreach (var (c, t) in hits)
+				resultAppendList.Add(new RaycastResult { gameObject = c.gameObject, module = this, index = i++, distance = t, worldPosition = ray.GetPoint(t), screenPosition = eventData.position });
 		}
 	}
 

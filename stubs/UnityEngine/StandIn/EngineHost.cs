@@ -89,7 +89,7 @@ namespace UnityEngine.StandIn
 			Application.QuitCount = 0;
 			AndroidJavaObject.Calls.Clear();
 			AndroidJavaObject.InstalledPackages.Clear();
-			Application.systemLanguage = SystemLanguage.English;
+			Application.systemLanguage = Application.DeviceLanguage();
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		}
 	}
