@@ -27,12 +27,13 @@ namespace Player
 			{
 				EngineHost.SceneLoaded += name => Console.WriteLine("[engine] scene loaded: " + name + " at " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + " s");
 				GameScenes.Start(scene);
+				// The player ends once the game has quit (Application.Quit), as a quitting app does
 				if (Console.IsInputRedirected)
 				{
 					string line;
-					while ((line = Console.ReadLine()) != null) Run(line);
+					while (Application.QuitCount == 0 && (line = Console.ReadLine()) != null) Run(line);
 				}
-				EngineHost.RunSeconds(seconds);
+				if (Application.QuitCount == 0) EngineHost.RunSeconds(seconds);
 			}
 			return 0;
 		}
@@ -51,7 +52,7 @@ namespace Player
 				case "down": EngineHost.PointerDown(new Vector2(F(p[1]), F(p[2]))); EngineHost.Step(); break;
 				case "move": EngineHost.PointerMove(new Vector2(F(p[1]), F(p[2]))); EngineHost.Step(); break;
 				case "up": EngineHost.PointerUp(new Vector2(F(p[1]), F(p[2]))); EngineHost.Step(); break;
-				case "key": EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), p[1], true)); break;
+				case "key" when Enum.TryParse(p[1], true, out KeyCode key): EngineHost.PressKey(key); break;
 				case "wait": EngineHost.RunSeconds(F(p[1])); break;
 				default: Console.WriteLine("unknown input: " + line); break;
 			}

@@ -147,12 +147,12 @@ public class AssetLoader<T> : AssetLoaderBase where T : UnityEngine.Object
 		
 		if (state == LoaderState.RUNNING)
 		{
-			if (_resourceRequest.isDone)
+			if (_resourceRequest != null && _resourceRequest.isDone)
 			{
 				if (_resourceRequest.asset == null)
 				{
-					// With no OnError listener, or with continueOnError off, state stays RUNNING
-					// on a failed path and the loader stops there.
+					// A failed path is reported once. With no OnError listener, or with continueOnError
+					// off, state stays RUNNING and the loader stops there.
 					if (OnError != null)
 					{
 						OnError(Id, "[AssetLoader] Error downloading " + _requestedAssetList[_requestPivot]);
@@ -164,16 +164,21 @@ public class AssetLoader<T> : AssetLoaderBase where T : UnityEngine.Object
 							_loadedAssetList.Add(null);
 							_requestPivot++;
 							state = LoaderState.IDLE;
+							if (_requestPivot == _requestedAssetList.Count && OnFinish != null)
+							{
+								OnFinish(Id, _loadedAssetList);
+							}
 						}
 					}
+					_resourceRequest = null;
 				}
 				else
 				{
 					_loadedAssetList.Add( _resourceRequest.asset );
 					_requestPivot++;
 					
-					// OnFinish is raised only when the last path loads; if the last one fails, it
-					// is never raised even with continueOnError on.
+					// OnFinish is raised once, when the last path loads (or, above, fails with
+					// continueOnError on).
 					if (_requestPivot == _requestedAssetList.Count)
 					{
 						if (OnFinish != null)

@@ -378,7 +378,7 @@ public class PaymentsManager : SingletonGameObject<PaymentsManager>
             GoogleIAB.consumeProduct(productIdList[b]);
         }
 
-        bool purchaseOk = productIdList.Count == 0 ? true : false;
+        bool purchaseOk = productIdList.Count > 0 ? true : false;
 
         if (OnRemoveAllPayments != null)
         {

@@ -171,7 +171,7 @@ public class PharmacyMainZoneController : MonoBehaviour
                 zoneMom.GetComponent<PharmacyActionZoneHeart>().isFinished = false;
                 zoneBaby.GetComponent<PharmacyActionZoneHeart>().isFinished = false;
                 // This string is the analytics tool id and must match on start and end.
-                nameOfTool = "Sthetoscope";
+                nameOfTool = "Stethoscope";
                 break;
 
             case ActionObjectType.SIRUO:

@@ -80,7 +80,8 @@ public class PharmacyStethoscopeToolController : PharmacyToolController {
         yield return new WaitForSeconds(1.0f);
         controller.girlAnim.SetTrigger("UltraSoundEnd");
         yield return new WaitForSeconds(secondsToFinishTool);
-        ao.Reset();
+        // A probe released meanwhile is already gone (it came back when released).
+        if (ao != null) ao.Reset();
         controller.toolHideWhenComplete("Stethoscope");
     }
 }

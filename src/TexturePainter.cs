@@ -693,7 +693,7 @@ public class TexturePainter : MonoBehaviour
 
     private void ApplyColorInBlockAccumulativeSmooth(Color[] brushPixels, Color[] sourcePixelsBlock, Color[] destinationPixelsBlock)
     {
-        for (int i = 0; i < brushPixels.Length - 1; i++)
+        for (int i = 0; i < brushPixels.Length; i++)
         {
             destinationPixelsBlock[i] = ApplyColorAccumulativeSmooth(sourcePixelsBlock[i], brushPixels[i], destinationPixelsBlock[i], brushSpeed);
         }
@@ -701,7 +701,7 @@ public class TexturePainter : MonoBehaviour
 
     private void ApplyColorInBlockAccumulativeSolid(Color[] brushPixels, Color[] sourcePixelsBlock, Color[] destinationPixelsBlock)
     {
-        for (int i = 0; i < brushPixels.Length - 1; i++)
+        for (int i = 0; i < brushPixels.Length; i++)
         {
             destinationPixelsBlock[i] = ApplyColorAccumulativeSolid(sourcePixelsBlock[i], brushPixels[i], destinationPixelsBlock[i]);
         }
@@ -709,7 +709,7 @@ public class TexturePainter : MonoBehaviour
 
     private void ApplyColorInBlockReplaceSolid(Color[] brushPixels, Color[] sourcePixelsBlock, Color[] destinationPixelsBlock)
     {
-        for (int i = 0; i < brushPixels.Length - 1; i++)
+        for (int i = 0; i < brushPixels.Length; i++)
         {
             destinationPixelsBlock[i] = ApplyColorReplaceSolid(sourcePixelsBlock[i], brushPixels[i], destinationPixelsBlock[i]);
         }
@@ -727,7 +727,7 @@ public class TexturePainter : MonoBehaviour
 
         if (destinationPixelsBlock != null && destinationPixelsBlock.Length > 0)
         {
-            for (int i = 0; i < brushPixels.Length - 1; i++)
+            for (int i = 0; i < brushPixels.Length; i++)
             {
                 Color brushPixel = brushPixels[i];
                 Color destPixel = destinationPixelsBlock[i];

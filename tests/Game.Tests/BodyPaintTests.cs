@@ -61,6 +61,7 @@ namespace Game.Tests
 			for (int i = 1; i <= 5; i++) EngineHost.PointerMove(OnScreen(-0.5f + 0.3f * i, -1.5f));
 			Assert.True(EngineHost.RunUntil(() => lips.completedPaintingFinished, 2f));
 			Release(OnScreen(1f, -1.5f));
+			Assert.Equal(255, ((Color32)lips.destinationTexture.GetPixel(31, 15)).a);   // the last texel of the stamps at the right edge
 			Assert.Equal(1, zone.totalCompletedObjectivesCounter);
 			int points = ((GameConfigManager)GameManager.Instance.GameConfigManager).GetSceneRewardPoints(ScenesDefinitions.SCENE_BODYPAINT);
 			Assert.Equal(points, scene.GetUserDataController().GetUserPendingPoints(ScenesDefinitions.SCENE_BODYPAINT));   // no objective count configured for the scene
@@ -68,6 +69,7 @@ namespace Game.Tests
 			Hold(GameScenes.BodyPaintEraser, OnScreen(-0.5f, -1.5f));
 			Release(OnScreen(-0.5f, -1.5f));
 			Assert.Equal(0, lips.destinationTexture.GetPixel(4, 8).a);
+			Assert.Equal(0, lips.destinationTexture.GetPixel(13, 15).a);   // the eraser stamp's last texel
 			Assert.Equal(255, ((Color32)lips.destinationTexture.GetPixel(28, 8)).a);
 
 			EngineHost.Tap(GameScenes.BodyPaintBrush);

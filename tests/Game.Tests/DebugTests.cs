@@ -9,7 +9,7 @@ namespace Game.Tests
 	public class DebugTests : GameTest
 	{
 		[Fact]
-		public void Without_the_debug_app_the_debug_gate_stays_closed_and_delete_player_prefs_wipes_the_save()
+		public void Without_the_debug_app_the_debug_gate_stays_closed_remove_payments_removes_the_bought_ones_and_delete_player_prefs_wipes_the_save()
 		{
 			DebugManager debug = null;
 			EngineHost.MakeObjects(() => debug = GameScenes.MakeDebugManager());
@@ -21,6 +21,15 @@ namespace Game.Tests
 			Assert.False(debug.deletePlayerPrefsGO.activeSelf);
 			Assert.False(debug.debugLog.visible);
 			Assert.Null(debug.GetDebugParam(JsonSource.CUSTOM_SERVER_ROOT_URL));
+
+			PaymentsManager payments = null;
+			EngineHost.MakeObjects(() => payments = GameScenes.MakePaymentsManager());
+			Assert.True(EngineHost.RunUntil(() => payments.ready, 5f));
+			PersistenceManager.SaveBool("com.elvetec.mnb3.all", true);
+			var remove = GameScenes.Make<DebugRemovePayments>("RemovePayments", debug.transform);   // under the debug manager, as its debug objects are
+			typeof(DebugRemovePayments).GetMethod("ResetAllPayments", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(remove, null);
+			Assert.False(payments.IsPaymentPurchased("com.elvetec.mnb3.all"));
+			Assert.Contains("All payments removed", ((System.Collections.ArrayList)typeof(DebugLog).GetField("messages", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(debug.debugLog)).ToArray());
 
 			PersistenceManager.SaveString(AppPersistence.USER_DATA, "{}");
 			var delete = debug.deletePlayerPrefsGO.GetComponent<DebugDeletePlayerPrefs>();

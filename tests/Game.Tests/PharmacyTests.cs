@@ -103,11 +103,14 @@ namespace Game.Tests
 			// Stethoscope: five beats on the mother's heart and five on the baby's; the sixth tool ends Main.
 			Press(Item(ActionObjectType.STETHOSCOPE));
 			MoveTo(At(controller.zoneMom.transform), 2.5f);
-			MoveTo(At(controller.zoneBaby.transform), 2.5f);
-			Assert.Equal(6, controller.toolsDone);
+			MoveTo(At(controller.zoneBaby.transform), 0f);
+			Assert.True(EngineHost.RunUntil(() => controller.toolsDone == 6, 2.5f));
 			Assert.IsType<PharmacyFinishState>(scene.currentState);
+			Release();   // right after the last beat: the counter bar still leaves, the tool ends under the id it started with
 			EngineHost.RunSeconds(3f);
-			Release();
+			Assert.Null(Find<PharmacyStethoscopeToolController>());
+			Assert.Contains("Design(end_tool:Pharmacy:Stethoscope)", GA_Wrapper.Recorded.Select(e => e.ToString()));
+			Assert.Contains("Design(start_tool:Pharmacy:Stethoscope)", GA_Wrapper.Recorded.Select(e => e.ToString()));
 			Assert.Equal(10, user.GetUserPendingPoints(ScenesDefinitions.SCENE_PHARMACY));
 			Assert.Single(GA_Wrapper.Recorded, e => e.ToString().StartsWith("Progression(Complete, Pharmacy"));   // the objective, once
 

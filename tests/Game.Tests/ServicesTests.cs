@@ -86,7 +86,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Without_continue_on_error_a_missing_path_stops_the_package()
+		public void A_missing_path_is_reported_once_and_stops_the_package_and_with_continue_on_error_a_missing_last_path_finishes_it_once()
 		{
 			EngineHost.RegisterResource("Tex/A", () => new Texture2D(2, 2));
 			bool finished = false;
@@ -95,8 +95,14 @@ namespace Game.Tests
 				id => finished = true, null, (id, e) => errors++, false);
 			EngineHost.RunSeconds(0.5f);
 			Assert.False(finished);
-			Assert.True(errors > 0);
+			Assert.Equal(1, errors);
 			Assert.Empty(AssetLoaderManager.Instance.GetPackage("pack").assetDict);
+
+			int finishes = 0;
+			AssetLoaderManager.Instance.LoadAssetPackage<Texture2D>("last", new List<string> { "Tex/A", "Tex/Missing" }, id => finishes++, null, null, true);
+			EngineHost.RunSeconds(0.5f);
+			Assert.Equal(1, finishes);
+			Assert.Null(AssetLoaderManager.Instance.GetPackage("last").assetDict["Tex/Missing"].asset);
 		}
 
 		[Fact]
