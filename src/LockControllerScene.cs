@@ -181,8 +181,8 @@ public class LockControllerScene : LockController
             this._lockScenePurchaseModeInstance = Instantiate<LockScenePurchaseMode>(this.lockPurchasePrefab, Vector3.zero, Quaternion.identity);
             this._lockScenePurchaseModeInstance.lockController = this;
 
-            // The world position is kept on reparenting and only the scale is reset.
-            this._lockScenePurchaseModeInstance.transform.SetParent(this.lockScenePlaceholder, true);
+            // Like the video overlay, this keeps its local layout under the placeholder.
+            this._lockScenePurchaseModeInstance.transform.SetParent(this.lockScenePlaceholder, false);
             this._lockScenePurchaseModeInstance.transform.localScale = Vector3.one;
 
             this._locked = true;

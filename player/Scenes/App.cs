@@ -192,7 +192,9 @@ namespace Player
 		static Transform MakeActivityFrame(AppScene scene)
 		{
 			var canvas = MakeCanvas();
+			var lockPlaceholder = Make<RectTransform>("LockScenePlaceholder", canvas);   // under the top menu: its Home button stays above a lock's overlay
 			MakeMenuTop(canvas, scene, true, null);
+			scene.lockManager = MakeSceneLock(lockPlaceholder);
 			scene.goHomePlaceholder = Make<RectTransform>("GoHomePlaceholder", canvas);
 			scene.prefabWin = EngineHost.MakePrefab("Win", go => go.AddComponent<RectTransform>());
 			scene.prefabGoHome = EngineHost.MakePrefab("GoHome", go => go.AddComponent<RectTransform>());
@@ -200,6 +202,69 @@ namespace Player
 			scene.timeToGoHomeAfterWinPrefab = 2f;
 			scene.timeGoHome = 3f;
 			return canvas;
+		}
+
+		// An activity's lock manager: the scene lock with its overlays, full-screen under the placeholder: the purchase one (a tap opens
+		// the store) and the video one (the offer with its price, a button to buy it and one to watch a video); the padlock sprites.
+		static AppLockManager MakeSceneLock(Transform placeholder)
+		{
+			var purchase = EngineHost.MakePrefab("LockScenePurchase", go =>
+			{
+				go.AddComponent<Image>();
+				((RectTransform)go.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
+				var l = go.AddComponent<LockScenePurchaseMode>();
+				l._button = go.AddComponent<Button>();
+				l._button.onClick.AddPersistentListener(l.DoAction);
+			});
+			var video = EngineHost.MakePrefab("LockSceneVideo", go =>
+			{
+				go.AddComponent<Image>();
+				((RectTransform)go.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
+				var l = go.AddComponent<LockSceneVideoMode>();
+				l.purchaseImage = UiBox<Image>("Offer", go.transform, new Vector2(0, 60), new Vector2(400, 300));
+				l.purchaseButton = UiButton("Buy", go.transform, LockVideoBuy - Centre, l.DoActionDoPurchase);
+				l.purchaseButtonAnimator = l.purchaseButton.gameObject.AddComponent<Animator>();
+				l.priceTxt = UiBox<Text>("Price", l.purchaseButton.transform, Vector2.zero, new Vector2(160, 40));
+				l.rewardedVideoButton = UiButton("Video", go.transform, LockVideoWatch - Centre, l.DoActionRewardedVideo);
+				l.loadingObject = UiBox<Image>("Loading", go.transform, new Vector2(0, 60), new Vector2(100, 100)).gameObject;
+			});
+			return Make<AppLockManager>("LockManager", null, m =>
+			{
+				m.purchaseModeLockSprite = BlankSprite("PurchaseLock");
+				m.videoModeLockSprite = BlankSprite("VideoLock");
+				m.mainLock = Make<LockControllerScene>("SceneLock", m.transform, l =>
+				{
+					l.lockPurchasePrefab = purchase.GetComponent<LockScenePurchaseMode>();
+					l.lockVideoPrefab = video.GetComponent<LockSceneVideoMode>();
+					l.lockScenePlaceholder = placeholder;
+				});
+			});
+		}
+
+		/// The scene lock's video overlay on screen: buy (440, 160), watch a video (840, 160).
+		public static readonly Vector2 LockVideoBuy = new Vector2(440, 160), LockVideoWatch = new Vector2(840, 160);
+
+		// An item that a purchase unlocks: its data names the scene's product (when given here), its lock sits beside its action object,
+		// and the padlock over it (its sprite set by the lock mode) takes the tap that asks the lock manager for the store or a video.
+		static void MakeItemLock(GameObject item, Vector2 size, string id = null, PurchaseDefs purchase = PurchaseDefs.NONE, PurchasePopupDefs popup = PurchasePopupDefs.NONE)
+		{
+			if (purchase != PurchaseDefs.NONE)
+			{
+				var data = item.GetComponent<AppDataBase>() ?? item.AddComponent<AppDataBase>();
+				data.id = id;
+				data.purchaseId = purchase;
+				data.purchasePopupId = popup;
+			}
+			var padlock = UiBox<Image>("Padlock", item.transform, Vector2.zero, size);
+			if (item.GetComponent<BoxCollider2D>() != null)   // an item taken by its collider: the padlock too, in front of it
+			{
+				padlock.transform.localPosition = new Vector3(0, 0, -1);
+				padlock.gameObject.AddComponent<BoxCollider2D>().size = size;
+			}
+			var lockBase = padlock.gameObject.AddComponent<LockAnimation>();
+			lockBase.image = padlock;
+			padlock.gameObject.AddComponent<Button>().onClick.AddPersistentListener(lockBase.DoAction);
+			item.AddComponent<LockControllerActionObject>().lockBase = lockBase;
 		}
 	}
 }

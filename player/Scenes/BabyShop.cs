@@ -341,6 +341,7 @@ namespace Player
 				source.directionOffset = 45;
 				go.AddComponent<BoxCollider2D>().size = new Vector2(100, 100);
 				go.AddComponent<SendEvent2ScrollRect>();
+				MakeBabyShopItemLock(go, name);
 				source.prefab = EngineHost.MakePrefab(name + "Drag", clone =>
 				{
 					clone.AddComponent<Image>().rectTransform.sizeDelta = new Vector2(100, 100);
@@ -399,6 +400,12 @@ namespace Player
 			texture.SetPixels32(Enumerable.Repeat(new Color32(255, 255, 255, 255), size * size).ToArray());
 			texture.Apply();
 			return Sprite.Create(texture, new Rect(0, 0, size, size), new Vector2(0.5f, 0.5f));
+		}
+
+		// The second and third item of each step's scroll are the scene's product; the first stays free.
+		static void MakeBabyShopItemLock(GameObject item, string name)
+		{
+			if (!name.EndsWith("1")) MakeItemLock(item, new Vector2(100, 100), name, PurchaseDefs.SCENE_BABYSHOP, PurchasePopupDefs.SCENE_BABYSHOP);
 		}
 	}
 }

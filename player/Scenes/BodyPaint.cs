@@ -133,6 +133,7 @@ namespace Player
 				data.id = id;
 				data.makeUpComponentId = makeUp;
 				go.AddComponent<SendEvent2ScrollRect>();
+				MakeBodyPaintItemLock(go, id);
 			});
 			var lipsticks = new List<GameObject> { Item("red_lipstick", "lips_red"), Item("pink_lipstick", "lips_pink") };
 			var brushes = new List<GameObject> { Item("blue_shadow", "eyes_blue"), Item("green_shadow", "eyes_green") };
@@ -190,6 +191,12 @@ namespace Player
 				eraseTool = eraser,
 			};
 			zone.photoConfig = new BodyPaintPhotoConfig { photoSessionManager = photo };
+		}
+
+		// The second colour of each tool (pink lipstick, green shadow) is the scene's product; the default first one stays free.
+		static void MakeBodyPaintItemLock(GameObject item, string id)
+		{
+			if (id == "pink_lipstick" || id == "green_shadow") MakeItemLock(item, new Vector2(100, 100), id, PurchaseDefs.SCENE_BODYPAINT, PurchasePopupDefs.SCENE_BODYPAINT);
 		}
 	}
 }

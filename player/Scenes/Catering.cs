@@ -166,6 +166,7 @@ namespace Player
 				item.selectionImage = UiBox<Image>("Selected", image.transform, Vector2.zero, new Vector2(130, 130));
 				string id = ids[i];
 				image.gameObject.AddComponent<DataToolConfigStatic>().toolConfigStatic = EngineHost.MakeAsset<ToolConfigStatic>(c => c.id = id);
+				MakeCateringItemLock(image.gameObject, id);
 				selector.actionObjects.Add(item);
 			}
 			return selector;
@@ -233,6 +234,12 @@ namespace Player
 				popup.ingredients = types.Select(t => EngineHost.MakeAsset<IngredientAsset>(a => { a.actionObjectType = t; a.sprite = BlankSprite(t.ToString()); })).ToArray();
 				for (int i = 0; i < types.Length; i++) Piece(types[i].ToString(), go.transform, new Vector2(-200 + 200 * i, -130), types[i]);
 			}).GetComponent<PopupRecipe>();
+		}
+
+		// In the client selection, the second mommy and the second baby are the scene's product; the first ones stay free.
+		static void MakeCateringItemLock(GameObject item, string id)
+		{
+			if (id.EndsWith("2")) MakeItemLock(item, new Vector2(120, 120), id, PurchaseDefs.SCENE_CATERING, PurchasePopupDefs.SCENE_CATERING);
 		}
 	}
 }

@@ -43,6 +43,7 @@ namespace Player
 			var mommyWardrobe = Wardrobe("WardrobeMommy", Garment("Top", ActionObjectType.DRESSUP_GIRL, "Body/Top"), Garment("Skirt", ActionObjectType.DRESSUP_GIRL, "Body/Bottom"),
 				Garment("Hat", ActionObjectType.DRESSUP_GIRL, "Head/Hat"), Garment("Shoes", ActionObjectType.DRESSUP_GIRL, "Feet/Shoes"));
 			var babyWardrobe = Wardrobe("WardrobeBaby", Garment("Romper", ActionObjectType.DRESSUP_BABY, "Body/Suit"), Garment("Bonnet", ActionObjectType.DRESSUP_BABY, "Head/Hat"));
+			MakeDressupItemLocks(mommyWardrobe, babyWardrobe);
 
 			var setup = Make<DressupSetup>("Setup");
 			scene.setup = setup;
@@ -129,6 +130,7 @@ namespace Player
 				go.AddComponent<Rigidbody2D>();
 				var s = go.AddComponent<GarmentPrefabSetup>();
 				s.image = image; s.actionObject = garment; s.data = go.AddComponent<DataToolConfigStatic>();
+				MakeItemLock(go, new Vector2(100, 100));   // its garment's config names the purchase, if any
 			});
 			setup.wardrobesController = Scroll("Wardrobes", -540, wardrobePrefab);
 			setup.garmentsController = Scroll("Garments", 380, garmentPrefab);
@@ -172,6 +174,17 @@ namespace Player
 				p.screenShotLocator.gameObject.SetActive(false);
 				MakePhotoAnimations(p, "DressUp");
 			});
+		}
+
+		// The later half of each wardrobe's garments (the mommy's hat and shoes, the baby's bonnet) is the scene's product.
+		static void MakeDressupItemLocks(params WardrobeConfigStatic[] wardrobes)
+		{
+			foreach (var wardrobe in wardrobes)
+				for (int i = wardrobe.garmentList.Count / 2; i < wardrobe.garmentList.Count; i++)
+				{
+					wardrobe.garmentList[i].purchaseId = PurchaseDefs.SCENE_DRESSUP;
+					wardrobe.garmentList[i].purchasePopupId = PurchasePopupDefs.SCENE_DRESSUP;
+				}
 		}
 	}
 }

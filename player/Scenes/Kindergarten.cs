@@ -36,8 +36,7 @@ namespace Player
 			var scene = MakeAppScene<KindergartenScene, KindergartenInitState>(name, PurchaseDefs.SCENE_KINDERGARTEN, PurchasePopupDefs.SCENE_KINDERGARTEN);
 			var cam = scene.sceneCamera;
 			cam.gameObject.AddComponent<Physics2DRaycaster>();
-			var overlay = MakeActivityFrame(scene);
-			scene.lockManager = MakeKinderLock(overlay);
+			MakeActivityFrame(scene);
 			scene.audioConfig = Make<AudioManagerPerScene>("SceneAudio");
 			Make<AudioGroupLayered>("LayeredMusic", scene.audioConfig.transform, g => g.layers = new[] { Clip("Kinder_layer1", 8f), Clip("Kinder_layer2", 8f), Clip("Kinder_layer3", 8f) });
 			foreach (var id in new[] { "Bathroom_Init_State", "Room_Init_State", "kitchen_Init_Voice", "Finish_State", "Kindergarten_Polaroid", "Drag_Thermometer", "Drag_AromaticSalt", "Drop_Diapper" })
@@ -288,25 +287,6 @@ namespace Player
 			kitchenState.nextState = finish;
 		}
 
-		// The scene lock: the lock manager with the scene's main lock and its purchase overlay on the given canvas
-		static AppLockManager MakeKinderLock(Transform overlay)
-		{
-			var prefab = EngineHost.MakePrefab("LockScenePurchase", go =>
-			{
-				go.AddComponent<Image>();
-				((RectTransform)go.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
-				var l = go.AddComponent<LockScenePurchaseMode>();
-				l._button = go.AddComponent<Button>();
-				l._button.onClick.AddPersistentListener(l.DoAction);
-			});
-			return Make<AppLockManager>("LockManager", null, m =>
-			{
-				m.purchaseModeLockSprite = BlankSprite("PurchaseLock");
-				m.videoModeLockSprite = BlankSprite("VideoLock");
-				m.mainLock = Make<LockControllerScene>("SceneLock", m.transform, l => { l.lockPurchasePrefab = prefab.GetComponent<LockScenePurchaseMode>(); l.lockScenePlaceholder = overlay; });
-			});
-		}
-
 		static PlayAudioGroupSequence KinderSequence(string name, Transform parent)
 		{
 			return Make<PlayAudioGroupSequence>(name + "Sequence", parent, s => { s.clips = new[] { Clip(name, 2f) }; s.loop = true; });
@@ -357,6 +337,7 @@ namespace Player
 					source.prefab = tool;
 					go.AddComponent<BoxCollider2D>().size = new Vector2(100, 100);
 					go.AddComponent<SendEvent2ScrollRect>();
+					MakeKindergartenItemLock(go, type);
 				}));
 			}
 			return group;
@@ -409,6 +390,14 @@ namespace Player
 					box.isTrigger = true;
 				});
 			});
+		}
+
+		// The kitchen's fruit and porridge plates are the scene's product (what group A's scene lock, at the first food done, holds
+		// back); the bath and room tools and the bottle stay free.
+		static void MakeKindergartenItemLock(GameObject item, ActionObjectType type)
+		{
+			if (type == ActionObjectType.FRUITPLATE || type == ActionObjectType.PORRIDGEPLATE)
+				MakeItemLock(item, new Vector2(100, 100), type + "Item", PurchaseDefs.SCENE_KINDERGARTEN, PurchasePopupDefs.SCENE_KINDERGARTEN);
 		}
 	}
 }

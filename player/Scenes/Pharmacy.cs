@@ -235,6 +235,7 @@ namespace Player
 				var source = go.AddComponent<PharmacyActionObjectToolInstantiate>();
 				source.type = type;
 				source.prefab = clone;
+				MakePharmacyItemLock(go, type);
 			});
 		}
 
@@ -368,6 +369,14 @@ namespace Player
 			var anim = go.AddComponent<Animator>();
 			foreach (var s in states) anim.SetStateLength(s, seconds);
 			return anim;
+		}
+
+		// The scroll's last two tools, syrup and stethoscope, are the scene's product: the first four (as many as the scene points
+		// ask for) stay free.
+		static void MakePharmacyItemLock(GameObject source, ActionObjectType type)
+		{
+			if (type == ActionObjectType.SIRUO || type == ActionObjectType.STETHOSCOPE)
+				MakeItemLock(source, new Vector2(100, 100), type + "Source", PurchaseDefs.SCENE_PHARMACY, PurchasePopupDefs.SCENE_PHARMACY);
 		}
 	}
 }

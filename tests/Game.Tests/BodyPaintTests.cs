@@ -33,6 +33,7 @@ namespace Game.Tests
 		[Fact]
 		public void Main_tool_switches_scroll_and_tool_the_item_paints_its_zone_the_eraser_erases_and_zone_and_photo_count_as_objectives()
 		{
+			PersistenceManager.SaveBool("com.elvetec.mnb3.bodypaint", true);   // the scene bought: its pink lipstick is a locked item
 			StartAtTitle();
 			Go(ScenesDefinitions.SCENE_HOME);
 			EngineHost.Tap(GameScenes.HomeButtonScreen(System.Array.IndexOf(GameScenes.HomeButtonScenes, ScenesDefinitions.SCENE_BODYPAINT)));

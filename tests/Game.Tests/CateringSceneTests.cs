@@ -39,6 +39,7 @@ namespace Game.Tests
 		[Fact]
 		public void Clients_seated_at_each_table_ask_for_random_meals_get_angry_unserved_and_eat_after_the_pop_up_until_the_scene_is_won()
 		{
+			PersistenceManager.SaveBool("com.elvetec.mnb3.catering", true);   // the scene bought: the second mommy and baby are locked items
 			StartAtTitle();
 			Go(ScenesDefinitions.SCENE_CATERING);
 			UnityEngine.Random.InitState(7);

@@ -25,6 +25,7 @@ namespace Game.Tests
 		[Fact]
 		public void Pharmacy_counts_each_finished_tool_adds_the_scene_points_once_at_the_configured_count_and_finishes_after_all_six()
 		{
+			PersistenceManager.SaveBool("com.elvetec.mnb3.pharmacy", true);   // the scene bought: syrup and stethoscope are locked items
 			StartAtTitle();
 			Go(ScenesDefinitions.SCENE_HOME);
 			EngineHost.Tap(GameScenes.HomeButtonScreen(System.Array.IndexOf(GameScenes.HomeButtonScenes, ScenesDefinitions.SCENE_PHARMACY)));
