@@ -342,6 +342,7 @@ namespace Player
 				source.directionOffset = 45;
 				go.AddComponent<BoxCollider2D>().size = new Vector2(100, 100);
 				go.AddComponent<SendEvent2ScrollRect>();
+				MakeBabyShopItemLock(go, name);
 				source.prefab = EngineHost.MakePrefab(name + "Drag", clone =>
 				{
 					clone.AddComponent<Image>().rectTransform.sizeDelta = new Vector2(100, 100);
@@ -427,6 +428,12 @@ namespace Player
 			HelpMove(help, "HelpCard", "Card", card.transform.position, slot.transform.position);
 			slot.gameObject.AddComponent<OnVisibleObjectHelpTrigger>().groupId = "Card";
 			slot.gameObject.AddComponent<OnFinishedActionZoneHelpDeactivator>().helpIdList = new List<string> { "HelpCard" };
+		}
+
+		// The second and third item of each step's scroll are the scene's product; the first stays free.
+		static void MakeBabyShopItemLock(GameObject item, string name)
+		{
+			if (!name.EndsWith("1")) MakeItemLock(item, new Vector2(100, 100), name, PurchaseDefs.SCENE_BABYSHOP, PurchasePopupDefs.SCENE_BABYSHOP);
 		}
 	}
 }

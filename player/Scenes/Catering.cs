@@ -176,6 +176,7 @@ namespace Player
 				item.selectionImage = UiBox<Image>("Selected", image.transform, Vector2.zero, new Vector2(130, 130));
 				string id = ids[i];
 				image.gameObject.AddComponent<DataToolConfigStatic>().toolConfigStatic = EngineHost.MakeAsset<ToolConfigStatic>(c => c.id = id);
+				MakeCateringItemLock(image.gameObject, id);
 				selector.actionObjects.Add(item);
 			}
 			return selector;
@@ -274,6 +275,12 @@ namespace Player
 			restaurant.activityConfiguration[0].popupActivity.GetComponent<PopupPuzzle>().puzzleZones[0].gameObject.AddComponent<OnEnableHelpTrigger>().groupId = "Puzzle";
 			HelpAnimated(help, "HelpRecipe", "Recipe", PopUp(0, 100), "Pulse");
 			restaurant.activityConfiguration[1].popupActivity.GetComponent<PopupRecipe>().blenderZone.gameObject.AddComponent<OnEnableHelpTrigger>().groupId = "Recipe";
+		}
+
+		// In the client selection, the second mommy and the second baby are the scene's product; the first ones stay free.
+		static void MakeCateringItemLock(GameObject item, string id)
+		{
+			if (id.EndsWith("2")) MakeItemLock(item, new Vector2(120, 120), id, PurchaseDefs.SCENE_CATERING, PurchasePopupDefs.SCENE_CATERING);
 		}
 	}
 }

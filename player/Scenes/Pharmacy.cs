@@ -236,6 +236,7 @@ namespace Player
 				var source = go.AddComponent<PharmacyActionObjectToolInstantiate>();
 				source.type = type;
 				source.prefab = clone;
+				MakePharmacyItemLock(go, type);
 			});
 		}
 
@@ -388,6 +389,14 @@ namespace Player
 			HelpMove(help, "HelpCuff", "Cuff", PopUp(120, -120), PopUp(-100, 60));
 			controller.prefabActivityBloodPresure.GetComponentInChildren<PharmacyActionObjectMetalBloodPressureActivity>().gameObject.AddComponent<OnVisibleAndNotFirstDragHelpTrigger>().groupId = "Cuff";
 			HelpMove(help, "HelpSwipe", "Swipe", PopUp(-200, -120), PopUp(0, -120));
+		}
+
+		// The scroll's last two tools, syrup and stethoscope, are the scene's product: the first four (as many as the scene points
+		// ask for) stay free.
+		static void MakePharmacyItemLock(GameObject source, ActionObjectType type)
+		{
+			if (type == ActionObjectType.SIRUO || type == ActionObjectType.STETHOSCOPE)
+				MakeItemLock(source, new Vector2(100, 100), type + "Source", PurchaseDefs.SCENE_PHARMACY, PurchasePopupDefs.SCENE_PHARMACY);
 		}
 	}
 }
