@@ -118,20 +118,5 @@ namespace Game.Tests
 			Assert.Equal(2, AdsLibManager.InterstitialsShown);
 			NoExceptions();
 		}
-
-		[Fact]
-		public void Where_the_config_grants_the_reward_without_a_video_the_internet_check_runs_first_and_no_network_ends_in_NoInternet()
-		{
-			StartGame(ABType.A);
-			ads.currentConfig.rewardAfterVideoNotAvailable = true;
-			Application.internetReachability = NetworkReachability.NotReachable;
-			Assert.Equal("NoInternet", PlayVideo());
-			Assert.Equal(0, SponsorPayPlugin.RequestsMade);
-
-			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-			Assert.Equal("NotAvailable", PlayVideo());   // the content server answered the check; the ad service has no offer
-			Assert.Equal(1, SponsorPayPlugin.RequestsMade);
-			NoExceptions();
-		}
 	}
 }

@@ -68,10 +68,15 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => payments.ready, 5f));
 			var analytics = AnalyticsManager.GetInstance();
 			analytics.TrackPlayInScene();
+			float started = Time.time;
 			analytics.TrackObjectiveCompleted();
 			IAP.StandInPurchasesSucceed = true;
 			payments.PurchaseProduct("com.elvetec.mnb3.pharmacy");
 			Assert.True(EngineHost.RunUntil(() => payments.IsPaymentPurchased("com.elvetec.mnb3.pharmacy"), 1f));
+			EngineHost.RunSeconds(3f);
+			EngineHost.RegisterScene(ScenesDefinitions.SCENE_HOME, () => { });
+			EngineHost.LoadScene(ScenesDefinitions.SCENE_HOME);
+			analytics.TrackPlayInScene();   // Home ends the game
 			Assert.Equal(new[]
 			{
 				"Design(start_app, 1)",
@@ -81,6 +86,10 @@ namespace Game.Tests
 				"Progression(Start, Pharmacy, 001, 001, 0)",       // the next objective starts
 				"Business(EUR, 99, SCENE, com.elvetec.mnb3.pharmacy, Pharmacy, {\"productId\":\"com.elvetec.mnb3.pharmacy\"}, google_play, stand-in)",
 				"Design(iap:INGAME:com.elvetec.mnb3.pharmacy:OK:Pharmacy)",
+				"Design(end_game:duration:Home, " + (Time.time - started) + ")",   // the timer and counter started with the game
+				"Design(end_game:objectives:Home, 1)",
+				"Design(end_game:hearts:Home, 0)",
+				"Progression(Start, Home, 000, 001, 0)",
 			}, GA_Wrapper.Recorded.Select(e => e.ToString()));
 			Assert.Equal(new[] { "start android_app Production Error", "event android_scene_tool", "event android_buy_pharmacy" }, Adjust.Recorded);   // the Adjust prefab
 			NoExceptions();

@@ -49,9 +49,12 @@ namespace Game.Tests
 		{
 			Boot();
 			var cover = Loading.Instance.canvasGroup;
-			float maxAlpha = 0;
-			Assert.True(EngineHost.RunUntil(() => { maxAlpha = Mathf.Max(maxAlpha, cover.alpha); return Application.loadedLevelName == ScenesDefinitions.SCENE_TITLE; }, 5f));
-			Assert.Equal(1f, maxAlpha);
+			var alphas = new System.Collections.Generic.List<float>();
+			Assert.True(EngineHost.RunUntil(() => GameManager.Instance.isLoading, 5f));
+			GameManager.Instance.LoadLevel(ScenesDefinitions.SCENE_HOME);   // ignored while loading
+			Assert.True(EngineHost.RunUntil(() => { alphas.Add(cover.alpha); return Application.loadedLevelName == ScenesDefinitions.SCENE_TITLE; }, 5f));
+			Assert.Contains(alphas, a => a > 0.4f && a < 0.6f);   // fades in
+			Assert.Equal(1f, alphas.Max());
 			Assert.True(cover.gameObject.activeSelf);
 			Assert.True(EngineHost.RunUntil(() => !GameManager.Instance.isLoading, 5f));
 			Assert.False(cover.gameObject.activeSelf);

@@ -95,7 +95,12 @@ namespace Game.Tests
 			EngineHost.RunSeconds(1.1f);
 			Hold(At("CreditCard"), At("CardSlot"), 0.5f);
 			var machine = Find<BabyShopCreditCardController>();
-			foreach (int digit in machine.sequence.ToArray()) EngineHost.Tap(OnScreen(At("Number" + digit)));
+			int[] code = machine.sequence.ToArray();
+			EngineHost.Tap(OnScreen(At("Number" + code[0])));
+			EngineHost.Tap(OnScreen(At("Number" + (code[1] % 8 + 1))));   // a wrong number is ignored
+			Assert.Same(machine.star, machine.screenDigits[1].sprite);
+			foreach (int digit in code.Skip(1)) EngineHost.Tap(OnScreen(At("Number" + digit)));
+			Assert.All(machine.numbers, n => Assert.False(n.GetComponent<BoxCollider2D>().enabled));   // the swipe: no more digits
 
 			// Finish: the bag, the photo, the scene points and Home.
 			Assert.True(EngineHost.RunUntil(() => scene.currentState is BabyShopFinishState, 3f));

@@ -49,6 +49,9 @@ namespace Game.Tests
 			Assert.Equal("Lipstick(Clone)", zone.toolsConfig.dragToolPlaceholder.GetChild(0).name);
 			Assert.True(zone.toolsConfig.eraseTool.activeSelf);
 			Assert.True(lips.GetComponentInParent<MakeUpZone>().enabled);   // the default red is applied
+			Assert.False(eyes.GetComponentInParent<MakeUpZone>().enabled);   // only the applied make-up's zone runs
+			int strokes = 0;
+			lips.GetComponentInParent<MakeUpZone>().OnTexturePaintersInitPaiting += () => strokes++;
 
 			EngineHost.Tap(GameScenes.BodyPaintItem1);
 			Assert.Equal((Color32)GameScenes.BodyPaintPink, (Color32)lips.sourceTexture.GetPixel(0, 0));
@@ -64,6 +67,7 @@ namespace Game.Tests
 			for (int i = 1; i <= 5; i++) EngineHost.PointerMove(OnScreen(-0.5f + 0.3f * i, -1.5f));
 			Assert.True(EngineHost.RunUntil(() => lips.completedPaintingFinished, 2f));
 			Release(OnScreen(1f, -1.5f));
+			Assert.Equal(1, strokes);   // one stroke starts painting once
 			Assert.Equal(255, ((Color32)lips.destinationTexture.GetPixel(31, 15)).a);   // the last texel of the stamps at the right edge
 			Assert.Equal(1, zone.totalCompletedObjectivesCounter);
 			int points = ((GameConfigManager)GameManager.Instance.GameConfigManager).GetSceneRewardPoints(ScenesDefinitions.SCENE_BODYPAINT);

@@ -29,8 +29,10 @@ namespace Game.Tests
 			foreach (var (type, zone) in drops)
 			{
 				Assert.False(popup.IsFinished);
-				EngineHost.Drag(OnScreen(popup.GetComponentsInChildren<ActionObjectCollision>().First(p => p.type == type)), OnScreen(zone));
+				var piece = popup.GetComponentsInChildren<ActionObjectCollision>().First(p => p.type == type);
+				EngineHost.Drag(OnScreen(piece), OnScreen(zone));
 				EngineHost.RunSeconds(1);
+				if (popup is PopupRecipe) Assert.False(zone.IsAllowedActionObject(piece));   // an ingredient goes in once
 			}
 			Assert.True(popup.IsFinished);
 			return popup.GetType().Name;

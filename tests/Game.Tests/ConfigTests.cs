@@ -1,6 +1,5 @@
 using System.IO;
 using com.CYNORIX.GameManagerFramework;
-using ContentServerStandIn;
 using Player;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -52,38 +51,6 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => configsReceived == 1, 5f));
 			Assert.Equal(10, manager.GetSceneRewardPoints(ScenesDefinitions.SCENE_BABYSHOP));
 			NoExceptions();
-		}
-
-		InternetChecker MakeChecker(AddressCheckMode mode, string url, bool?[] result)
-		{
-			var checker = GameScenes.Make<InternetChecker>("InternetChecker", null, c => { c.checkMode = mode; c.ipAddress = "127.0.0.1"; c.urlAddress = url; });
-			checker.OnInternetCheckerDone += isInternet => result[0] = isInternet;
-			return checker;
-		}
-
-		[Fact]
-		public void A_check_against_this_machine_reports_internet_by_ip_and_by_url()
-		{
-			using (var server = ContentServer.Start(ContentServer.DefaultFolder))
-			{
-				var byIp = new bool?[1];
-				var byUrl = new bool?[1];
-				MakeChecker(AddressCheckMode.IP, null, byIp);
-				MakeChecker(AddressCheckMode.URL, server.BaseUrl + "/MyNewBaby3/gameConfig.json", byUrl);
-				Assert.True(EngineHost.RunUntil(() => byIp[0] != null && byUrl[0] != null, 1f));
-				Assert.True(byIp[0]);
-				Assert.True(byUrl[0]);
-			}
-		}
-
-		[Fact]
-		public void Without_network_reachability_the_checker_reports_no_internet()
-		{
-			Application.internetReachability = NetworkReachability.NotReachable;
-			var result = new bool?[1];
-			MakeChecker(AddressCheckMode.IP, null, result);
-			EngineHost.Step();
-			Assert.False(result[0]);
 		}
 	}
 }

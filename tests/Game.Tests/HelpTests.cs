@@ -17,6 +17,7 @@ namespace Game.Tests
 		[Fact]
 		public void Pharmacy_hints_play_after_their_time_stop_on_touch_play_while_a_tool_is_dragged_and_end_with_the_first_drag_of_their_tool()
 		{
+			PersistenceManager.SaveInt("AB_TYPE", (int)ABType.A);   // in group B the stethoscope is a locked item
 			StartAtTitle();
 			Go(ScenesDefinitions.SCENE_PHARMACY);
 			var scene = Scene<PharmacyScene>();

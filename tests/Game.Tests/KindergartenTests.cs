@@ -115,7 +115,7 @@ namespace Game.Tests
 			Feed(kitchen, "Boy");
 			Feed(kitchen, "Girl");
 			Assert.IsType<KindergartenFinishState>(scene.currentState);
-			Assert.Equal(new[] { "1", "1", "2", "3" }, slots);
+			Assert.Equal(new[] { "1", "1", "2", "3" }, slots);   // the kitchen's first food and first food done once each, however often fed
 			Assert.True(EngineHost.RunUntil(() => Loaded(ScenesDefinitions.SCENE_HOME), 10f));
 			Assert.Equal(10, Scene<AppScene>().userDataController.GetUserPendingPoints(ScenesDefinitions.SCENE_KINDERGARTEN));
 			NoExceptions();

@@ -36,14 +36,7 @@ namespace Game.Tests
 					p.deviceScreenShot = ScreenShot("DeviceShot", p.transform, 32, 24);
 					p.screenShotLocator = GameScenes.Make<ScreenShotLocatorManager>("Locator", p.transform, l => l.content = GameScenes.Make<TextureSetter>("Photo", l.transform).gameObject);
 					p.screenShotLocator.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(4, 3);
-					p.locatorAnimator = p.screenShotLocator.gameObject.AddComponent<Animator>();
-					p.locatorAnimationDoInName = "In";
-					p.locatorAnimationDoOutName = "Out";
-					p.flashAnimator = GameScenes.Make<Animator>("Flash", p.transform);
-					p.flashGameObject = p.flashAnimator.gameObject;
-					p.flashAnimtationDoInName = "FlashIn";
-					p.flashAnimtationDoOutName = "FlashOut";
-					p.galleryScreenShotName = "Baby";
+					GameScenes.MakePhotoAnimations(p, "Baby");
 				});
 			});
 			EngineHost.LoadScene("Photo");

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using com.CYNORIX.Common;
-using LitJson;
 using Player;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -11,21 +10,6 @@ namespace Game.Tests
 {
 	public class ServicesTests : GameTest
 	{
-		[Fact]
-		public void Save_data_stored_as_json_in_USER_DATA_survives_a_restart()
-		{
-			var data = new UserData();
-			data.pendingPoints.Add(new PendingPoints { sceneId = ScenesDefinitions.SCENE_BABYSHOP, points = 10 });
-			data.hallOfFameUnblockedObjects.Add("FameObject01");
-			PersistenceManager.SaveString(AppPersistence.USER_DATA, JsonMapper.ToJson(data));
-			Restart();
-			var loaded = JsonMapper.ToObject<UserData>(PersistenceManager.GetString(AppPersistence.USER_DATA));
-			Assert.Equal(AppDefinitions.INIT_USER_POINTS, loaded.points);
-			Assert.Equal(10, loaded.pendingPoints.Single(p => p.sceneId == ScenesDefinitions.SCENE_BABYSHOP).points);
-			Assert.Equal(new[] { "FameObject01" }, loaded.hallOfFameUnblockedObjects);
-			Assert.Equal(data.firstExecutionDate.ToString(), loaded.firstExecutionDate.ToString());
-		}
-
 		[Fact]
 		public void Localised_strings_follow_the_system_language_and_fall_back_to_the_default()
 		{

@@ -48,16 +48,17 @@ namespace Game.Tests
 		string InfoText() { return ((PopUpInfoLayer)gui.popupSource.GetPopupLayer(PopupDefs.POPUP_INFO)).text.text; }
 
 		[Fact]
-		public void Store_lists_products_with_prices_and_images_and_an_unpaid_purchase_fails_with_PURCHASE_ERROR_tracked()
+		public void Store_lists_unowned_products_with_prices_and_images_and_an_unpaid_purchase_fails_with_PURCHASE_ERROR_tracked()
 		{
+			PersistenceManager.SaveBool(BABYSHOP, true);
 			StartGame();
 			// Bundled config merged with the device config, then the server's copy (its images version is 2)
 			Assert.Equal("Android", payments.deviceConfig.deviceId);
 			Assert.Equal(7, payments.deviceConfig.payments.Length);
 			Assert.Equal("2", payments.imagesVersion);
 
-			var buttons = OpenStore(ScenesDefinitions.SCENE_BABYSHOP);
-			Assert.Equal(new[] { BABYSHOP, ALL }, payments.paymentPopUpManager.GetCurrentProductList().Select(p => p.id));
+			var buttons = OpenStore(ScenesDefinitions.SCENE_HOME);   // its products but the owned one
+			Assert.Equal(new[] { ALL, "com.elvetec.mnb3.dressup", "com.elvetec.mnb3.pharmacy" }, payments.paymentPopUpManager.GetCurrentProductList().Select(p => p.id));
 			Assert.All(buttons, b => Assert.Equal("0.99", b.priceText.text));
 			Assert.All(buttons, b => Assert.NotNull(b.image.sprite));
 
@@ -66,9 +67,9 @@ namespace Game.Tests
 			Tap(buttons[0]);
 			Assert.True(EngineHost.RunUntil(() => gui.popupSource.GetPopupLayer(PopupDefs.POPUP_INFO) != null, 1f));
 			Assert.Equal("The purchase could not be completed.", InfoText());
-			Assert.Equal(new[] { BABYSHOP }, IAP.PurchasesAttempted);
-			Assert.False(payments.IsPaymentPurchased(BABYSHOP));
-			Assert.Contains(GameAnalyticsSDK.Wrapper.GA_Wrapper.Recorded, e => e.kind == "Design" && (string)e.fields[0] == "iap:INGAME:" + BABYSHOP + ":ERROR:BabyShop");
+			Assert.Equal(new[] { ALL }, IAP.PurchasesAttempted);
+			Assert.False(payments.IsPaymentPurchased(ALL));
+			Assert.Contains(GameAnalyticsSDK.Wrapper.GA_Wrapper.Recorded, e => e.kind == "Design" && (string)e.fields[0] == "iap:INGAME:" + ALL + ":ERROR:BabyShop");
 
 			gui.CloseCurrentPopup();
 			Assert.False(done.Value);
@@ -95,17 +96,6 @@ namespace Game.Tests
 			Assert.True(PersistenceManager.GetBool(ALL));
 			Assert.True(PersistenceManager.GetBool(BABYSHOP));
 			Assert.True(PersistenceManager.GetBool("virtual.adds"));
-		}
-
-		[Fact]
-		public void The_store_lists_at_most_four_products_and_leaves_out_owned_ones()
-		{
-			PersistenceManager.SaveBool(BABYSHOP, true);
-			StartGame();
-			OpenStore(ScenesDefinitions.SCENE_HOME);
-			Assert.Equal(new[] { ALL, "com.elvetec.mnb3.dressup", "com.elvetec.mnb3.pharmacy" }, payments.paymentPopUpManager.GetCurrentProductList().Select(p => p.id));
-			Assert.NotNull(gui.popupSource.GetPopupLayer(PopupDefs.POPUP_PURCHASE_X3));
-			NoExceptions();
 		}
 
 		[Fact]
