@@ -227,6 +227,19 @@ namespace Player
 				{ initHelpTime = init, endHelpTime = end, repeatHelpTime = repeat, repetitions = times, resetEveryPlay = resetEveryPlay } };
 		}
 
+		// The scroll's hint group at each step of an activity: every state after the first, up to the last given, is named and plays
+		// the group while it runs.
+		static void HelpGroupPerState<TLast>(Scene scene, string groupId) where TLast : SceneStateBase
+		{
+			var status = scene.gameObject.AddComponent<OnStatusChangeHelpTrigger>();
+			status.statusConfiguration = new List<GroupByStatusHelpConfiguration>();
+			for (var state = scene.initialState.nextState; !(state is TLast); state = state.nextState)
+			{
+				state.id = state.name;
+				status.statusConfiguration.Add(new GroupByStatusHelpConfiguration { stateId = state.id, helpGroupId = groupId });
+			}
+		}
+
 		static T HelpItem<T>(HelpManager m, string name, string groupId, Vector3 at) where T : AbstractHelpItem
 		{
 			return Make<T>(name, m.transform, h => { h.id = name; h.groupId = groupId; h.transform.position = at; h.gameObject.AddComponent<SpriteRenderer>().sprite = BlankSprite("Hand"); });

@@ -410,13 +410,7 @@ namespace Player
 		{
 			var help = MakeHelpManager(scene, HelpTimes("Scroll", 4, 3, 6), HelpTimes("Card", 2, 3, 5));
 			HelpMove(help, "HelpScroll", "Scroll", scroll.position, body.transform.position);
-			var status = scene.gameObject.AddComponent<OnStatusChangeHelpTrigger>();
-			status.statusConfiguration = new List<GroupByStatusHelpConfiguration>();
-			for (var state = scene.initialState.nextState; !(state is BabyShopCreditCardState); state = state.nextState)
-			{
-				state.id = state.name;
-				status.statusConfiguration.Add(new GroupByStatusHelpConfiguration { stateId = state.id, helpGroupId = "Scroll" });
-			}
+			HelpGroupPerState<BabyShopCreditCardState>(scene, "Scroll");
 			HelpHand(help, "HelpPaint", "Paint", body.transform.position);
 			roller.gameObject.AddComponent<UntilEndOfFirstDragHelpTrigger>().groupId = "Paint";
 			needle.gameObject.AddComponent<OnDragHelpTrigger>().groupId = "Sew";

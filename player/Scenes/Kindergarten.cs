@@ -400,13 +400,7 @@ namespace Player
 		{
 			var help = MakeHelpManager(scene, HelpTimes("Scroll", 4, 3, 6), HelpTimes("Water", 2, 3, 4));
 			HelpMove(help, "HelpScroll", "Scroll", scroll.position, water.transform.position);
-			var status = scene.gameObject.AddComponent<OnStatusChangeHelpTrigger>();
-			status.statusConfiguration = new List<GroupByStatusHelpConfiguration>();
-			for (var state = scene.initialState.nextState; !(state is KindergartenFinishState); state = state.nextState)
-			{
-				state.id = state.name;
-				status.statusConfiguration.Add(new GroupByStatusHelpConfiguration { stateId = state.id, helpGroupId = "Scroll" });
-			}
+			HelpGroupPerState<KindergartenFinishState>(scene, "Scroll");
 			HelpHand(help, "HelpWater", "Water", water.transform.position);
 			water.gameObject.AddComponent<OnNoTouchedZoneHelpTrigger>().groupId = "Water";
 			foreach (var mouth in mouths) HelpHand(help, "Help" + mouth.name, "Feed", mouth.transform.position);
