@@ -38,22 +38,32 @@ namespace Player
 			return 0;
 		}
 
-		static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+		// The numbers after the command, or null unless there are exactly count of them.
+		static float[] Numbers(string[] p, int count)
+		{
+			if (p.Length != count + 1) return null;
+			var n = new float[count];
+			for (int i = 0; i < count; i++)
+				if (!float.TryParse(p[i + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out n[i])) return null;
+			return n;
+		}
 
 		public static void Run(string line)
 		{
 			var p = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 			if (p.Length == 0 || p[0].StartsWith("#")) return;
 			Console.WriteLine("> " + line.Trim());
+			float[] n;
 			switch (p[0])
 			{
-				case "tap": EngineHost.Tap(new Vector2(F(p[1]), F(p[2]))); break;
-				case "drag": EngineHost.Drag(new Vector2(F(p[1]), F(p[2])), new Vector2(F(p[3]), F(p[4]))); break;
-				case "down": EngineHost.PointerDown(new Vector2(F(p[1]), F(p[2]))); EngineHost.Step(); break;
-				case "move": EngineHost.PointerMove(new Vector2(F(p[1]), F(p[2]))); EngineHost.Step(); break;
-				case "up": EngineHost.PointerUp(new Vector2(F(p[1]), F(p[2]))); EngineHost.Step(); break;
-				case "key" when Enum.TryParse(p[1], true, out KeyCode key): EngineHost.PressKey(key); break;
-				case "wait": EngineHost.RunSeconds(F(p[1])); break;
+				case "tap" when (n = Numbers(p, 2)) != null: EngineHost.Tap(new Vector2(n[0], n[1])); break;
+				case "drag" when (n = Numbers(p, 4)) != null: EngineHost.Drag(new Vector2(n[0], n[1]), new Vector2(n[2], n[3])); break;
+				case "down" when (n = Numbers(p, 2)) != null: EngineHost.PointerDown(new Vector2(n[0], n[1])); EngineHost.Step(); break;
+				case "move" when (n = Numbers(p, 2)) != null: EngineHost.PointerMove(new Vector2(n[0], n[1])); EngineHost.Step(); break;
+				case "up" when (n = Numbers(p, 2)) != null: EngineHost.PointerUp(new Vector2(n[0], n[1])); EngineHost.Step(); break;
+				case "key" when p.Length == 2 && Array.Exists(Enum.GetNames(typeof(KeyCode)), k => k.Equals(p[1], StringComparison.OrdinalIgnoreCase)):
+					EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), p[1], true)); break;
+				case "wait" when (n = Numbers(p, 1)) != null: EngineHost.RunSeconds(n[0]); break;
 				default: Console.WriteLine("unknown input: " + line); break;
 			}
 		}

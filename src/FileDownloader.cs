@@ -350,7 +350,11 @@ public static class FileDownloader  {
 		// A fixed character hash: string.GetHashCode changes with every process on .NET, so cached
 		// names would not match after a restart. Mathf.Abs(int.MinValue) stays negative, giving a '-'
 		// prefix.
-		int hash = 0; foreach (char c in path) hash = hash * 31 + c;
+		int hash = 0;
+		foreach (char c in path)
+		{
+			hash = hash * 31 + c;
+		}
 		return Mathf.Abs(hash).ToString();
 	}
 

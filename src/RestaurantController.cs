@@ -440,7 +440,7 @@ public class RestaurantController : CustomMono
 
     private void HandlePopupActivityOpened()
     {
-        _popupActivity.OnOpened.RemoveListener( HandlePopupActivityOpened );
+        _popupActivity.OnOpened.RemoveListener( HandlePopupClientSelectionClosed );
 
         if( !_firstActivityPopup )
         {

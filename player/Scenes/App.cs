@@ -39,8 +39,8 @@ namespace Player
 		/// Screen point of a Home button (camera at x = 0): (100, 288), (316, 288) ... (1180, 288).
 		public static Vector2 HomeButtonScreen(int i) { return new Vector2(640 + 72 * HomeButtonX(i), 288); }
 
-		/// Screen point of a Home reward marker (camera at x = 0): (100, 504) ... (1180, 504).
-		public static Vector2 RewardMarkerScreen(int i) { return new Vector2(640 + 72 * HomeButtonX(i), 504); }
+		/// Screen point of a Home reward marker with the camera at x: (100 - 72 x, 576) ... (1180 - 72 x, 576); (640, 576) back from its scene.
+		public static Vector2 RewardMarkerScreen(int i, float cameraX = 0) { return new Vector2(640 + 72 * (HomeButtonX(i) - cameraX), 576); }
 
 		/// Top menu on screen: Home (80, 660), points (260, 660), shop (1020, 660), settings (1200, 660), rate (1200, 560), mute (1200, 460).
 		public static readonly Vector2 TopHome = new Vector2(80, 660), TopPoints = new Vector2(260, 660), TopShop = new Vector2(1020, 660),
@@ -170,7 +170,7 @@ namespace Player
 					m.animator = m.gameObject.AddComponent<Animator>();
 					m.hideState = "Hide";
 				});
-				marker.transform.position = new Vector3(x, 2, 0);
+				marker.transform.position = new Vector3(x, 3, 0);   // above the in-game promo button
 				marker.gameObject.AddComponent<BoxCollider>().size = new Vector3(1.2f, 1.2f, 0.2f);
 			}
 			var counter = Make<CounterToHallOfFameScene>("CounterToHallOfFame");
@@ -238,6 +238,13 @@ namespace Player
 				state.id = state.name;
 				status.statusConfiguration.Add(new GroupByStatusHelpConfiguration { stateId = state.id, helpGroupId = groupId });
 			}
+		}
+
+		// A hint group that plays while one state runs: the state is named and the scene's status trigger plays the group for it.
+		static void HelpGroupInState(Scene scene, SceneStateBase state, string groupId)
+		{
+			state.id = state.name;
+			scene.gameObject.AddComponent<OnStatusChangeHelpTrigger>().statusConfiguration = new List<GroupByStatusHelpConfiguration> { new GroupByStatusHelpConfiguration { stateId = state.id, helpGroupId = groupId } };
 		}
 
 		static T HelpItem<T>(HelpManager m, string name, string groupId, Vector3 at) where T : AbstractHelpItem

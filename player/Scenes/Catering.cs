@@ -257,9 +257,7 @@ namespace Player
 			var help = MakeHelpManager(scene, HelpTimes("Table", 3, 2, 4), HelpTimes("Food", 8, 3, 6, -1, false), HelpTimes("Puzzle", 1, 3, 3), HelpTimes("Recipe", 1, 3, 3));
 			var table = restaurant.tableControllers[0].transform;
 			HelpAnimated(help, "HelpTable", "Table", table.position, "Tap");
-			var selection = scene.initialState.nextState;
-			selection.id = selection.name;
-			scene.gameObject.AddComponent<OnStatusChangeHelpTrigger>().statusConfiguration = new List<GroupByStatusHelpConfiguration> { new GroupByStatusHelpConfiguration { stateId = selection.id, helpGroupId = "Table" } };
+			HelpGroupInState(scene, scene.initialState.nextState, "Table");
 			HelpMove(help, "HelpFood", "Food", food.actionObjects[0].transform.position, table.position);
 			var deactivator = food.gameObject.AddComponent<DeactivateGroupHelpTrigger>();
 			deactivator.deactivatorHelpTriggers = new List<BasicHelpTrigger>();

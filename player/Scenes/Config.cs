@@ -27,7 +27,7 @@ namespace Player
 			});
 		}
 
-		/// The debug manager with its debug objects, which stay off until the debug gate opens.
+		/// The debug manager with its debug objects (delete player prefs, remove payments beside it), which stay off until the debug gate opens.
 		public static DebugManager MakeDebugManager()
 		{
 			return Make<DebugManager>("DebugManager", null, d =>
@@ -41,6 +41,8 @@ namespace Player
 				d.debugLog = Make<DebugLog>("DebugLog", d.transform, l => l.visible = false);
 				d.fpsDisplayGO.SetActive(false);
 				d.deletePlayerPrefsGO.SetActive(false);
+				d.removePaymentsGO = Make<DebugRemovePayments>("RemovePayments", d.transform, p => p.initPositionRatio = new Vector2(0.125f, 0)).gameObject;   // beside delete
+				d.removePaymentsGO.SetActive(false);
 			});
 		}
 	}

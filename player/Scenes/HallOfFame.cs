@@ -102,12 +102,12 @@ namespace Player
 			return popup;
 		}
 
-		// Hall of Fame's hint: a hand tapping the first fame object while it is in view, three times.
+		// Hall of Fame's hint: a hand tapping the first fame object, three times, while the scene's initial state (which it keeps) runs.
 		static void MakeHallOfFameHelp(HallOfFameScene scene, GameObject first)
 		{
 			var help = MakeHelpManager(scene, HelpTimes("Fame", 3, 2, 5, 3));
 			HelpAnimated(help, "HelpFame", "Fame", first.transform.position, "Tap");
-			first.AddComponent<OnVisibleObjectHelpTrigger>().groupId = "Fame";
+			HelpGroupInState(scene, scene.initialState, "Fame");
 		}
 	}
 }

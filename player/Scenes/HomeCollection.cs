@@ -71,6 +71,8 @@ namespace Player
 		public static ConfigIngamePromoButton MakeIngamePromoButton(Transform parent)
 		{
 			var holder = Make<RectTransform>("IngamePromoBtn", parent);
+			holder.anchorMin = holder.anchorMax = holder.pivot = new Vector2(0.5f, 1f);   // set before the button is made under it
+			holder.sizeDelta = new Vector2(120, 120);
 			return Make<ConfigIngamePromoButton>("PromoButton", holder, b =>
 			{
 				b.buttonImage = b.gameObject.AddComponent<Image>();
@@ -107,27 +109,8 @@ namespace Player
 		static void MakeMenuIngamePromo(MenuTopController menu, Transform canvas)
 		{
 			var holder = MakeIngamePromoButton(canvas).parentRect;
-			holder.anchorMin = holder.anchorMax = holder.pivot = new Vector2(0.5f, 1f);
-			holder.sizeDelta = new Vector2(120, 120);
 			holder.gameObject.SetActive(false);
 			menu.ingamePromoBtn = holder;
-		}
-
-		/// The title's special promo popup, off until its image loads: a shade, the promo image of 600x400 that opens the app or its
-		/// store page and a close button at (350, 250).
-		public static ConfigSpecialPromoPopUp MakeSpecialPromoPopUp(Transform parent)
-		{
-			return Make<ConfigSpecialPromoPopUp>("SpecialPromoPopUp", parent, p =>
-			{
-				p.animator = PromoPopupAnimator(p.gameObject);
-				p.fillBlack = PromoPopupShade(p.transform);
-				var image = UiBox<Image>("Image", p.transform, Vector2.zero, new Vector2(600, 400));
-				p.popupButton = image.gameObject.AddComponent<SpecialPromoButton>();
-				p.popupButton.buttonImage = image;
-				image.gameObject.AddComponent<Button>().onClick.AddPersistentListener(p.popupButton.ButtonPushed);
-				UiButton("Close", p.transform, new Vector2(350, 250), p.HidePopUp);
-				p.gameObject.SetActive(false);
-			});
 		}
 
 		// Show and Hide states; the end of Hide calls the popup's HideAnimationFinished, as its animation event does

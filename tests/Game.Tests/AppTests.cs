@@ -85,6 +85,7 @@ namespace Game.Tests
 			Assert.True(HomeCollectionManager.Instance.IsSpecialPopUpLoaded());
 			EngineHost.Tap(new Vector2(100, 100));
 			Assert.True(EngineHost.RunUntil(() => !promo.activeSelf, 2f));
+			Assert.Contains(GA_Wrapper.Recorded, e => e.kind == "Design" && ((string)e.fields[0]).Contains("IGNORE"));
 
 			var music = MusicSource();
 			float volume = music.volume;
@@ -187,21 +188,23 @@ namespace Game.Tests
 		public void Scene_points_become_user_points_through_the_reward_marker_and_the_counting_view_and_survive_a_restart()
 		{
 			StartAtTitle();
-			Go(ScenesDefinitions.SCENE_PHARMACY);
-			Scene<AppScene>().AddScenePoints();
 			Go(ScenesDefinitions.SCENE_HOME);
-			var home = Scene<HomeScene>();
 			int i = Array.IndexOf(GameScenes.HomeButtonScenes, ScenesDefinitions.SCENE_PHARMACY);
+			EngineHost.Tap(GameScenes.HomeButtonScreen(i));
+			Assert.True(EngineHost.RunUntil(() => Loaded(ScenesDefinitions.SCENE_PHARMACY), 10f));
+			Scene<AppScene>().AddScenePoints();
+			Go(ScenesDefinitions.SCENE_HOME);   // the camera at Pharmacy's entry: its marker at (640, 576), clear of the promo button
+			var home = Scene<HomeScene>();
 			var markers = Find<RewardPointsController>().actionObjects.Cast<RewardPointsActionObject>().ToArray();
 			Assert.Equal(new[] { ScenesDefinitions.SCENE_PHARMACY }, markers.Where(m => m.sprites[0].enabled).Select(m => m.sceneId));
 			int before = home.userDataController.GetUserPoints(), pending = home.userDataController.GetUserPendingPoints(ScenesDefinitions.SCENE_PHARMACY);
 			Assert.Equal(10, pending);   // the server's config
 			Assert.Equal(before.ToString(), home.userDataViewController.pointsText.text);
-			EngineHost.Tap(GameScenes.RewardMarkerScreen(0));   // a hidden marker takes no tap
+			EngineHost.Tap(GameScenes.RewardMarkerScreen(i - 1, Camera.main.transform.position.x));   // a hidden marker takes no tap
 			EngineHost.RunSeconds(1f);
 			Assert.DoesNotContain(GA_Wrapper.Recorded, e => e.kind == "Resource");
 
-			EngineHost.Tap(GameScenes.RewardMarkerScreen(i));
+			EngineHost.Tap(GameScenes.RewardMarkerScreen(i, Camera.main.transform.position.x));
 			Assert.True(EngineHost.RunUntil(() => home.userDataViewController.pointsText.text != before.ToString(), 2f));
 			Assert.NotEqual((before + pending).ToString(), home.userDataViewController.pointsText.text);   // counts up
 			Assert.True(EngineHost.RunUntil(() => home.userDataViewController.pointsText.text == (before + pending).ToString(), 2f));

@@ -19,6 +19,7 @@ namespace Game.Tests
 			Assert.Contains(AndroidJavaObject.Calls, c => c.Contains("getLaunchIntentForPackage"));
 			Assert.False(debug.fpsDisplayGO.activeSelf);
 			Assert.False(debug.deletePlayerPrefsGO.activeSelf);
+			Assert.False(debug.removePaymentsGO.activeSelf);
 			Assert.False(debug.debugLog.visible);
 			Assert.Null(debug.GetDebugParam(JsonSource.CUSTOM_SERVER_ROOT_URL));
 
@@ -26,7 +27,8 @@ namespace Game.Tests
 			EngineHost.MakeObjects(() => payments = GameScenes.MakePaymentsManager());
 			Assert.True(EngineHost.RunUntil(() => payments.ready, 5f));
 			PersistenceManager.SaveBool("com.elvetec.mnb3.all", true);
-			var remove = GameScenes.Make<DebugRemovePayments>("RemovePayments", debug.transform);   // under the debug manager, as its debug objects are
+			debug.removePaymentsGO.SetActive(true);   // as the open debug gate does
+			var remove = debug.removePaymentsGO.GetComponent<DebugRemovePayments>();
 			typeof(DebugRemovePayments).GetMethod("ResetAllPayments", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(remove, null);
 			Assert.False(payments.IsPaymentPurchased("com.elvetec.mnb3.all"));
 			Assert.Contains("All payments removed", ((System.Collections.ArrayList)typeof(DebugLog).GetField("messages", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(debug.debugLog)).ToArray());

@@ -82,30 +82,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Timed_help_groups_play_stop_and_repeat_by_their_timers_and_stop_for_good_after_their_repetitions()
+		public void Hall_of_Fame_hint_plays_while_its_gallery_runs_by_its_timers_and_stops_for_good_after_three_plays()
 		{
-			BasicHelpItem timed = null;
-			StartHelpScene(m => m.helpGroupTemporizedConfigurations = new List<HelpGroupTimeConfiguration>
-			{
-				new HelpGroupTimeConfiguration { groupId = "timed", configuration = Timed(1f, 2f, 3f, 2, false) },
-			}, m =>
-			{
-				timed = Item("TimedHelp", "timed");
-				GameScenes.Make<ActionZone>("Zone", null, z =>
-				{
-					z.gameObject.AddComponent<BoxCollider2D>();
-					z.gameObject.AddComponent<OnNotFinishedActionZoneHelpTrigger>().groupId = "timed";
-				});
-			});
-
+			StartAtTitle();
+			Go(ScenesDefinitions.SCENE_HALLOFFAME);
+			var hint = Scene<HallOfFameScene>().helpManager.GetComponentsInChildren<AbstractHelpItem>(true).Single();
+			Assert.True(EngineHost.RunUntil(hint.IsPlaying, 5f));
 			var seen = new List<bool>();
-			foreach (var seconds in new[] { 0.5f, 1.5f, 2f, 3f, 2f, 6f })
+			foreach (var seconds in new[] { 1f, 3f, 4f, 7f, 7f })
 			{
 				EngineHost.RunSeconds(seconds);
-				seen.Add(timed.IsPlaying() && timed.gameObject.activeSelf);
+				seen.Add(hint.IsPlaying());
 			}
-			// Plays at 1 s, stops at 3 s, plays again at 6 s, stops for good at 8 s (two repetitions).
-			Assert.Equal(new[] { false, true, false, true, false, false }, seen);
+			// From its first play: on for 2 s, off for 5 s, three plays (0, 7, 14 s); a fourth would play at 21 s.
+			Assert.Equal(new[] { true, false, true, true, false }, seen);
 			NoExceptions();
 		}
 

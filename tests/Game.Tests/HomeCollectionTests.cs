@@ -61,6 +61,13 @@ namespace Game.Tests
 			var promo = Scene<HomeScene>().menuTop.ingamePromoBtn.GetComponentInChildren<ConfigIngamePromoButton>();
 			Assert.Equal(new Vector2(-10, -215), promo.parentRect.anchoredPosition);
 			Assert.True(EngineHost.RunUntil(() => promo.imageDowloaded && promo.popup.popupButton.imageDowloaded, 5f));
+			EngineHost.Tap(new Vector2(630, 445));   // the app is not installed: the popup opens
+			Assert.True(promo.popup.animator.GetCurrentAnimatorStateInfo(0).IsName("Show"));
+			EngineHost.Tap(new Vector2(640, 360));
+			Assert.Equal(new[] { STORE + "com.example.kidsapp1" }, Application.OpenedUrls);
+			EngineHost.Tap(new Vector2(990, 610));   // close
+			EngineHost.RunSeconds(1.1f);
+			Assert.False(promo.popup.gameObject.activeSelf);
 
 			EngineHost.Tap(GameScenes.HomeMoreApps);
 			Assert.True(EngineHost.RunUntil(() => Loaded(ScenesDefinitions.SCENE_HOMECOLLECTION) && Find<ConfigureHomeCollectionPrefab>() != null && Find<ConfigureHomeCollectionPrefab>().buttons.All(b => b.imageDowloaded), 10f));
@@ -73,7 +80,7 @@ namespace Game.Tests
 			Assert.False(template.buttons[1].promotionImage.enabled);
 
 			Tap(template.buttons[1]);
-			Assert.Equal(new[] { STORE + "com.example.kidsapp2" }, Application.OpenedUrls);
+			Assert.Equal(STORE + "com.example.kidsapp2", Application.OpenedUrls.Last());
 			Assert.Equal("android.app.Activity.startActivity(null)", AndroidJavaObject.Calls.Last());   // the Android branch: no launch intent
 			NoExceptions();
 		}
@@ -95,37 +102,6 @@ namespace Game.Tests
 			installed.ButtonPushed();
 			Assert.Empty(Application.OpenedUrls);
 			Assert.Equal("android.app.Activity.startActivity(android.content.Intent)", AndroidJavaObject.Calls.Last());
-			NoExceptions();
-		}
-
-		[Fact]
-		public void The_in_game_promo_button_and_popup_and_the_title_special_popup_load_their_images_and_show()
-		{
-			StartGame();
-			ConfigIngamePromoButton button = null;
-			EngineHost.MakeObjects(() => button = GameScenes.MakeIngamePromoButton(canvas));
-			Assert.True(EngineHost.RunUntil(() => button.imageDowloaded && button.popup.popupButton.imageDowloaded, 5f));
-			Assert.True(button.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Show"));
-			Assert.False(button.popup.gameObject.activeSelf);
-
-			Tap(button);   // the app is not installed: the popup opens
-			Assert.True(button.popup.gameObject.activeSelf);
-			Assert.True(button.popup.animator.GetCurrentAnimatorStateInfo(0).IsName("Show"));
-			Assert.NotNull(button.popup.popupButton.buttonImage.sprite);
-			Tap(button.popup.popupButton);
-			Assert.Equal(new[] { STORE + "com.example.kidsapp1" }, Application.OpenedUrls);
-
-			// The title asks for its special popup (AppTitleScene.ShowSpecialPopUp)
-			ConfigSpecialPromoPopUp special = null;
-			EngineHost.MakeObjects(() => special = GameScenes.MakeSpecialPromoPopUp(canvas));
-			special.LoadPopUp();
-			Assert.True(EngineHost.RunUntil(() => special.gameObject.activeSelf && special.popupButton.imageDowloaded, 5f));
-			Assert.True(manager.IsSpecialPopUpLoaded());
-			Assert.True(special.animator.GetCurrentAnimatorStateInfo(0).IsName("Show"));
-			special.HidePopUp();
-			EngineHost.RunSeconds(1.1f);
-			Assert.False(special.gameObject.activeSelf);
-			Assert.Contains(GameAnalyticsSDK.Wrapper.GA_Wrapper.Recorded, e => e.kind == "Design" && ((string)e.fields[0]).Contains("IGNORE"));
 			NoExceptions();
 		}
 	}

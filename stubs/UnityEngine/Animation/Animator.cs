@@ -13,7 +13,6 @@ namespace UnityEngine
 	{
 		internal string _name, _layer;
 		public int fullPathHash { get; internal set; }
-		public int shortNameHash { get; internal set; }
 		public float length { get; internal set; }
 		public float normalizedTime { get; internal set; }
 		public bool IsName(string name) { return _name != null && (name == _name || name == _layer + "." + _name); }
@@ -22,7 +21,6 @@ namespace UnityEngine
 	public abstract class StateMachineBehaviour : ScriptableObject
 	{
 		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 	}
 
 	public class Animator : Behaviour
@@ -41,8 +39,6 @@ namespace UnityEngine
 		static readonly List<Animator> _watched = new List<Animator>();
 		static readonly Action _tick = Tick;
 
-		/// State played when the animator is first read (the controller's default state); set by the host.
-		public string defaultState;
 		/// Triggers set on this animator, in order (for hosts and tests).
 		public IReadOnlyList<string> firedTriggers { get { return _fired; } }
 		public int layerCount { get { return Math.Max(1, _layers.Count); } }
@@ -74,7 +70,6 @@ namespace UnityEngine
 			if (layer < 0) layer = 0;
 			var run = Layer(layer);
 			if (float.IsNegativeInfinity(normalizedTime)) { if (run.state == stateName) return; normalizedTime = 0f; }
-			if (run.state != null) foreach (var b in Behaviours(run.state)) b.OnStateExit(this, Info(layer), layer);
 			run.state = stateName;
 			run.start = Time.time - normalizedTime * Def(stateName, false).length;
 			run.ended = false;
@@ -102,7 +97,7 @@ namespace UnityEngine
 		}
 		public int GetInteger(string name) { return _params.TryGetValue(name, out var v) && v is int i ? i : 0; }
 
-		/// Back to the default state with parameters cleared.
+		/// Back to no state with parameters cleared.
 		public void Rebind() { _layers.Clear(); _params.Clear(); }
 
 		StateDef Def(string name, bool create)
@@ -114,7 +109,6 @@ namespace UnityEngine
 		Run Layer(int i)
 		{
 			while (_layers.Count <= i) _layers.Add(new Run());
-			if (i == 0 && _layers[0].state == null && !string.IsNullOrEmpty(defaultState)) { _layers[0].state = defaultState; _layers[0].start = Time.time; }
 			return _layers[i];
 		}
 		IEnumerable<StateMachineBehaviour> Behaviours(string state)
@@ -130,7 +124,7 @@ namespace UnityEngine
 			return new AnimatorStateInfo
 			{
 				_name = run.state, _layer = layerName, length = length,
-				fullPathHash = StringToHash(layerName + "." + run.state), shortNameHash = StringToHash(run.state),
+				fullPathHash = StringToHash(layerName + "." + run.state),
 				normalizedTime = length > 0f ? (Time.time - run.start) / length : 1f
 			};
 		}

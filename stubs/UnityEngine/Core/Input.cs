@@ -6,11 +6,8 @@ namespace UnityEngine
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
 	}
 
 	public static class Input
@@ -30,7 +27,7 @@ namespace UnityEngine
 		public static int touchCount { get { return _pointerHeld || _pointerUp ? 1 : 0; } }
 		public static Touch GetTouch(int index)
 		{
-			return new Touch { fingerId = 0, position = _pointer, deltaPosition = _pointer - _lastPointer, tapCount = 1,
+			return new Touch { position = _pointer,
 				phase = _pointerDown ? TouchPhase.Began : _pointerUp ? TouchPhase.Ended : _pointerMoved ? TouchPhase.Moved : TouchPhase.Stationary };
 		}
 		public static Touch[] touches { get { return touchCount == 0 ? new Touch[0] : new[] { GetTouch(0) }; } }

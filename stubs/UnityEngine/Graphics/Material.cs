@@ -39,11 +39,10 @@ namespace UnityEngine
         public Material(Shader shader) { this.shader = shader; props = new ShaderPropertyStore(); owner = this; name = ""; }
         public Material(Material source)
         {
-            shader = source.shader; props = source.P.Copy(); owner = this; renderQueue = source.renderQueue; name = source.name;
+            shader = source.shader; props = source.P.Copy(); owner = this; name = source.name;
         }
 
         public Shader shader { get; set; }
-        public int renderQueue { get; set; } = 2000;
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
 
         public bool HasProperty(string name) => name == "_MainTex" || name == "_Color" || P.Has(name);

@@ -47,10 +47,8 @@ namespace UnityEngine
 
         public Sprite sprite { get; set; }
         public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
 
-        // The sprite's bounds scaled by transform.lossyScale (and flipped) around the transform's
+        // The sprite's bounds scaled by transform.lossyScale around the transform's
         // position; rotation is ignored.
         public override Bounds bounds
         {
@@ -58,8 +56,7 @@ namespace UnityEngine
             {
                 if (sprite == null || transform == null) return base.bounds;
                 Bounds b = sprite.bounds; Vector3 s = transform.lossyScale, p = transform.position;
-                float sx = flipX ? -s.x : s.x, sy = flipY ? -s.y : s.y;
-                return new Bounds(new Vector3(p.x + b.center.x * sx, p.y + b.center.y * sy, p.z),
+                return new Bounds(new Vector3(p.x + b.center.x * s.x, p.y + b.center.y * s.y, p.z),
                     new Vector3(System.Math.Abs(b.size.x * s.x), System.Math.Abs(b.size.y * s.y), 0f));
             }
         }

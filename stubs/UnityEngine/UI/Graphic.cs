@@ -10,16 +10,15 @@ namespace UnityEngine.UI
 		static Material _defaultMaterial;
 		Material _material;
 		public Color color { get; set; } = Color.white;
-		public bool raycastTarget { get; set; } = true;
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
 		public static Material defaultGraphicMaterial { get { return _defaultMaterial ?? (_defaultMaterial = new Material(Shader.Find("UI/Default"))); } }
 		// Without its own material a graphic draws with the default UI material, so this is never null.
 		public virtual Material material { get { return _material != null ? _material : defaultGraphicMaterial; } set { _material = value; } }
 
-		// A hit when the graphic is on, a raycast target, and no CanvasGroup above it (up to one ignoring parent groups) blocks raycasts.
+		// A hit when the graphic is on and no CanvasGroup above it (up to one ignoring parent groups) blocks raycasts.
 		internal bool Hit(Vector2 screen, Camera cam)
 		{
-			if (!isActiveAndEnabled || !raycastTarget || !RectTransformUtility.RectangleContainsScreenPoint(rectTransform, screen, cam)) return false;
+			if (!isActiveAndEnabled || !RectTransformUtility.RectangleContainsScreenPoint(rectTransform, screen, cam)) return false;
 			for (var t = transform; t != null; t = t.parent)
 			{
 				var g = t.GetComponent<CanvasGroup>();

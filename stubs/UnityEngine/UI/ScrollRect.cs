@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine (no renderer): ScrollRect. A drag moves the content with the pointer inside the viewport; released,
 // it keeps its velocity (inertia) and, when not Unrestricted, is held inside (Clamped) or springs back into (Elastic) the viewport.
-using System;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -9,7 +7,6 @@ namespace UnityEngine.UI
 	public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IScrollHandler
 	{
 		public enum MovementType { Unrestricted, Elastic, Clamped }
-		[Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
 
 		public RectTransform content;
 		public RectTransform viewport;
@@ -18,7 +15,6 @@ namespace UnityEngine.UI
 		public float elasticity = 0.1f;
 		public bool inertia = true;
 		public float decelerationRate = 0.135f;
-		public ScrollRectEvent onValueChanged = new ScrollRectEvent();
 		public Vector2 velocity;
 		bool _dragging;
 		Vector2 _pointerStart, _contentStart, _prevPosition;
@@ -83,25 +79,6 @@ namespace UnityEngine.UI
 			if (!vertical) pos.y = content.anchoredPosition.y;
 			if (pos == content.anchoredPosition) return;
 			content.anchoredPosition = pos;
-			onValueChanged.Invoke(normalizedPosition);
-		}
-
-		public Vector2 normalizedPosition
-		{
-			get
-			{
-				Bounds(out var min, out var max);
-				var v = View.rect; var n = Vector2.zero;
-				for (int a = 0; a < 2; a++) { float room = max[a] - min[a] - v.size[a]; n[a] = room <= 0 ? (v.min[a] > min[a] ? 1 : 0) : (v.min[a] - min[a]) / room; }
-				return n;
-			}
-			set
-			{
-				Bounds(out var min, out var max);
-				var v = View.rect; var pos = content.anchoredPosition;
-				for (int a = 0; a < 2; a++) pos[a] += v.min[a] - value[a] * (max[a] - min[a] - v.size[a]) - min[a];
-				SetContent(pos);
-			}
 		}
 
 		protected virtual void LateUpdate()

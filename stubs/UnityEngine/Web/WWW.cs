@@ -86,9 +86,8 @@ namespace UnityEngine
 		readonly bool _loopback;
 		readonly int _frame = Time.frameCount;
 
-		public string ip { get; }
 		// No packet is sent: only a loopback address answers (after a frame); any other stays unanswered.
-		public Ping(string address) { ip = address; _loopback = WWW.IsLoopback(address ?? ""); }
+		public Ping(string address) { _loopback = WWW.IsLoopback(address ?? ""); }
 		public bool isDone { get { return _loopback && Time.frameCount > _frame; } }
 	}
 }
