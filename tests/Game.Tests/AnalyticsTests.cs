@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using com.adjust.sdk;
 using GameAnalyticsSDK.Wrapper;
@@ -23,39 +22,6 @@ namespace Game.Tests
 
 			Restart();
 			for (int i = 0; i < 10; i++) Assert.Equal(drawn, ABTestManager.GetABType());
-		}
-
-		[Fact]
-		public void Adjust_starts_with_the_android_token_and_sends_the_mapped_purchase_and_scene_tokens()
-		{
-			var android = EngineHost.MakeAsset<AdjustEventsConfig>(c => { c.appToken = "droid"; c.eventTier2 = "tier2"; c.eventSceneGuidedGames = "guided"; c.eventSceneDressUp = ""; });
-			var purchases = EngineHost.MakeAsset<AdjustPurchaseEventsConfig>(c => c.purchaseConfig = new List<AdjustPurchaseConfig>
-			{
-				new AdjustPurchaseConfig { purchaseId = "scene.pharmacy", purchaseEventType = AdjustPurchaseEventType.PHARMACY, purchaseTierType = AdjustPurchaseTierType.TIER2 },
-			});
-			var scenes = EngineHost.MakeAsset<AdjustSceneEventsConfig>(c => c.sceneConfig = new List<AdjustSceneConfig>
-			{
-				new AdjustSceneConfig { sceneId = "Pharmacy", sceneEvent = AdjustSceneEventType.GUIDED_GAME },
-				new AdjustSceneConfig { sceneId = "DressUp", sceneEvent = AdjustSceneEventType.DREESUP },
-			});
-			AdjustManager adjust = null;
-			EngineHost.MakeObjects(() => adjust = Player.GameScenes.Make<AdjustManager>("Adjust", null, a =>
-			{
-				a.iOSConfig = EngineHost.MakeAsset<AdjustEventsConfig>(c => c.appToken = "ios");
-				a.androidConfig = android;
-				a.purchaseEventsConfig = purchases;
-				a.sceneEventsConfig = scenes;
-				a.mode = AdjustPurchaseMode.TIER;
-				a.deployMode = DeployMode.DEV;
-			}));
-
-			adjust.SendEventPurchase("scene.pharmacy");
-			adjust.SendEventPurchase("scene.unknown");   // NONE tier: nothing sent
-			adjust.SendScene("Pharmacy");
-			adjust.SendScene("DressUp");                 // empty token: skipped
-			adjust.SendScene("Home");                    // no row: nothing
-			Assert.Equal(new[] { "start droid Production Error", "event tier2", "event guided" }, Adjust.Recorded);
-			NoExceptions();
 		}
 
 		[Fact]

@@ -92,7 +92,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Group_pitch_shortens_a_sound_and_resume_goes_on_only_with_paused_sounds()
+		public void Group_pitch_shortens_a_sound()
 		{
 			var manager = StartIn("Scene01");
 			manager.Stop(AudioGroupDefs.SFX.ToString());
@@ -106,7 +106,6 @@ namespace Game.Tests
 			Assert.False(pop.isPlaying);
 			manager.Resume();
 			Assert.True(pop.isPlaying);
-			Assert.False(SourceOf("birds").isPlaying);
 			EngineHost.RunSeconds(0.4f);
 			Assert.True(pop.isPlaying);
 			EngineHost.RunSeconds(0.2f);

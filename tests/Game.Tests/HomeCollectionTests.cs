@@ -1,10 +1,8 @@
-using System;
 using System.Linq;
 using com.CYNORIX.GameManagerFramework;
 using Player;
 using UnityEngine;
 using UnityEngine.StandIn;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -12,38 +10,7 @@ namespace Game.Tests
 	public class HomeCollectionTests : AppTest
 	{
 		const string STORE = "https://play.google.com/store/apps/details?id=";
-		IDisposable server;
 		HomeCollectionManager manager;
-		Transform canvas;
-
-		public override void Dispose() { server?.Dispose(); base.Dispose(); }
-
-		// A first scene (build index 0) with the persistent objects, then the server's config read with A/B group B (3 buttons of 4)
-		void StartGame(params string[] installed)
-		{
-			server = GameScenes.StartContentServer();
-			foreach (var app in installed) AndroidJavaObject.InstalledPackages.Add(app);
-			PersistenceManager.SaveInt("AB_TYPE", (int)ABType.B);
-			EngineHost.RegisterScene("Start", () => canvas = GameScenes.Make<GraphicRaycaster>("Canvas").transform);
-			EngineHost.RegisterScene(ScenesDefinitions.SCENE_HOMECOLLECTION, () => GameScenes.MakeHomeCollectionScene());
-			EngineHost.LoadScene("Start", () =>
-			{
-				GameScenes.Make<GameManager>("GameManager");
-				GameScenes.MakeMainGui();
-				GameScenes.MakeAnalyticsManager();
-				GameScenes.MakeDebugManager();
-				// What the HomeCollection scene's Init uses
-				GameScenes.Make<AudioManager>("AudioManager", null, a => a.backgroundAudioSourceA = a.backgroundAudioSourceB = a.voicesAudioSource = a.gameObject.AddComponent<AudioSource>());
-				GameScenes.Make<AdsManager>("AdsManager", null, a =>
-				{
-					a.gameObject.AddComponent<DontDestroyOnLoadGameObject>();
-					a.localConfig = EngineHost.MakeAsset<AdsConfigAsset>(c => c.localConfig = Resources.Load<TextAsset>("adsConfiguration"));
-				});
-				manager = GameScenes.MakeHomeCollectionManager();
-			});
-			Assert.True(EngineHost.RunUntil(() => manager.GetFinalButtons().Count == 3, 5f));
-			Assert.Equal("2", manager.GetImagesVersion());   // the server's copy
-		}
 
 		static string[] Schemes(params int[] apps) { return apps.Select(i => "com.example.kidsapp" + i).ToArray(); }
 
@@ -88,18 +55,20 @@ namespace Game.Tests
 		[Fact]
 		public void Installed_apps_fill_only_the_places_left_and_pressing_one_launches_it_instead_of_its_page()
 		{
-			StartGame(Schemes(1, 2));
+			PersistenceManager.SaveInt("AB_TYPE", (int)ABType.B);   // 3 buttons of 4
+			AndroidJavaObject.InstalledPackages.UnionWith(Schemes(1, 2));
+			StartAtTitle();
+			manager = HomeCollectionManager.Instance;
 			Assert.Equal(Schemes(3, 4, 1), manager.GetFinalButtons().Select(b => b.scheme));
 			Assert.True(manager.GetFinalButtons()[2].installed);
 			// The only promo candidates are installed: the first one is kept anyway
 			Assert.Equal("com.example.kidsapp1", manager.GetIngamePromoButton().scheme);
 			Assert.Equal("com.example.kidsapp2", manager.GetSpecialPromoPopUp().scheme);
 
-			EngineHost.LoadScene(ScenesDefinitions.SCENE_HOMECOLLECTION);
-			Assert.True(EngineHost.RunUntil(() => manager.GetFinalButtons().Count == 3 && Find<ConfigureHomeCollectionPrefab>() != null, 5f));
+			Go(ScenesDefinitions.SCENE_HOMECOLLECTION);
+			Assert.True(EngineHost.RunUntil(() => Find<ConfigureHomeCollectionPrefab>() != null, 5f));
 			EngineHost.Step(2);
-			var installed = Find<ConfigureHomeCollectionPrefab>().buttons[2];
-			installed.ButtonPushed();
+			Tap(Find<ConfigureHomeCollectionPrefab>().buttons[2]);
 			Assert.Empty(Application.OpenedUrls);
 			Assert.Equal("android.app.Activity.startActivity(android.content.Intent)", AndroidJavaObject.Calls.Last());
 			NoExceptions();

@@ -1,36 +1,13 @@
-using System;
 using com.CYNORIX.GameManagerFramework;
 using Player;
 using UnityEngine;
 using UnityEngine.StandIn;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
 {
 	public class NotificationTests : AppTest
 	{
-		IDisposable server;
-		Canvas homeCanvas;
-
-		public override void Dispose() { server?.Dispose(); base.Dispose(); }
-
-		// A first scene with the config manager and its notification manager; "Home" is a scene class with its canvas
-		void StartGame(bool serverUp = true)
-		{
-			server = GameScenes.StartContentServer();
-			if (!serverUp) server.Dispose();
-			GameScenes.RegisterServiceResources();
-			EngineHost.RegisterScene("Start", () => { });
-			EngineHost.RegisterScene(ScenesDefinitions.SCENE_HOME, () => homeCanvas = GameScenes.Make<Canvas>("Canvas", GameScenes.Make<Scene>("Home").transform));
-			EngineHost.RegisterScene(ScenesDefinitions.SCENE_DRESSUP, () => { });
-			bool received = false;
-			GameConfigManager config = null;
-			EngineHost.LoadScene("Start", () => GameScenes.MakeNotificationManager(config = GameScenes.MakeGameConfigManager()));
-			config.OnGetConfigFromServer += () => received = true;
-			Assert.True(EngineHost.RunUntil(() => received, 5f));
-		}
-
 		static UpdateNotificationPopUpController Popup() { return Find<UpdateNotificationPopUpController>(); }
 
 		static bool Shown(float seconds) { return EngineHost.RunUntil(() => Popup() != null, seconds); }
@@ -59,18 +36,17 @@ namespace Game.Tests
 		[Fact]
 		public void A_once_per_scene_and_session_notification_does_not_show_again_until_the_next_session()
 		{
-			StartGame();
-			EngineHost.LoadScene(ScenesDefinitions.SCENE_HOME);
+			StartAtTitle();
+			Go(ScenesDefinitions.SCENE_HOME);
 			Assert.True(Shown(4f));
 			Popup().Close();
-			EngineHost.LoadScene(ScenesDefinitions.SCENE_DRESSUP);
-			EngineHost.LoadScene(ScenesDefinitions.SCENE_HOME);
+			Go(ScenesDefinitions.SCENE_DRESSUP);
+			Go(ScenesDefinitions.SCENE_HOME);
 			Assert.False(Shown(5f));
 
-			server.Dispose();
 			Restart();
-			StartGame();
-			EngineHost.LoadScene(ScenesDefinitions.SCENE_HOME);
+			StartAtTitle();
+			Go(ScenesDefinitions.SCENE_HOME);
 			Assert.True(Shown(4f));
 			NoExceptions();
 		}
@@ -78,8 +54,9 @@ namespace Game.Tests
 		[Fact]
 		public void With_the_bundled_config_the_version_is_the_app_version_and_no_update_notification_shows()
 		{
-			StartGame(serverUp: false);
-			EngineHost.LoadScene(ScenesDefinitions.SCENE_HOME);
+			GameScenes.Start(GameScenes.FirstScene);   // the content server is down
+			Assert.True(EngineHost.RunUntil(() => Loaded(ScenesDefinitions.SCENE_TITLE), 10f));
+			Go(ScenesDefinitions.SCENE_HOME);
 			Assert.False(Shown(6f));
 			NoExceptions();
 		}

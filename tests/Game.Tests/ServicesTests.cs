@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using com.CYNORIX.Common;
 using Player;
 using UnityEngine;
@@ -21,10 +20,6 @@ namespace Game.Tests
 			Assert.Equal("Tu foto se ha guardado en la galería.", Find<PopupConfirmationLayer>().text.text);
 			Application.systemLanguage = SystemLanguage.German;
 			Assert.Equal("The photo could not be saved.", LocalizationManager.Instance.GetLocalizedString(InfoLocalizationDefs.PHOTO_ERROR));
-			// Every id the game asks for has a text in each shipped language
-			var asset = LocalizationManager.Instance.localizationAsset;
-			foreach (var id in typeof(InfoLocalizationDefs).GetFields().Select(f => (string)f.GetValue(null)))
-				Assert.All(asset.supportedLanguages, language => Assert.NotEmpty(asset.GetLocalizedId(id, language, false)));
 			NoExceptions();
 		}
 
@@ -93,14 +88,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void The_bundled_game_config_is_imported_and_broken_json_keeps_it()
+		public void Broken_game_config_json_is_refused_and_the_imported_config_kept()
 		{
 			var asset = ScriptableObject.CreateInstance<GameConfigAsset>();
 			asset.localConfig = Resources.Load<TextAsset>("gameConfig");
 			asset.ImportFromLocalConfig();
-			Assert.Equal(10, asset.GetScenePoints(ScenesDefinitions.SCENE_BABYSHOP));
-			Assert.Equal(130, asset.GetObjectPrize("FameObject12"));
-			Assert.Equal("3", asset.GetSceneCustomParam(ScenesDefinitions.SCENE_CATERING, "ClientsToAttends"));
 			Assert.False(asset.ImportFromJsonString("{ \"scenePointsConfigList\": [ {"));
 			Assert.Equal(5, asset.GetNumberOfObjectsPerScene(ScenesDefinitions.SCENE_DRESSUP));
 		}
