@@ -180,7 +180,7 @@ namespace Player
 		}
 
 		// The photo session's flash and the locator's animations, and the name its shots are saved under.
-		public static void MakePhotoAnimations(PhotoSessionManager p, string galleryName)
+		static void MakePhotoAnimations(PhotoSessionManager p, string galleryName)
 		{
 			p.locatorAnimator = p.screenShotLocator.gameObject.AddComponent<Animator>();
 			p.locatorAnimationDoInName = "In";

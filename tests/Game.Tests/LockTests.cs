@@ -146,24 +146,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void The_free_session_leaves_the_scene_open_and_the_next_session_locks_on_its_slot_event()
+		public void The_free_session_leaves_the_scene_open_and_the_next_session_locks_on_its_slot_or_action_count_event()
 		{
 			StartGame(ABType.A);
-			Play(ScenesDefinitions.SCENE_BABYSHOP);   // its one free session
-			scene.HandleSceneEvent(new SceneEventDataSlot("2"));
-			EngineHost.Step(5);
-			Assert.False(scene.lockManager.isMainLockLocked);
+			foreach (var (name, below, at) in new (string, SceneEventData, SceneEventData)[] {
+				(ScenesDefinitions.SCENE_BABYSHOP, new SceneEventDataSlot("1"), new SceneEventDataSlot("2")),   // as the sleeves' needle sends it
+				(ScenesDefinitions.SCENE_DRESSUP, new SceneEventDataActionCount(4), new SceneEventDataActionCount(5)) })   // its fifth action
+			{
+				Play(name);   // its one free session
+				scene.HandleSceneEvent(at);
+				EngineHost.Step(5);
+				Assert.False(scene.lockManager.isMainLockLocked);
 
-			Play(ScenesDefinitions.SCENE_BABYSHOP);
-			scene.HandleSceneEvent(new SceneEventDataSlot("1"));
-			EngineHost.Step(5);
-			Assert.False(scene.lockManager.isMainLockLocked);
-			scene.HandleSceneEvent(new SceneEventDataSlot("2"));   // as the sleeves' needle sends it
-			EngineHost.Step(5);
-			Assert.True(scene.lockManager.isMainLockLocked);
-			Assert.NotNull(Find<LockScenePurchaseMode>());
-			Assert.True(EngineHost.RunUntil(() => Store() != null, 5f));
-			Assert.Equal(1, VideoSessionDataController.GetUserVideoSessionCount(ScenesDefinitions.SCENE_BABYSHOP));
+				Play(name);
+				scene.HandleSceneEvent(below);
+				EngineHost.Step(5);
+				Assert.False(scene.lockManager.isMainLockLocked);
+				scene.HandleSceneEvent(at);
+				EngineHost.Step(5);
+				Assert.True(scene.lockManager.isMainLockLocked);
+				Assert.NotNull(Find<LockScenePurchaseMode>());
+				Assert.Equal(1, VideoSessionDataController.GetUserVideoSessionCount(name));
+				CloseStore();   // it opens
+			}
 			NoExceptions();
 		}
 	}
