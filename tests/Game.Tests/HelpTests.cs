@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using com.CYNORIX.GameManagerFramework;
-using Player;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
@@ -50,37 +49,6 @@ namespace Game.Tests
 			NoExceptions();
 		}
 
-		// A scene "Help" with its Scene, HelpManager and what the test adds, started through the GameManager.
-		static HelpManager StartHelpScene(Action<HelpManager> setManager, Action<HelpManager> addObjects)
-		{
-			HelpManager manager = null;
-			EngineHost.RegisterScene("Help", () =>
-			{
-				manager = GameScenes.Make<HelpManager>("HelpManager", null, m =>
-				{
-					m.elementPlaceholder = new GameObject("HelpPlaceholder").transform;
-					setManager?.Invoke(m);
-				});
-				GameScenes.Make<Scene>("Scene", null, s => s.helpManager = manager);
-				addObjects(manager);
-			});
-			// The game manager is there before the scene, as it is kept from the first scene.
-			EngineHost.MakeObjects(() => GameScenes.Make<GameManager>("GameManager"));
-			EngineHost.LoadScene("Help");
-			EngineHost.Step();
-			return manager;
-		}
-
-		static BasicHelpItem Item(string name, string groupId, bool fade = true)
-		{
-			return GameScenes.Make<BasicHelpItem>(name, null, i => { i.groupId = groupId; i.id = name; i.fade = fade; });
-		}
-
-		static HelpTimeConfiguration Timed(float init, float end, float repeat, int repetitions, bool touchStops)
-		{
-			return new HelpTimeConfiguration { initHelpTime = init, endHelpTime = end, repeatHelpTime = repeat, repetitions = repetitions, affectUserInteraction = touchStops };
-		}
-
 		[Fact]
 		public void Hall_of_Fame_hint_plays_while_its_gallery_runs_by_its_timers_and_stops_for_good_after_three_plays()
 		{
@@ -100,80 +68,68 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void First_help_plays_once_per_session_or_once_per_installation()
+		public void BodyPaint_first_hint_plays_once_a_session_and_DressUp_first_hint_once_an_installation()
 		{
-			var mode = FirstHelpMode.ONCE_PER_SESSION;
-			BasicHelpItem first = null;
-			Func<bool> start = () =>
+			// Loads the scene and tells whether its first hint plays (it starts under the loading cover).
+			bool FirstHintPlays(string scene)
 			{
-				StartHelpScene(m => { m.firstHelpMode = mode; m.firstHelpTime = 2f; }, m =>
-				{
-					first = Item("FirstHelp", null, false);
-					m.firstHelpList = new List<AbstractHelpItem> { first };
-				});
-				EngineHost.RunSeconds(1f);
-				return first.IsPlaying();
-			};
-			Assert.True(start());
-			EngineHost.RunSeconds(1.5f);
-			Assert.False(first.IsPlaying());
+				GameManager.Instance.LoadLevel(scene);
+				bool plays = EngineHost.RunUntil(() => GameObject.Find("HelpFirst")?.GetComponent<AbstractHelpItem>().IsPlaying() == true, 3f);
+				Assert.True(EngineHost.RunUntil(() => Loaded(scene), 10f));
+				return plays;
+			}
+			StartAtTitle();
+			Assert.True(FirstHintPlays(ScenesDefinitions.SCENE_BODYPAINT));
+			Go(ScenesDefinitions.SCENE_HOME);
+			Assert.False(FirstHintPlays(ScenesDefinitions.SCENE_BODYPAINT));
+			Assert.True(FirstHintPlays(ScenesDefinitions.SCENE_DRESSUP));
 
-			GameManager.Instance.LoadLevel("Help");
-			EngineHost.RunUntil(() => !GameManager.Instance.isLoading, 5f);
-			EngineHost.RunSeconds(1f);
-			Assert.False(first.IsPlaying());
-			Restart();
-			Assert.True(start());
-
-			mode = FirstHelpMode.ONCE_PER_INSTALLATION;
-			Restart();
-			Assert.True(start());
-			Restart();
-			Assert.False(start());
+			Restart();   // a new session, the saved data kept
+			StartAtTitle();
+			Assert.True(FirstHintPlays(ScenesDefinitions.SCENE_BODYPAINT));
+			Assert.False(FirstHintPlays(ScenesDefinitions.SCENE_DRESSUP));
 			NoExceptions();
 		}
 
 		[Fact]
-		public void Drag_help_plays_while_dragging_and_its_items_go_once_the_zone_is_finished()
+		public void BabyShop_sleeve_hints_play_while_the_needle_is_dragged_and_a_sewn_sleeve_hint_no_longer_plays()
 		{
-			BasicHelpItem help = null;
-			ActionZone zone = null;
-			StartHelpScene(null, m =>
+			StartAtTitle();
+			Go(ScenesDefinitions.SCENE_BABYSHOP);
+			var scene = Scene<BabyShopScene>();
+			var hints = scene.helpManager.GetComponentsInChildren<AbstractHelpItem>(true).Where(h => h.groupId == "Sew").ToArray();
+			Vector2 Of(string name) { return At(GameObject.Find(name).transform); }
+			Vector2 Item(int i) { return At(scene.ScrollManager.actionObjects[i]); }
+			void Step<T>() { Assert.True(EngineHost.RunUntil(() => scene.currentState is T && !scene.scrollContent.enabled && Camera.main.GetComponent<Physics2DRaycaster>().enabled, 10f)); }
+			// Drags (first a little up) and holds there, then lets go; the sleeve hints playing while held.
+			string[] Hold(Vector2 from, Vector2 to, float seconds)
 			{
-				GameScenes.MakeCamera().gameObject.AddComponent<Physics2DRaycaster>();
-				GameScenes.Make<EventSystem>("EventSystem");
-				help = Item("DragHelp", "drag");
-				GameScenes.Make<ActionObjectDragFollow>("Tool", null, t =>
-				{
-					t.gameObject.AddComponent<BoxCollider2D>();
-					t.gameObject.AddComponent<OnDragHelpTrigger>().groupId = "drag";
-				});
-				zone = GameScenes.Make<ActionZone>("Zone", null, z =>
-				{
-					z.transform.position = new Vector3(4, 0, 0);
-					z.gameObject.AddComponent<OnFinishedActionZoneHelpDeactivator>().helpIdList = new List<string> { "DragHelp" };
-				});
-			});
-			var cam = Camera.main;
-			Vector2 from = cam.WorldToScreenPoint(Vector3.zero), to = cam.WorldToScreenPoint(new Vector3(3, 0, 0));
-			Func<bool> dragAndHold = () =>
-			{
+				Vector2 up = from + new Vector2(0, 30);
 				EngineHost.PointerDown(from);
-				for (int i = 1; i <= 5; i++) EngineHost.PointerMove(Vector2.Lerp(from, to, i / 5f));
-				EngineHost.Step(8);
-				bool playing = help.IsPlaying();
+				for (int i = 0; i <= 10; i++) EngineHost.PointerMove(Vector2.Lerp(up, to, i / 10f));
+				EngineHost.RunSeconds(seconds);
+				var playing = hints.Where(h => h.IsPlaying()).Select(h => h.id).ToArray();
 				EngineHost.PointerUp(to);
-				EngineHost.RunSeconds(1.5f);
+				EngineHost.RunSeconds(0.5f);
 				return playing;
-			};
+			}
 
-			Assert.True(dragAndHold());
-			Assert.False(help.IsPlaying());
-			Assert.False(help.gameObject.activeSelf);
+			// The body painted, both sleeves on: the needle comes.
+			Step<BabyShopBaseColorState>();
+			Hold(Item(0), Of("Body"), 0.5f);
+			Hold(Of("PaintRoller"), Of("Body"), 1f);
+			Step<BabyShopSleeveState>();
+			Hold(Item(0), Of("SleeveR"), 0.5f);
+			Hold(Item(1), Of("SleeveL"), 0.5f);
 
-			zone.isFinished = true;
-			EngineHost.Step();
-			Assert.False(dragAndHold());
+			// Both sleeves' hints while the needle is held aside, none once it is let go.
+			Vector2 aside = Of("Needle") + new Vector2(-72, 72);
+			Assert.Equal(new[] { "HelpSewL", "HelpSewR" }, Hold(Of("Needle"), aside, 0.5f));
+			Assert.DoesNotContain(hints, h => h.IsPlaying());
+
+			// The right sleeve sewn, the needle dragged plays only the left one's.
+			Hold(Of("Needle"), Of("SewR"), 1.5f);
+			Assert.Equal(new[] { "HelpSewL" }, Hold(Of("Needle"), aside, 0.5f));
 			NoExceptions();
 		}
 	}
