@@ -53,6 +53,7 @@ namespace Game.Tests
 			var bottle = At(Find<PharmacyActionZoneSirupBottle>());
 			for (int i = 0; i < 5; i++) { MoveTo(bottle); MoveTo(mouth); }
 			Assert.True(EngineHost.RunUntil(() => controller.toolsDone == 2, 4f));
+			Assert.Null(Find<PharmacyActionObjectSirup>());   // the held spoon reset on the syrup's end
 			Release();
 
 			// Scale: dropped on the girl it opens the number pad; three rounds of shining digits, then the foot pads held.
@@ -74,7 +75,7 @@ namespace Game.Tests
 			Assert.Equal(3, controller.toolsDone);
 			Assert.False(user.ExistsPendingPoints(ScenesDefinitions.SCENE_PHARMACY));
 
-			// Blood pressure: the cuff onto the arm, a swipe, then four squeezes of the bulb; the fourth tool adds the points.
+			// Blood pressure: the cuff onto the arm, a swipe to the right, then four squeezes of the bulb; the fourth tool adds the points.
 			Press(Item(ActionObjectType.BLOODPRESSURE));
 			MoveTo(drop);
 			Release();
@@ -82,6 +83,8 @@ namespace Game.Tests
 			MoveTo(At(Find<PharmacyActionZoneArmBloodPressure>()));
 			Release();
 			var swipe = At(Find<PharmacyActionZonePopUpSwipe>());
+			EngineHost.Drag(swipe + new Vector2(100, 0), swipe - new Vector2(100, 0));   // the wrong way: nothing
+			Assert.False(Find<PharmacyActionZonePopUpSwipe>().isFinished);
 			EngineHost.Drag(swipe - new Vector2(100, 0), swipe + new Vector2(100, 0));
 			Assert.True(EngineHost.RunUntil(() => Find<PharmacyBloodPressureTool>() != null, 2f));
 			for (int i = 0; i < 4; i++) { EngineHost.Tap(At(Find<PharmacyBloodPressureTool>())); EngineHost.RunSeconds(0.8f); }
