@@ -28,7 +28,7 @@ namespace Player
 			EngineHost.LoadScene(firstScene, MakePersistentObjects);
 		}
 
-		public static void RegisterAll()
+		static void RegisterAll()
 		{
 			RegisterAudioTestScenes();
 			RegisterAppScenes();

@@ -114,9 +114,8 @@ namespace Player
 			scene.playBtnAnimator = play.gameObject.AddComponent<Animator>();
 			scene.specialPromoPopUp = Make<ConfigSpecialPromoPopUp>("SpecialPromoPopUp", canvas, p =>
 			{
-				p.animator = p.gameObject.AddComponent<Animator>();
-				p.animator.AddStateEndEvent("Hide", "HideAnimationFinished");
-				p.fillBlack = UiBox<Image>("FillBlack", p.transform, Vector2.zero, new Vector2(1280, 720)).gameObject;
+				p.animator = PromoPopupAnimator(p.gameObject);
+				p.fillBlack = PromoPopupShade(p.transform);
 				p.fillBlack.AddComponent<Button>().onClick.AddPersistentListener(p.HidePopUp);
 				var image = UiBox<Image>("Button", p.transform, Vector2.zero, new Vector2(400, 300));
 				p.popupButton = image.gameObject.AddComponent<SpecialPromoButton>();

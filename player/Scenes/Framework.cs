@@ -25,8 +25,8 @@ namespace Player
 			UiBox<UnityEngine.UI.Image>("Black", cover.transform, Vector2.zero, new Vector2(Screen.width, Screen.height)).color = Color.black;
 		}
 
-		/// A scene camera, tagged as the main camera.
-		public static Camera MakeCamera(float size = 5f)
+		// A scene camera, tagged as the main camera.
+		static Camera MakeCamera(float size = 5f)
 		{
 			return Make<Camera>("Main Camera", null, c => { c.orthographicSize = size; c.tag = "MainCamera"; c.transform.position = new Vector3(0, 0, -10); });
 		}

@@ -67,8 +67,8 @@ namespace Player
 			return button;
 		}
 
-		/// Info popup: its text and an OK button at (0, -150) from the centre that closes it.
-		public static PopUpInfoLayer InfoPopup()
+		// Info popup: its text and an OK button at (0, -150) from the centre that closes it.
+		static PopUpInfoLayer InfoPopup()
 		{
 			PopUpInfoLayer info = null;
 			EngineHost.MakePrefab("PopupInfo", go =>
@@ -104,8 +104,8 @@ namespace Player
 			localize.id = key;
 		}
 
-		/// Store popup with `count` product buttons of 200x200 in a row at y = 50, 250 apart; close at (500, 280), restore at (-500, -280).
-		public static PopUpLayer StorePopup(string id, int count)
+		// Store popup with `count` product buttons of 200x200 in a row at y = 50, 250 apart; close at (500, 280), restore at (-500, -280).
+		static PopUpLayer StorePopup(string id, int count)
 		{
 			PopUpLayer layer = null;
 			EngineHost.MakePrefab(id, go =>
@@ -126,7 +126,7 @@ namespace Player
 			return layer;
 		}
 
-		public static Vector2 StoreButtonPosition(int index, int count)
+		static Vector2 StoreButtonPosition(int index, int count)
 		{
 			return new Vector2((index - (count - 1) / 2f) * 250, 50);
 		}

@@ -13,7 +13,7 @@ namespace Player
 			EngineHost.RegisterScene(ScenesDefinitions.SCENE_HOMECOLLECTION, () => MakeHomeCollectionScene());
 		}
 
-		public static HomeCollection MakeHomeCollectionScene()
+		static HomeCollection MakeHomeCollectionScene()
 		{
 			return Make<HomeCollection>("HomeCollection", null, h =>
 			{
@@ -27,12 +27,7 @@ namespace Player
 		// The home collection manager as the first scene holds it: the bundled config and a template prefab per button count.
 		static partial void MakeHomeCollectionObjects()
 		{
-			MakeHomeCollectionManager();
-		}
-
-		public static HomeCollectionManager MakeHomeCollectionManager()
-		{
-			return Make<HomeCollectionManager>("HomeCollectionManager", null, m =>
+			Make<HomeCollectionManager>("HomeCollectionManager", null, m =>
 			{
 				m.gameObject.AddComponent<DontDestroyOnLoadGameObject>();
 				m.localConfig = EngineHost.MakeAsset<HomeCollectionConfigAsset>(a => { a.localConfig = Resources.Load<TextAsset>("homeCollectionConfig"); a.ImportFromLocalConfig(); });
@@ -41,9 +36,9 @@ namespace Player
 			});
 		}
 
-		/// Template "HomeCollection<n>Buttons_MULTI": n buttons of 200x200 in a row at y = 0, 250 apart (types 1..5 in turn), each with
-		/// its promotion badge (off until loaded) and a spinner.
-		public static GameObject HomeCollectionTemplate(int count)
+		// Template "HomeCollection<n>Buttons_MULTI": n buttons of 200x200 in a row at y = 0, 250 apart (types 1..5 in turn), each with
+		// its promotion badge (off until loaded) and a spinner.
+		static GameObject HomeCollectionTemplate(int count)
 		{
 			return EngineHost.MakePrefab("HomeCollection" + count + "Buttons_MULTI", go =>
 			{
@@ -66,21 +61,32 @@ namespace Player
 			});
 		}
 
-		/// The menu's in-game promo button (its holder is the menu's ingamePromoBtn) with its popup, off until pressed: a full-screen
-		/// shade, the promo image of 600x400 that opens the store page and a close button at (350, 250).
-		public static ConfigIngamePromoButton MakeIngamePromoButton(Transform parent)
+		/// Home's more-apps button (840, 660): it opens the HomeCollection scene.
+		public static readonly Vector2 HomeMoreApps = new Vector2(840, 660);
+
+		static void MakeMoreAppsButton(Transform canvas)
 		{
-			var holder = Make<RectTransform>("IngamePromoBtn", parent);
+			var button = UiBox<Image>("MoreApps", canvas, HomeMoreApps - Centre, new Vector2(160, 80)).gameObject;
+			button.AddComponent<Button>().onClick.AddPersistentListener(button.AddComponent<MoreAppsButton>().gotoHomeCollection);
+			button.transform.SetSiblingIndex(0);   // under the top menu and its pop-ups
+		}
+
+		// The top menu's in-game promo button, 120x120 below the screen's top centre: its holder's place is (-10, -215) on Home
+		// (centre (630, 445)) and (88, -205) in an activity (centre (728, 455)); off until the menu shows it for the scene. Its popup,
+		// off until pressed: a full-screen shade, the promo image of 600x400 that opens the store page and a close button at (350, 250).
+		static void MakeMenuIngamePromo(MenuTopController menu, Transform canvas)
+		{
+			var holder = Make<RectTransform>("IngamePromoBtn", canvas);
 			holder.anchorMin = holder.anchorMax = holder.pivot = new Vector2(0.5f, 1f);   // set before the button is made under it
 			holder.sizeDelta = new Vector2(120, 120);
-			return Make<ConfigIngamePromoButton>("PromoButton", holder, b =>
+			Make<ConfigIngamePromoButton>("PromoButton", holder, b =>
 			{
 				b.buttonImage = b.gameObject.AddComponent<Image>();
 				((RectTransform)b.transform).sizeDelta = new Vector2(120, 120);
 				b.gameObject.AddComponent<Animator>();
 				b.gameObject.AddComponent<Button>().onClick.AddPersistentListener(b.ButtonPushed);
 				b.parentRect = holder;
-				b.popup = Make<ConfigIngamePromoPopup>("PromoPopup", parent, p =>
+				b.popup = Make<ConfigIngamePromoPopup>("PromoPopup", canvas, p =>
 				{
 					p.animator = PromoPopupAnimator(p.gameObject);
 					p.fillBlack = PromoPopupShade(p.transform);
@@ -92,23 +98,6 @@ namespace Player
 					p.gameObject.SetActive(false);
 				});
 			});
-		}
-
-		/// Home's more-apps button (840, 660): it opens the HomeCollection scene.
-		public static readonly Vector2 HomeMoreApps = new Vector2(840, 660);
-
-		static void MakeMoreAppsButton(Transform canvas)
-		{
-			var button = UiBox<Image>("MoreApps", canvas, HomeMoreApps - Centre, new Vector2(160, 80)).gameObject;
-			button.AddComponent<Button>().onClick.AddPersistentListener(button.AddComponent<MoreAppsButton>().gotoHomeCollection);
-			button.transform.SetSiblingIndex(0);   // under the top menu and its pop-ups
-		}
-
-		/// The top menu's in-game promo button, 120x120 below the screen's top centre: its holder's place is (-10, -215) on Home
-		/// (centre (630, 445)) and (88, -205) in an activity (centre (728, 455)); off until the menu shows it for the scene.
-		static void MakeMenuIngamePromo(MenuTopController menu, Transform canvas)
-		{
-			var holder = MakeIngamePromoButton(canvas).parentRect;
 			holder.gameObject.SetActive(false);
 			menu.ingamePromoBtn = holder;
 		}

@@ -14,8 +14,8 @@ namespace Player
 		// kitchen table in the middle; the tool scroll at the bottom (screen y 110). Zones are off until their state turns them on.
 		public static readonly float[] KinderBabyX = { -4f, 4f };
 
-		/// A recycling tool scroll at the bottom of a canvas: a 400x100 view whose items are laid along a 670 px wide content.
-		public static KidergartenScroll MakeToolScroll(Transform canvas)
+		// A recycling tool scroll at the bottom of a canvas: a 400x100 view whose items are laid along a 670 px wide content.
+		static KidergartenScroll MakeToolScroll(Transform canvas)
 		{
 			var view = UiBox<Image>("Scroll", canvas, new Vector2(0, -250), new Vector2(400, 100));
 			var content = UiBox<RectTransform>("Content", view.transform, Vector2.zero, new Vector2(670, 100));

@@ -7,8 +7,8 @@ namespace Player
 {
 	public static partial class GameScenes
 	{
-		/// The notification manager on the config manager's object, with the update notification's controller as its child.
-		public static NotificationManager MakeNotificationManager(GameConfigManager config)
+		// The notification manager on the config manager's object, with the update notification's controller as its child.
+		static NotificationManager MakeNotificationManager(GameConfigManager config)
 		{
 			Make<UpdateNotificationController>("UpdateNotification", config.transform, c =>
 			{
@@ -20,9 +20,9 @@ namespace Player
 			return config.gameObject.AddComponent<NotificationManager>();
 		}
 
-		/// Update popup (art blank): its image of 600x400, the text under it, "Update" at (-120, -280) opens the store, "Close" at
-		/// (120, -280) closes it. Saved at the screen centre, where the scene canvas keeps it (SetParent keeps the world position).
-		public static GameObject UpdateNotificationPopup()
+		// Update popup (art blank): its image of 600x400, the text under it, "Update" at (-120, -280) opens the store, "Close" at
+		// (120, -280) closes it. Saved at the screen centre, where the scene canvas keeps it (SetParent keeps the world position).
+		static GameObject UpdateNotificationPopup()
 		{
 			return EngineHost.MakePrefab("UpdateNotificationPopUp", go =>
 			{

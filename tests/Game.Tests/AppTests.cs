@@ -37,6 +37,14 @@ namespace Game.Tests
 			GameManager.Instance.LoadLevel(scene);
 			Assert.True(EngineHost.RunUntil(() => Loaded(scene), 10f));
 		}
+
+		// Home, then a tap on the scene's Home button: back on Home the camera is at that scene's entry.
+		protected static void GoThroughHome(string scene)
+		{
+			Go(ScenesDefinitions.SCENE_HOME);
+			EngineHost.Tap(GameScenes.HomeButtonScreen(Array.IndexOf(GameScenes.HomeButtonScenes, scene)));
+			Assert.True(EngineHost.RunUntil(() => Loaded(scene), 10f));
+		}
 	}
 
 	public class AppTests : AppTest
@@ -188,13 +196,11 @@ namespace Game.Tests
 		public void Scene_points_become_user_points_through_the_reward_marker_and_the_counting_view_and_survive_a_restart()
 		{
 			StartAtTitle();
-			Go(ScenesDefinitions.SCENE_HOME);
-			int i = Array.IndexOf(GameScenes.HomeButtonScenes, ScenesDefinitions.SCENE_PHARMACY);
-			EngineHost.Tap(GameScenes.HomeButtonScreen(i));
-			Assert.True(EngineHost.RunUntil(() => Loaded(ScenesDefinitions.SCENE_PHARMACY), 10f));
+			GoThroughHome(ScenesDefinitions.SCENE_PHARMACY);
 			Scene<AppScene>().AddScenePoints();
 			Go(ScenesDefinitions.SCENE_HOME);   // the camera at Pharmacy's entry: its marker at (640, 576), clear of the promo button
 			var home = Scene<HomeScene>();
+			int i = Array.IndexOf(GameScenes.HomeButtonScenes, ScenesDefinitions.SCENE_PHARMACY);
 			var markers = Find<RewardPointsController>().actionObjects.Cast<RewardPointsActionObject>().ToArray();
 			Assert.Equal(new[] { ScenesDefinitions.SCENE_PHARMACY }, markers.Where(m => m.sprites[0].enabled).Select(m => m.sceneId));
 			int before = home.userDataController.GetUserPoints(), pending = home.userDataController.GetUserPendingPoints(ScenesDefinitions.SCENE_PHARMACY);

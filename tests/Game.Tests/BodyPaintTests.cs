@@ -35,9 +35,7 @@ namespace Game.Tests
 		{
 			PersistenceManager.SaveBool("com.elvetec.mnb3.bodypaint", true);   // the scene bought: its pink lipstick is a locked item
 			StartAtTitle();
-			Go(ScenesDefinitions.SCENE_HOME);
-			EngineHost.Tap(GameScenes.HomeButtonScreen(System.Array.IndexOf(GameScenes.HomeButtonScenes, ScenesDefinitions.SCENE_BODYPAINT)));
-			Assert.True(EngineHost.RunUntil(() => Loaded(ScenesDefinitions.SCENE_BODYPAINT), 10f));
+			GoThroughHome(ScenesDefinitions.SCENE_BODYPAINT);
 			var scene = Scene<BodyPaintScene>();
 			var zone = scene.actionZone;
 			var lips = GameObject.Find("LipsPainter").GetComponent<TexturePainter>();

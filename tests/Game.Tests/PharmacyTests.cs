@@ -27,9 +27,7 @@ namespace Game.Tests
 		{
 			PersistenceManager.SaveBool("com.elvetec.mnb3.pharmacy", true);   // the scene bought: syrup and stethoscope are locked items
 			StartAtTitle();
-			Go(ScenesDefinitions.SCENE_HOME);
-			EngineHost.Tap(GameScenes.HomeButtonScreen(System.Array.IndexOf(GameScenes.HomeButtonScenes, ScenesDefinitions.SCENE_PHARMACY)));
-			Assert.True(EngineHost.RunUntil(() => Loaded(ScenesDefinitions.SCENE_PHARMACY), 10f));
+			GoThroughHome(ScenesDefinitions.SCENE_PHARMACY);
 			var scene = Scene<PharmacyScene>();
 			var tools = scene.ScrollManager;
 			var controller = Find<PharmacyMainZoneController>();
