@@ -64,6 +64,11 @@ public class ActionZoneCollisionTimedAction : ActionZoneCollision
 				_currentTime += Time.deltaTime;
 			}
 		}
+		else if (_currentActionObject == null && actionObjectCollision != null)
+		{
+			_currentActionObject = actionObjectCollision;
+			ResetTimer();
+		}
 		else
 		{
 			_currentActionObject = null;
