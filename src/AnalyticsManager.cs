@@ -44,7 +44,10 @@ public class AnalyticsManager : MonoBehaviour {
         else
         {
             if (this != instance)
+            {
                 Destroy(this.gameObject);
+                return;
+            }
         }
 
         ABType abType = ABTestManager.GetABType();
