@@ -91,7 +91,7 @@ public class AppActionObjectCollision : ActionObjectCollision
 
 	public override void showObject(ActionObjectDrag a)
 	{
-		base.hideObject (a);
+		base.showObject (a);
 		a.GetComponent<Image>().enabled = true;
 		a.GetComponent<BoxCollider2D>().enabled = true;
 		Image[] images = a.GetComponentsInChildren<Image>();
