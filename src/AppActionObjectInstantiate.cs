@@ -83,7 +83,7 @@ public class AppActionObjectInstantiate : ActionObjectDrag
 	
 	public override void showObject (ActionObjectDrag a)
 	{
-		base.hideObject (a);
+		base.showObject (a);
 		a.GetComponent<Image>().enabled = true;
 		a.GetComponent<BoxCollider2D>().enabled = true;
 		Image[] images = a.GetComponentsInChildren<Image>();
