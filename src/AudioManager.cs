@@ -397,8 +397,8 @@ public class AudioManager : MonoBehaviour
             {
                 _audioSource.playOnAwake = false;
                 _audioSource.rolloffMode = AudioRolloffMode.Logarithmic;
-                // This master volume is overwritten a few lines below by _volume, so the pooled
-                // source plays at the raw _volume.
+                // The pooled source starts at the master volume, which is scaled by _volume a few
+                // lines below.
                 _audioSource.volume = masterVolume;
             }
         }
@@ -421,7 +421,7 @@ public class AudioManager : MonoBehaviour
                 _audioSource.clip = _audioClip;
                 _audioSource.pitch = _pitch;
                 _audioSource.loop = _loop;
-                _audioSource.volume = _volume;
+                _audioSource.volume = fromPool ? masterVolume * _volume : _volume;
 
                 //not from pool, these properties must be updated here 
                 if (!fromPool)
@@ -687,13 +687,13 @@ public class AudioManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Play restarts the clip from the start if the source was stopped instead of paused.
+    /// Only a paused track goes on; a stopped one stays stopped.
     /// </summary>
     public void ResumeBackgroundMusic()
     {
         if (backgroundAudioSource != null)
         {
-            backgroundAudioSource.Play();
+            backgroundAudioSource.UnPause();
         }
     }
 
@@ -741,6 +741,10 @@ public class AudioManager : MonoBehaviour
         if (_fadeOutCor != null)
         {
             StopCoroutine(_fadeOutCor);
+            if (_fadingOut)
+            {
+                (backgroundAudioSource == backgroundAudioSourceA ? backgroundAudioSourceB : backgroundAudioSourceA).Stop();
+            }
         }
 
         if (_sequentialFadeCor != null)
@@ -1055,7 +1059,7 @@ public class AudioManager : MonoBehaviour
     {
         if (voicesAudioSource != null)
         {
-            voicesAudioSource.Play();
+            voicesAudioSource.UnPause();
         }
     }
 

@@ -80,7 +80,19 @@ namespace Game.Tests
 			Assert.Equal("songB", b.clip.name);
 			manager.StopBackgroundMusic();
 			EngineHost.RunSeconds(3.6f);
+			manager.Pause();
+			manager.Resume();   // a stopped song stays stopped
 			Assert.False(b.isPlaying);
+			// a new song cuts the fade short: the old one stops
+			manager.PlayBackgroundMusic(GameScenes.Clip("songA", 60f), true);
+			EngineHost.RunSeconds(3.6f);
+			manager.PlayBackgroundMusic(GameScenes.Clip("songB", 60f), true);
+			EngineHost.RunSeconds(1f);
+			manager.PlayBackgroundMusic(GameScenes.Clip("songC", 60f), true);
+			EngineHost.RunSeconds(8f);
+			Assert.False(b.isPlaying);
+			Assert.True(a.isPlaying);
+			Assert.Equal("songC", a.clip.name);
 
 			manager.Mute();
 			Assert.True(wind.mute);
@@ -123,6 +135,9 @@ namespace Game.Tests
 			Assert.Equal(0.4f, manager.voicesAudioSource.volume, 3);
 
 			EngineHost.RunSeconds(1.1f);
+			Assert.False(manager.isVoicesPlaying);
+			manager.Pause();
+			manager.Resume();
 			Assert.False(manager.isVoicesPlaying);
 			manager.isVoicesActive = false;
 			manager.PlayVoices(GameScenes.Clip("bye", 1f), 1f, 1f);
