@@ -16,7 +16,7 @@ public class BabyShopActionZoneButtonRiveter: ActionZoneCollision {
 	protected override void OnCollisionExitHandler(ActionObject actionObject){
 		base.OnCollisionExitHandler(actionObject);
 		buttonAnim.enabled=false;    
-		_actionObject.riveterAnim.Play ("Idle");
+		if(_actionObject != null) _actionObject.riveterAnim.Play ("Idle");
 		// The collider goes off only after the sew is marked done, so the last exit ends the zone.
 		if(isFinished) {
 			GetComponent<BoxCollider2D>().enabled=false;
