@@ -23,8 +23,9 @@ public class BabyShopActionZoneSleeveSew : ActionZoneCollision
     {
         base.OnCollisionExitHandler(actionObject);
         sleeveAnim.enabled = false;
-        // _actionObject is set only in DoActionWithActionObject, so an exit that arrives before
-        // any action would find it null.
-        _actionObject.needleAnim.Play("Idle");
+        // _actionObject is set only in DoActionWithActionObject, so an exit before any action
+        // leaves the needle animation alone.
+        if (_actionObject != null)
+            _actionObject.needleAnim.Play("Idle");
     }
 }
