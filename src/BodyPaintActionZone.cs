@@ -1132,7 +1132,7 @@ public class BodyPaintActionZone : ActionZone
 		bool eraseToolActivated = GetEraseModeFromItemType(itemType);
 
 		// Tool types without an erase config entry hide the erase tool.
-		if (eraseToolActivated)
+		if (eraseToolActivated && toolsConfig.eraseTool != null)
 		{
 			// Waits a frame after activation so the animator is live before the in-state is
 			// played.
@@ -1152,7 +1152,7 @@ public class BodyPaintActionZone : ActionZone
 
 			yield return null;
 		}
-		else
+		else if (toolsConfig.eraseTool != null)
 		{
 			toolsConfig.eraseTool.gameObject.SetActive(false);
 		}
