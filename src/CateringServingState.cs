@@ -6,6 +6,8 @@ public class CateringServingState : SceneStateBase
 {
     private const string CLIENTS_TO_ATTENDS_PARAM = "ClientsToAttends";
 
+    private int _clientsToFinish;
+
     protected override void OnDestroy()
     {
         base.OnDestroy();
@@ -34,7 +36,8 @@ public class CateringServingState : SceneStateBase
         scene.setup.restaurantController.StartServingState();
 
         // Set after StartServingState; Update reads it only on the next frame.
-        scene.setup.restaurantController.clientsToAttend = GetClientsToAttends();
+        _clientsToFinish = GetClientsToAttends();
+        scene.setup.restaurantController.clientsToAttend = _clientsToFinish;
     }
 
     public override void UpdateState()
@@ -45,7 +48,7 @@ public class CateringServingState : SceneStateBase
         
         // Update progress Bar
         int clientsAttended = scene.setup.restaurantController.ClientsAttended;
-        int clientsToFinish = scene.setup.clientsAttendedToFinish;
+        int clientsToFinish = _clientsToFinish;
 
         ProgressBarController progressBar = scene.setup.progressBar;
         if( progressBar != null )
@@ -55,7 +58,7 @@ public class CateringServingState : SceneStateBase
             progressBar.SetValue( (float)clientsAttended * 100 / clientsToFinish );
         }
 
-        // The finish check uses the setup's count, not the clientsToAttend override.
+        // The finish check uses the same count that was given to clientsToAttend.
         if( clientsAttended >= clientsToFinish )
         {
             scene.setup.progressBarAnimator.Play( "HeartLigth" );
