@@ -33,10 +33,12 @@ public class CustomScreenShotManager : MonoBehaviour
 
 
     /// <summary>
-    /// Static, so only one save runs at a time across all instances; it is cleared only on the
-    /// early exits or in SaveInGalleryFinished.
+    /// Static, so only one save runs at a time across all instances; it is cleared on the
+    /// early exits, in SaveInGalleryFinished, or when the saving instance is destroyed.
     /// </summary>
     private static bool savingImage = false;
+
+    private bool ownsPendingSave = false;
 
     private string temporalDirectory;
     private string temporalScreenshotFilePath;
@@ -57,6 +59,12 @@ public class CustomScreenShotManager : MonoBehaviour
         // Also removed here, so a callback that arrives after destruction does not reach a dead
         // object.
         ScreenshotManager.OnImageSaved -= SaveInGalleryFinished;
+
+        if (ownsPendingSave)
+        {
+            ownsPendingSave = false;
+            savingImage = false;
+        }
     }
 
     #region CONFIGURE
@@ -158,6 +166,7 @@ public class CustomScreenShotManager : MonoBehaviour
 
         // Subscribed per save and removed in the callback, so only one handler is ever attached at
         // a time.
+        ownsPendingSave = true;
         ScreenshotManager.OnImageSaved += SaveInGalleryFinished;
         ScreenshotManager.SaveImage(lastScreenShot, newFileName, "png");
     }
@@ -236,6 +245,7 @@ public class CustomScreenShotManager : MonoBehaviour
         }
 
         savingImage = false;
+        ownsPendingSave = false;
 
         ScreenshotManager.OnImageSaved -= SaveInGalleryFinished;
     }
