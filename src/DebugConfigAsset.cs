@@ -46,11 +46,15 @@ public class DeviceDebugConfig
 
     /// <summary>
     /// Rebuilt on every GetParamValue call, so edits to customParams are always seen. For a
-    /// duplicate id, the first entry wins. customParams must be non-null.
+    /// duplicate id, the first entry wins. A null customParams yields no parameters.
     /// </summary>
     private void Configure()
     {
         paramsDict.Clear();
+        if (customParams == null)
+        {
+            return;
+        }
         for (int i = 0; i < customParams.Length; i++)
         {
             if (!paramsDict.ContainsKey(customParams[i].parameterId))
