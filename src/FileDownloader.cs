@@ -324,16 +324,20 @@ public static class FileDownloader  {
 
 	private static Texture2D GenerateTextureFromWWW( WWW www ) {
 
-		if ( ( www != null ) && ( www.texture != null ) ) {
+		Texture2D source = ( www != null ) ? www.texture : null;
+
+		if ( source != null ) {
 
 			// Copies into a new ARGB32 texture without mipmaps, clamped, so the result does not
 			// depend on the request's own texture.
-			Texture2D tex = new Texture2D( www.texture.width, www.texture.height, TextureFormat.ARGB32, false );
+			Texture2D tex = new Texture2D( source.width, source.height, TextureFormat.ARGB32, false );
 			tex.filterMode = FilterMode.Trilinear;
 			tex.wrapMode = TextureWrapMode.Clamp;
 			
 			www.LoadImageIntoTexture( tex );
 			tex.Apply(false);
+
+			UnityEngine.Object.Destroy( source );
 
 			return tex;
 		}
