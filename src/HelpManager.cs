@@ -40,8 +40,8 @@ public class HelpManager : ScenePlug
 	private Dictionary<string, HelpTimeProgress> helpProgressByGroupIdDict = new Dictionary<string, HelpTimeProgress>();
 	private Dictionary<string, AbstractHelpItem> helpItemByHelpIdDict = new Dictionary<string, AbstractHelpItem>();
 	/// <summary>
-	/// Groups that had a playing item when _Deactivate ran. _Activate replays them and then clears
-	/// the set.
+	/// Groups that had a playing item or a running timer with plays left when _Deactivate ran.
+	/// _Activate replays them and then clears the set.
 	/// </summary>
 	private HashSet<string> resumeGroupIdSet = new HashSet<string>();
 
@@ -261,6 +261,12 @@ public class HelpManager : ScenePlug
 			{
 				StopHelpItem(helpItemList[i]);
 			}
+		}
+
+		HelpTimeProgress stoppedProgress = GetHelpTimeProgress(groupId);
+		if(stoppedProgress != null)
+		{
+			stoppedProgress.showingHelp = false;
 		}
 	}
 
@@ -542,7 +548,12 @@ public class HelpManager : ScenePlug
 			if(itemList == null) 
 				continue;
 
-			// Any playing item marks its group for resume. Every group is stopped either way.
+			// Any playing item, or a running timer with plays left, marks its group for resume.
+			// Every group is stopped either way.
+			HelpTimeProgress progress = GetHelpTimeProgress(groupdId);
+			if(currentTemporizedGroupIdList.Contains(groupdId) && progress != null && progress.helpEnabled)
+				resumeGroupIdSet.Add(groupdId);
+
 			for(int j = 0; j < itemList.Count; ++j)
 			{
 				AbstractHelpItem item = itemList[j];

@@ -50,6 +50,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void Catering_table_hint_waiting_between_plays_when_the_scene_locks_plays_again_once_the_scene_is_bought()
+		{
+			PersistenceManager.SaveInt("AB_TYPE", (int)ABType.A);   // group A: the scene locks after 60 s, the lock stops the help
+			StartAtTitle();
+			Go(ScenesDefinitions.SCENE_CATERING);
+			var scene = Scene<AppScene>();
+			var hint = scene.helpManager.GetComponentsInChildren<AbstractHelpItem>(true).Single(h => h.id == "HelpTable");
+			Assert.True(EngineHost.RunUntil(() => scene.lockManager.isMainLockLocked && LockTests.Store() != null, 70f));
+			Prime31.IAP.StandInPurchasesSucceed = true;
+			LockTests.Store().buttons[0].Purchase();
+			Assert.True(EngineHost.RunUntil(() => !scene.lockManager.isMainLockLocked, 5f));
+			Assert.True(EngineHost.RunUntil(hint.IsPlaying, 8f));   // every 6 s
+			NoExceptions();
+		}
+
+		[Fact]
 		public void Hall_of_Fame_hint_plays_while_its_gallery_runs_by_its_timers_and_stops_for_good_after_three_plays()
 		{
 			StartAtTitle();

@@ -41,7 +41,7 @@ namespace Game.Tests
 
 		static Color32 Lips() { return GameObject.Find("LipsPainter").GetComponent<TexturePainter>().sourceTexture.GetPixel(0, 0); }
 
-		static PaymentsPopUpController Store() { var s = Find<PaymentsPopUpController>(); return s != null && s.buttons.Length > 0 && s.buttons.All(b => b.button.interactable) ? s : null; }
+		internal static PaymentsPopUpController Store() { var s = Find<PaymentsPopUpController>(); return s != null && s.buttons.Length > 0 && s.buttons.All(b => b.button.interactable) ? s : null; }
 
 		static void CloseStore()
 		{
