@@ -8,14 +8,14 @@ public class HomeCollectionConfigAsset : ScriptableObject {
 	public HomeCollectionConfigList configList = null;
 
 	/// <summary>
-	/// Looks up a config by id; an empty id goes straight to the default. Returns null when
+	/// Looks up a config by id; an empty id goes to the default when the default is wanted. Returns null when
 	/// configList or its array is null, or when nothing matches and the default is not wanted.
 	/// </summary>
 	public HomeCollectionConfigItem GetHomeCollectionConfig(string id, bool useDefaultIfDoesNotExist = true)
 	{
 		if(string.IsNullOrEmpty(id))
 		{
-			return GetDefaultHomeCollectionConfig();
+			return useDefaultIfDoesNotExist ? GetDefaultHomeCollectionConfig() : null;
 		}
 
 		HomeCollectionConfigItem configItem = null;
