@@ -321,6 +321,7 @@ public class HomeCollectionManager : SingletonGameObject<HomeCollectionManager>
 
 	private void CheckAppInstalled(HCConfigButton button)
 	{
+		#if UNITY_ANDROID && !UNITY_EDITOR
 		AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
 		AndroidJavaObject pm = ca.Call<AndroidJavaObject>("getPackageManager"); 
@@ -342,10 +343,16 @@ public class HomeCollectionManager : SingletonGameObject<HomeCollectionManager>
 		}
 		
 		AssignInstalledButtonToList(button, isInstalled);
+		#elif UNITY_IOS && !UNITY_EDITOR
+		UtilIOSPlugin_CanOpenUrl("CanOpenUrlCallback", button.scheme);
+		#else
+		AssignInstalledButtonToList(button, false);
+		#endif
 	}
 
 	private void CheckAppInstalledForIngamePromobutton(IngamePromoButton button)
 	{
+		#if UNITY_ANDROID && !UNITY_EDITOR
 		AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
 		AndroidJavaObject pm = ca.Call<AndroidJavaObject>("getPackageManager"); 
@@ -367,10 +374,16 @@ public class HomeCollectionManager : SingletonGameObject<HomeCollectionManager>
 		}
 		
 		AssignIngamePromoButton(button, isInstalled);
+		#elif UNITY_IOS && !UNITY_EDITOR
+		UtilIOSPlugin_CanOpenUrl("CanOpenUrlIngamePromoCallback", button.scheme);
+		#else
+		AssignIngamePromoButton(button, false);
+		#endif
 	}
 
 	private void CheckAppInstalledForSpecialPromoPopUp(SpecialPromoPopUp popUp)
 	{
+		#if UNITY_ANDROID && !UNITY_EDITOR
 		AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
 		AndroidJavaObject pm = ca.Call<AndroidJavaObject>("getPackageManager"); 
@@ -392,6 +405,11 @@ public class HomeCollectionManager : SingletonGameObject<HomeCollectionManager>
 		}
 		
 		AssignSpecialPromoPopUpButton(popUp, isInstalled);
+		#elif UNITY_IOS && !UNITY_EDITOR
+		UtilIOSPlugin_CanOpenUrl("CanOpenUrlSpecialPromoPopUpCallback", popUp.scheme);
+		#else
+		AssignSpecialPromoPopUpButton(popUp, false);
+		#endif
 	}
 
 	private GameObject CheckAvailableTemplate(List<GameObject> prefabList)
@@ -497,9 +515,16 @@ public class HomeCollectionManager : SingletonGameObject<HomeCollectionManager>
 
 	private void GetTimeZone()
 	{
+		#if UNITY_ANDROID && !UNITY_EDITOR
 		AndroidJavaClass cs = new AndroidJavaClass("com.ralrotro.devicetimezone.DeviceTimeZone");
 		string result = cs.CallStatic<string>("getDeviceTimeZone");
 		GetDeviceTimeZoneCallback(result);
+		#elif UNITY_IOS && !UNITY_EDITOR
+		UtilIOSPlugin_SetConnector(gameObject.name);
+		UtilIOSPlugin_GetDeviceTimeZone("GetDeviceTimeZoneCallback");
+		#else
+		GetDeviceTimeZoneCallback(string.Empty);
+		#endif
 	}
 
 	private void LoadIngamePromoButton()
