@@ -90,8 +90,8 @@ public static class IOUtils  {
 
 		if ( ( !string.IsNullOrEmpty(filename) ) && ( ExistFile(filename) ) ) {
 
-			// Read as ASCII, so non-ASCII bytes written by WriteFile come back as '?'.
-			data = File.ReadAllText( filename, Encoding.ASCII );
+			// Read as UTF-8, matching the encoding WriteFile uses.
+			data = File.ReadAllText( filename, Encoding.UTF8 );
 
 			return true;
 		}
