@@ -67,11 +67,12 @@ public class InfiniteScrollImageSwap : InfiniteScrollBase
 		if(spriteList.Count < _imageList.Count)
 		{
 			Debug.LogWarning("[InfiniteScrollImageSwap] spriteList has less Sprites than Images in Scroll");
+			return;
 		}
 
 		_spriteMinPivot = 0;
 		_spriteMaxPivot = 0;
-		for(int i = 0; i < _rectTransformList.Count; i++)
+		for(int i = 0; i < _imageList.Count; i++)
 		{
 			_imageList[i].overrideSprite = spriteList[_spriteMaxPivot];
 			_spriteMaxPivot++;
