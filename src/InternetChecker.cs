@@ -130,12 +130,19 @@ public class InternetChecker : MonoBehaviour {
 
 			bool stopCheck = true;
 
-			// A finished ping is reported as available even if it returned no reply time.
+			// A finished ping is reported as available only if it returned a reply time.
 			if ( ping.isDone ) {
 
 				Debug.Log( "UpdateIpMode isDone" );
 
-				InternetAvailable();
+				if ( ping.time >= 0 ) {
+
+					InternetAvailable();
+				}
+				else {
+
+					InternetIsNotAvailable();
+				}
 			}
 			else if (Time.time - this.pingStartTime < waitingTime) {
 				
@@ -163,10 +170,18 @@ public class InternetChecker : MonoBehaviour {
 		{ 
 			bool stopCheck = true;
 			
-			// Any finished request counts as success, including one that finished with an error.
+			// A finished request counts as success unless it failed before any server answered
+			// (a network or DNS error); an HTTP error status still means the server was reached.
 			if ( www.isDone )
 			{
-				InternetAvailable();
+				if ( string.IsNullOrEmpty( www.error ) || www.responseHeaders.Count > 0 )
+				{
+					InternetAvailable();
+				}
+				else
+				{
+					InternetIsNotAvailable();
+				}
 			}
 			else if (Time.time - this.pingStartTime < waitingTime)
 			{

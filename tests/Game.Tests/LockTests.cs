@@ -138,6 +138,15 @@ namespace Game.Tests
 			CloseInfo();
 
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			var checker = AdsManager.Instance.internetChecker;
+			string probe = checker.urlAddress;
+			checker.urlAddress = "http://offline.example/";   // the network is up but no host answers
+			EngineHost.Tap(GameScenes.BodyPaintItem1);
+			Assert.True(EngineHost.RunUntil(() => InfoText() != null, 5f));
+			Assert.True(pink.isLocked);
+			CloseInfo();
+
+			checker.urlAddress = probe;   // the content server answers, even with an error status
 			EngineHost.Tap(GameScenes.BodyPaintItem1);
 			Assert.True(EngineHost.RunUntil(() => !pink.isLocked, 5f));
 			Assert.Equal(1, SponsorPayPlugin.RequestsMade);

@@ -4,6 +4,7 @@
 // unresolved host. While a loopback request is in flight a frame that reads isDone waits for it (bounded), so the engine
 // clock does not run ahead of the server.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Http;
@@ -17,7 +18,7 @@ namespace UnityEngine
 	{
 		static readonly HttpClient Client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		readonly CancellationTokenSource _cancel = new CancellationTokenSource();
-		readonly Task<(byte[] body, string error)> _task;
+		readonly Task<(byte[] body, string error, string status)> _task;
 		readonly int _frame = Time.frameCount;
 
 		public string url { get; }
@@ -41,6 +42,8 @@ namespace UnityEngine
 		}
 		public override bool keepWaiting { get { return !isDone; } }
 		public string error { get { return isDone ? _task.Result.error : null; } }
+		/// The server's status line under "STATUS" once a server answered; empty after a network error or a file read.
+		public Dictionary<string, string> responseHeaders { get { return isDone && _task.Result.status != null ? new Dictionary<string, string> { { "STATUS", _task.Result.status } } : new Dictionary<string, string>(); } }
 		public byte[] bytes { get { return isDone ? _task.Result.body ?? new byte[0] : new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 		public Texture2D texture { get { var t = new Texture2D(2, 2); LoadImageIntoTexture(t); return t; } }
@@ -64,20 +67,21 @@ namespace UnityEngine
 			return host == "localhost" || IPAddress.TryParse(host.Trim('[', ']'), out var ip) && IPAddress.IsLoopback(ip);
 		}
 
-		static async Task<(byte[], string)> Fetch(string url, CancellationToken cancel)
+		static async Task<(byte[], string, string)> Fetch(string url, CancellationToken cancel)
 		{
-			if (!Uri.TryCreate(url, UriKind.Absolute, out var uri)) return (null, "Malformed URL: " + url);
+			if (!Uri.TryCreate(url, UriKind.Absolute, out var uri)) return (null, "Malformed URL: " + url, null);
 			try
 			{
-				if (uri.IsFile) return File.Exists(uri.LocalPath) ? (await File.ReadAllBytesAsync(uri.LocalPath, cancel), null) : (null, "Couldn't open file " + uri.LocalPath);
-				if (!IsLoopback(uri.Host)) return (null, "Could not resolve host: " + uri.Host);
+				if (uri.IsFile) return File.Exists(uri.LocalPath) ? (await File.ReadAllBytesAsync(uri.LocalPath, cancel), null, null) : (null, "Couldn't open file " + uri.LocalPath, null);
+				if (!IsLoopback(uri.Host)) return (null, "Could not resolve host: " + uri.Host, null);
 				using (var response = await Client.GetAsync(uri, cancel))
 				{
 					var body = await response.Content.ReadAsByteArrayAsync(cancel);
-					return (body, response.IsSuccessStatusCode ? null : (int)response.StatusCode + " " + response.ReasonPhrase);
+					string status = (int)response.StatusCode + " " + response.ReasonPhrase;
+					return (body, response.IsSuccessStatusCode ? null : status, "HTTP/1.1 " + status);
 				}
 			}
-			catch (Exception e) { return (null, e is TaskCanceledException ? "Request timeout" : "Cannot connect to destination host: " + e.Message); }
+			catch (Exception e) { return (null, e is TaskCanceledException ? "Request timeout" : "Cannot connect to destination host: " + e.Message, null); }
 		}
 	}
 
@@ -86,9 +90,10 @@ namespace UnityEngine
 		readonly bool _loopback;
 		readonly int _frame = Time.frameCount;
 
-		// No packet is sent: only a loopback address answers (after a frame); any other stays unanswered.
+		// No packet is sent: only a loopback address answers (after a frame, in 0 ms); any other stays unanswered (time -1).
 		public Ping(string address) { _loopback = WWW.IsLoopback(address ?? ""); }
 		public bool isDone { get { return _loopback && Time.frameCount > _frame; } }
+		public int time { get { return isDone ? 0 : -1; } }
 	}
 }
 
