@@ -96,7 +96,10 @@ public class KindergartenThermometherActionZone : ActionZoneCollisionTimedAction
 
 		actionObject.GetComponent<Animator>().Play("Drag");
 
-        prefab.GetComponent<Animator>().enabled = false;
+        if (prefab != null)
+        {
+            prefab.GetComponent<Animator>().enabled = false;
+        }
 
 		vaho.enabled = false;
 	}
