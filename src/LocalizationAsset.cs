@@ -168,13 +168,12 @@ public class LocalizationAsset : ScriptableObject
 	}
 
 	/// <summary>
-	/// Lines are split on '\n' only, so a line ending in '\r' is not empty and reaches the column
-	/// check.
+	/// Lines are split on '\n' only; a line holding just '\r' or other whitespace counts as empty.
 	/// </summary>
 	bool IsEmptyOrComment(string line)
 	{
 		//ignore whites lines
-		if (string.IsNullOrEmpty(line))
+		if (string.IsNullOrEmpty(line) || line.Trim().Length == 0)
 		{
 			return true;
 		}
