@@ -98,8 +98,9 @@ public class LocalizationManager : CustomMono
 
 	public string GetLocalizedString(string id)
 	{
-		// The language key is the enum name of the device language. overrideLanguage and
-		// languageForOverride are not read here.
-		return localizationAsset.GetLocalizedId(id, Application.systemLanguage.ToString(), true);
+		// The language key is the enum name of the device language, or of languageForOverride
+		// when overrideLanguage is set in the Editor.
+		SystemLanguage language = (Application.isEditor && overrideLanguage) ? languageForOverride : Application.systemLanguage;
+		return localizationAsset.GetLocalizedId(id, language.ToString(), true);
 	}
 }
