@@ -34,7 +34,8 @@ public class MakeUpManagerTool : MonoBehaviour
 
 	/// <summary>
 	/// Makes sibling names unique first, then gives painter and setter ids inside each zone. An
-	/// empty or repeated id becomes "zoneName_objectName". Painters and setters share one id list
+	/// empty or repeated id becomes "zoneName_objectName", with a number appended to a setter's id
+	/// when that is already taken. Painters and setters share one id list
 	/// per zone, so a setter whose id matches a painter's is renamed.
 	/// </summary>
 	public void CreateStructure()
@@ -76,6 +77,10 @@ public class MakeUpManagerTool : MonoBehaviour
 						TextureSetter setter = setters[j];
                         if (string.IsNullOrEmpty(setter.id) || ids.Contains(setter.id)) {
                             setter.id = currentMakeUpZone.gameObject.name + "_" + setter.gameObject.name;
+                            string baseId = setter.id;
+                            for (int n = 1; ids.Contains(setter.id); n++) {
+                                setter.id = baseId + n.ToString();
+                            }
 						}
 						ids.Add(setter.id);
 					}
@@ -211,6 +216,7 @@ public class MakeUpManagerTool : MonoBehaviour
 	/// </summary>
 	public void RunConfiguration(string configurationId) {
 		SetDebugMode (true);
+		MakeUpManager makeUpManager = GetComponent<MakeUpManager>();
 		if (makeUpManager != null) {
 			makeUpManager.ApplyComponentConfiguration (configurationId, null);
 		}
