@@ -59,6 +59,7 @@ public class OnEnableHelpTrigger : BasicHelpTrigger
 
 	void OnDisable ()
 	{
+		StopAllCoroutines ();
 		if(stopOnDisable)
 		{
 			StopHelpItems ();
@@ -67,11 +68,10 @@ public class OnEnableHelpTrigger : BasicHelpTrigger
 
 	void OnEnable ()
 	{
-		// PlayHelpItems runs right away; the WaitForStart delay does not hold it back.
+		// PlayHelpItems runs from WaitForStart once its delay has passed.
 		if (startOnEnable)
 		{
 			StartCoroutine ("WaitForStart");
-			PlayHelpItems ();
 		}
 	}
 
@@ -79,14 +79,16 @@ public class OnEnableHelpTrigger : BasicHelpTrigger
 	{
 		// WaitForStart and WaitForStop restart each other while reanimate is set and
 		// noMoreReanimate is clear, so the cycle runs until one of those flags changes or the
-		// object goes inactive.
+		// component is disabled.
 		if(!reanimate)
 		{
 			yield return new WaitForSeconds (timeToStop);
+			StopHelpItems ();
 		}
 		else if(reanimate && !noMoreReanimate)
 		{
 			yield return new WaitForSeconds (timeToActive);
+			StopHelpItems ();
 			StartCoroutine ("WaitForStart");
 		}
 	}
@@ -96,10 +98,16 @@ public class OnEnableHelpTrigger : BasicHelpTrigger
 		if(!reanimate)
 		{
 			yield return new WaitForSeconds (timeToStart);
+			PlayHelpItems ();
+			if(timeToStop > 0f)
+			{
+				StartCoroutine ("WaitForStop");
+			}
 		}
 		else if(reanimate && !noMoreReanimate)
 		{
 			yield return new WaitForSeconds (timeToDesactive);
+			PlayHelpItems ();
 			StartCoroutine ("WaitForStop");
 		}
 	}
