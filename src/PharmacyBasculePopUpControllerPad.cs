@@ -23,6 +23,7 @@ public class PharmacyBasculePopUpControllerPad : MonoBehaviour {
     public Sprite zeroSprite;
     private int state;
     private bool isFirstNumber = true;
+    private bool isChangingState;
     public PharmacyPopUpActivityBase controller;
     public PharmacyScene _scene;
     public string idTouchNumber;
@@ -167,6 +168,8 @@ public class PharmacyBasculePopUpControllerPad : MonoBehaviour {
     }
 
     public void ChangeScreenState() {
+        if (isChangingState) return;
+        isChangingState = true;
         StartCoroutine("ChageScreenState");
     }
 
@@ -187,6 +190,7 @@ public class PharmacyBasculePopUpControllerPad : MonoBehaviour {
             screenIcon.sprite = state3;
         }
         correctNumbers = 0;
+        isChangingState = false;
         ShineNumber(sequence[0]);
     }
 }

@@ -62,7 +62,9 @@ namespace Game.Tests
 			for (int round = 0; round < 3; round++)
 			{
 				foreach (int n in pad.sequence.Take(round < 2 ? 2 : 3).ToList()) EngineHost.Tap(At(pad.numbers[n - 1].transform));
+				if (round == 0) EngineHost.Tap(At(pad.numbers[pad.sequence[1] - 1].transform));   // the last digit again in the pause
 				EngineHost.RunSeconds(1.1f);
+				if (round == 0) Assert.Equal("State2", pad.screenIcon.sprite.name);   // one round on, not two
 			}
 			Assert.True(EngineHost.RunUntil(() => Find<PharmacyActionZoneBasculeFoots>() != null, 2f));
 			Assert.Null(Find<PharmacyBasculePopUpControllerPad>());
