@@ -277,7 +277,7 @@ public class PharmacyMainZoneController : MonoBehaviour
         // same tool is already out.
         if (tool != null && ao.type != ActionObjectType.SIRUO || (tool != null && ao.type == ActionObjectType.SIRUO && tool.GetComponent<PharmacyToolController>().type != ActionObjectType.SIRUO))
         {
-            if (tool != null && ao.type != ActionObjectType.STETHOSCOPE || (tool != null && ao.type == ActionObjectType.STETHOSCOPE && tool.GetComponent<PharmacyToolController>().type != ActionObjectType.STETHOSCOPE))
+            if (toolInstantiate != null && (tool != null && ao.type != ActionObjectType.STETHOSCOPE || (tool != null && ao.type == ActionObjectType.STETHOSCOPE && tool.GetComponent<PharmacyToolController>().type != ActionObjectType.STETHOSCOPE)))
             {
                 girlAnim.SetTrigger("WaitingToIdle");
                 
@@ -367,13 +367,13 @@ public class PharmacyMainZoneController : MonoBehaviour
 
         // Non-short-circuit & evaluates both flags; the girl goes idle only on a drop that is
         // neither the first use nor after finishing.
-        if (ao.type == ActionObjectType.STETHOSCOPE && !toolInstantiate.GetComponent<PharmacyStethoscopeToolController>().isFirstTime & !toolInstantiate.GetComponent<PharmacyStethoscopeToolController>().isInFinishState)
+        if (ao.type == ActionObjectType.STETHOSCOPE && toolInstantiate != null && !toolInstantiate.GetComponent<PharmacyStethoscopeToolController>().isFirstTime & !toolInstantiate.GetComponent<PharmacyStethoscopeToolController>().isInFinishState)
         {
             toolInstantiate.GetComponent<PharmacyStethoscopeToolController>().isFirstTime = true;
             girlAnim.SetTrigger("WaitingToIdle");
         }
 
-        if (ao.type == ActionObjectType.SIRUO && toolInstantiate.GetComponent<PharmacyToolController>()!=null && toolInstantiate.GetComponent<PharmacyToolController>().type == ActionObjectType.SIRUO)
+        if (ao.type == ActionObjectType.SIRUO && toolInstantiate != null && toolInstantiate.GetComponent<PharmacyToolController>()!=null && toolInstantiate.GetComponent<PharmacyToolController>().type == ActionObjectType.SIRUO)
         { 
             girlAnim.SetTrigger("WaitingToIdle");
         }

@@ -58,6 +58,13 @@ namespace Game.Tests
 			Press(Item(ActionObjectType.BASCULE));
 			MoveTo(drop);
 			Release();
+			// Other tools dragged out of the scroll and let go while the pop-up is open: nothing breaks.
+			foreach (var t in new[] { ActionObjectType.ULTRASOUND, ActionObjectType.STETHOSCOPE, ActionObjectType.SIRUO })
+			{
+				EngineHost.Drag(Item(t), Item(t) + new Vector2(0, 150));
+				EngineHost.RunSeconds(1f);
+			}
+			NoExceptions();
 			var pad = Find<PharmacyBasculePopUpControllerPad>();
 			for (int round = 0; round < 3; round++)
 			{
