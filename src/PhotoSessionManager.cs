@@ -83,9 +83,9 @@ public class PhotoSessionManager : MonoBehaviour
             deviceScreenShot.OnSavingInGalleryFail += SavingInGalleryFail;
         }
 
-        // Accessed without a null check, even though later code treats locatorAnimator as
-        // optional.
-        locatorAnimator.enabled = false;
+        // locatorAnimator is optional, as _AnimateLocator and _FinishPhotoSession treat it.
+        if (locatorAnimator != null)
+            locatorAnimator.enabled = false;
 
         debugMode = PhotoSessionDebugMode.NONE;
         Deactivate();
