@@ -57,8 +57,10 @@ public class PopupRecipe : PopupActivity
 		SetupRecipe ();
 	}
 
-	protected void OnDestroy()
+	protected override void OnDestroy()
 	{
+		base.OnDestroy ();
+
 		// Assumes OnEnable ran at least once; otherwise the dictionary is null here.
 		_ingredientDict.Clear ();
 		_ingredientDict = null;
