@@ -82,7 +82,7 @@ public class PuppetSetup : MonoBehaviour
                     _puppetSkinZones.Add(puppetSkinZoneList[i].zone, puppetSkinZoneList[i].zoneRenderer);
 
                     // Search the first puppetSkinZone which has a material set to setup all skin zones
-                    if (_currentSkinMat == null && puppetSkinZoneList[i].zoneRenderer.enabled && puppetSkinZoneList[i].zoneRenderer.material != null )
+                    if (_currentSkinMat == null && puppetSkinZoneList[i].zoneRenderer != null && puppetSkinZoneList[i].zoneRenderer.enabled && puppetSkinZoneList[i].zoneRenderer.material != null )
                     {
                         _currentSkinMat = puppetSkinZoneList[i].zoneRenderer.material;
                     }
