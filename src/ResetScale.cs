@@ -16,11 +16,11 @@ public class ResetScale : MonoBehaviour
 
 	public void Reset()
 	{
-		// resetDone makes this run at most once. A second run would invert the already changed
-		// lossyScale.
+		// resetDone makes this run at most once; a second run would change nothing unless the
+		// parent's scale had changed.
 		if(!resetDone)
 		{
-			Vector3 resetedScale = new Vector3(1f / transform.lossyScale.x, 1f / transform.lossyScale.y, 1f / transform.lossyScale.z);
+			Vector3 resetedScale = new Vector3(transform.localScale.x / transform.lossyScale.x, transform.localScale.y / transform.lossyScale.y, transform.localScale.z / transform.lossyScale.z);
 			transform.localScale = resetedScale;
 			resetDone = true;
 		}
