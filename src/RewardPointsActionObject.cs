@@ -55,14 +55,14 @@ public class RewardPointsActionObject : ActionObjectTap {
 			StartCoroutine(animator.Play(hideState, HandleHideAnimFinished));
 		} else {
 			Hide();
+			HandleHideAnimFinished();
 		}
 		SetColliderActive(false);
 		PlayParticles();
 	}
 
 	/// <summary>
-	/// Listeners are raised only after the animator path; the non-animated Hide path raises no
-	/// event.
+	/// Listeners are raised after the hide animation, or at once when there is no animator.
 	/// </summary>
 	public void HandleHideAnimFinished() {
 		if (OnHide != null) {
