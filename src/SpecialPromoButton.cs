@@ -48,8 +48,8 @@ public class SpecialPromoButton : MonoBehaviour {
 	{
 		AnalyticsManager.GetInstance().TrackNavigationSpecialPopUp(AnalyticsSpecialPopUpAction.CLICK, GameManagerFramework.SingletonGameObject<HomeCollectionManager>.Instance.AppIdForScheme(scheme));
 
-		// These Android bridge calls run on every press, so on other platforms this method depends
-		// on the Java bridge being available.
+#if UNITY_ANDROID && !UNITY_EDITOR
+		// These Android bridge calls run on every press on Android builds.
 		AndroidJavaClass  	UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject 	currentActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 		AndroidJavaObject 	pm = currentActivity.Call<AndroidJavaObject>("getPackageManager");
@@ -70,6 +70,12 @@ public class SpecialPromoButton : MonoBehaviour {
 		// Covers both a null intent and an exception thrown before intent was assigned.
 		if (intent == null) 
 			Application.OpenURL(url);
+#elif UNITY_IOS && !UNITY_EDITOR
+		UtilIOSPlugin_SetConnector(gameObject.name);
+		UtilIOSPlugin_OpenAppWithUrlScheme("OpenAppWithUrlSchemeCallback", scheme);
+#else
+		Application.OpenURL(url);
+#endif
 	}
 
 
