@@ -98,8 +98,12 @@ public class SponsorPayManager : MonoBehaviour {
 
         Debug.Log("[SponsorPayManager] Initializing SponsorPay Android");
 
-        // Only the Android app id and token are passed, whatever the platform.
+        // The app id and token are chosen for the platform the app runs on.
+#if UNITY_IOS
+        sponsorPayPlugin.Start(appIdiOS, null, securityTokeniOS);
+#else
         sponsorPayPlugin.Start(appIdAndroid, null, securityTokenAndroid);
+#endif
 
         // RequestVideo and PlayVideo do nothing until this flag is set, so calling them before
         // Start is silently ignored.
