@@ -263,8 +263,9 @@ public class TableController : ClientController
 			return;
 		}
 		selectionTapReceiver.enabled = active;
-		// The listener is added on every call, including with active false; HandleSelectionOnTap
-		// removes one copy per tap, so each call gives at most one OnTableSelection.
+		// The listener is removed before it is added, so it is registered at most once and a tap
+		// gives at most one OnTableSelection; HandleSelectionOnTap removes it per tap.
+		selectionTapReceiver.OnTap.RemoveListener( HandleSelectionOnTap );
 		selectionTapReceiver.OnTap.AddListener( HandleSelectionOnTap );
 	}
 
