@@ -288,6 +288,10 @@ public class TexturePainter : MonoBehaviour
         InitializeSourceTextureToApply();
         InitializeDestinationTexture(initializeWithColorized);
         InitializeSpriteRenderer();
+        if (initializeWithColorized && paintingMode == PaintingMode.REPLACE_SOLID)
+        {
+            FillDestinationTexture(sourceTextureToApply);
+        }
         InitializePaintingCompletedChecking();
 
         initialized = true;
