@@ -162,17 +162,6 @@ public class TextureUtils
         RenderTexture.ReleaseTemporary(texture1);
         RenderTexture.ReleaseTemporary(texture2);
 
-        if (Application.isEditor)
-        {
-            MonoBehaviour.DestroyImmediate(texture1);
-            MonoBehaviour.DestroyImmediate(texture2);
-        }
-        else
-        {
-            MonoBehaviour.Destroy(texture1);
-            MonoBehaviour.Destroy(texture2);
-        }
-
         return finalTexture;
     }
 
@@ -208,17 +197,6 @@ public class TextureUtils
         Graphics.Blit(texture1, finalTexture, FinalOperationMat);
         RenderTexture.ReleaseTemporary(texture1);
         RenderTexture.ReleaseTemporary(texture2);
-
-        if (Application.isEditor)
-        {
-            MonoBehaviour.DestroyImmediate(texture1);
-            MonoBehaviour.DestroyImmediate(texture2);
-        }
-        else
-        {
-            MonoBehaviour.Destroy(texture1);
-            MonoBehaviour.Destroy(texture2);
-        }
 
         return finalTexture;
     }
