@@ -126,7 +126,7 @@ public class TouchCameraControl : CustomMono
 			}
 		}
 
-		if(_dragging && _inputDelta != Vector2.zero)
+		if(_dragging && _inputDelta != Vector2.zero && !IsOverGUI(_lastInputPos))
 		{
 			// Converts the pixel delta into world units before moving.
 			_inputDelta = new Vector2(_inputDelta.x * _moveUnitsMultiplier.x, _inputDelta.y * _moveUnitsMultiplier.y);			// Screen 2 Camera movement conversion

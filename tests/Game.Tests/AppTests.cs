@@ -119,6 +119,15 @@ namespace Game.Tests
 			int i = Array.IndexOf(GameScenes.HomeButtonScenes, ScenesDefinitions.SCENE_PHARMACY);
 			float entryX = GameObject.Find("PharmacyEntry").transform.position.x;
 
+			// a drag over the open store leaves the camera still
+			EngineHost.Tap(GameScenes.TopShop);
+			Assert.True(EngineHost.RunUntil(() => Find<PaymentsPopUpController>() != null, 5f));
+			float x = camera.position.x;
+			EngineHost.Drag(new Vector2(640, 450), new Vector2(400, 450));
+			Assert.Equal(x, camera.position.x, 3);
+			MainGUI.Instance.CloseCurrentPopup();
+			EngineHost.Step(3);
+
 			EngineHost.Tap(GameScenes.HomeButtonScreen(i));
 			Assert.True(home.IsCameraMoving);
 			Assert.False(camera.GetComponent<UnityEngine.EventSystems.Physics2DRaycaster>().enabled);   // buttons off
