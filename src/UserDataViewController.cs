@@ -108,6 +108,8 @@ public class UserDataViewController : ScenePlug {
         } else if(pointsToSum < 0) {
             DoAnimSubPoints();
             DoPlayParticles();
+        } else {
+            pointsText.text = pointsFinish.ToString();
         }
 
         finishPointsToShow = pointsFinish;
