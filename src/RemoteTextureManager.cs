@@ -51,7 +51,7 @@ public class RemoteTextureManager : SingletonGameObject<RemoteTextureManager>
 		}
 		else
 		{
-			Debug.Log("Load TEx2 " + www.texture);
+			Debug.Log("Load TEx2 " + _path);
 			Texture2D texCar = null;
 
 			// The 512x512 size is only a starting point, since LoadImageIntoTexture resizes the
