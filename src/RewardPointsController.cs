@@ -53,8 +53,8 @@ public class RewardPointsController : ActionObjectManager {
 		int currentPoints = userDataController.GetUserPoints();
 		// At 999 points or more the marker stays visible and only the max-points animation plays;
 		// e.g. 1000 points blocks collecting.
-		if (currentPoints >= 999) {
-			currentPoints = 999;
+		if (currentPoints >= AppDefinitions.MAX_USER_POINTS) {
+			currentPoints = AppDefinitions.MAX_USER_POINTS;
 			AppScene _appScene = SingletonGameObject<GameManager>.Instance.currentScene as AppScene;
 			if (_appScene != null && _appScene.userDataViewController != null) {
 				_appScene.userDataViewController.DoAnimMaxPoints();

@@ -27,7 +27,7 @@ public class UserData {
     /// A fresh save starts with 40 points and the current time as first execution.
     /// </summary>
     public UserData() {
-        points = 40;
+        points = AppDefinitions.INIT_USER_POINTS;
         firstExecutionDate = DateUtils.DateTime2CustomDate(System.DateTime.Now);
     }
 }

@@ -44,8 +44,8 @@ public class UserDataController : CustomMono {
 
         // The balance is capped at 999; points beyond the cap are dropped, though analytics still
         // records the full amount.
-        if(userData.points > 999) {
-            userData.points = 999;
+        if(userData.points > AppDefinitions.MAX_USER_POINTS) {
+            userData.points = AppDefinitions.MAX_USER_POINTS;
         }
 
         AnalyticsManager.GetInstance().TrackEarnPoints(points);
@@ -228,7 +228,7 @@ public class UserDataController : CustomMono {
 
         // Exactly 12 unlocked ids mark the whole gallery as bought; the flag is only set here, on
         // Start, and never cleared.
-        if(userData.hallOfFameUnblockedObjects.Count == 12) {
+        if(userData.hallOfFameUnblockedObjects.Count == AppDefinitions.NUMBER_OF_HALLOFFAMES_OBJECTS) {
             userData.allHallOfFameObjectsPurchased = true;
         }
     }

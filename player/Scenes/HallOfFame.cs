@@ -8,8 +8,6 @@ namespace Player
 {
 	public static partial class GameScenes
 	{
-		public const int FameObjectCount = 12;
-
 		// Fame objects FameObject01..12 are 2x2 world units in a row at x = -7.5, -4.5 ... 25.5, y = 0; the camera pans x from 0 to 18
 		static float FameObjectX(int i) { return -7.5f + 3 * i; }
 
@@ -53,7 +51,7 @@ namespace Player
 				m.audioIdOnPurchase = "Fame_Purchase";
 			});
 			scene.fameObjectsManager = manager;
-			for (int i = 0; i < FameObjectCount; i++)
+			for (int i = 0; i < AppDefinitions.NUMBER_OF_HALLOFFAMES_OBJECTS; i++)
 			{
 				string id = "FameObject" + (i + 1).ToString("00");
 				var setup = Make<HallOfFameFameObjectSetup>(id, manager.transform);

@@ -244,7 +244,7 @@ namespace Game.Tests
 			EngineHost.Tap(GameScenes.RewardMarkerScreen(Array.IndexOf(GameScenes.HomeButtonScenes, ScenesDefinitions.SCENE_PHARMACY)));
 			EngineHost.RunSeconds(2f);
 			Assert.True(home.userDataViewController._animator.GetCurrentAnimatorStateInfo(0).IsName("No_points"));
-			Assert.Equal(999, home.userDataController.GetUserPoints());
+			Assert.Equal(AppDefinitions.MAX_USER_POINTS, home.userDataController.GetUserPoints());
 			Assert.Equal(10, home.userDataController.GetUserPendingPoints(ScenesDefinitions.SCENE_PHARMACY));
 			NoExceptions();
 		}

@@ -32,7 +32,7 @@ namespace Game.Tests
 			var user = scene.userDataController;
 			int points = user.GetUserPoints();   // a fresh save's 40: enough for 01..03, not for 04
 			Assert.Equal(p2.ToString(), Fame(1).prizeText.text);
-			Assert.True(Enumerable.Range(0, GameScenes.FameObjectCount).All(i => State(Fame(i).animator, HallOfFameFameObjectSetup.ANIM_LOCK)));
+			Assert.True(Enumerable.Range(0, AppDefinitions.NUMBER_OF_HALLOFFAMES_OBJECTS).All(i => State(Fame(i).animator, HallOfFameFameObjectSetup.ANIM_LOCK)));
 			Assert.False(State(Fame(2).animatorPrize, "FameObjectPrizeOff"));
 			Assert.True(State(Fame(3).animatorPrize, "FameObjectPrizeOff"));
 
