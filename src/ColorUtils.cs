@@ -47,7 +47,7 @@ public class ColorUtils
 		Color32 res = (Color32) Color.black;
 
 		// Color32 to Color conversion scales channels into 0 to 1 before multiplying.
-		res = (Color32) ( (Color)color1 *color2 );
+		res = (Color32) ( color1 *color2 );
 
 		// Zero alpha on either input forces zero alpha, even where the product would round higher.
 		if(color1.a == 0 || color2.a == 0)

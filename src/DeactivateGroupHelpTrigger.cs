@@ -11,7 +11,6 @@ public class DeactivateGroupHelpTrigger : MonoBehaviour
 	/// </summary>
 	public void DeactivateAll()
 	{
-		string name = this.gameObject.name;
 		for(byte i = 0; i < deactivatorHelpTriggers.Count; i++) 
 		{
 			if(deactivatorHelpTriggers[i] != null)

@@ -96,8 +96,7 @@ public class HomeCollectionManager : SingletonGameObject<HomeCollectionManager>
 
 	public string AppIdForScheme(string scheme)
 	{
-		string appId = scheme;
-		return appId;
+		return scheme;
 	}
 
 	public List<HCConfigButton> GetFinalButtons()

@@ -49,7 +49,6 @@ public class KidergartenBaseState : SceneStateBase
     public override void FinishState()
     {
         base.FinishState();
-        KindergartenScene scene = currentScene as KindergartenScene;
         DeactiveZones();
         DeactiveSprites();
     }

@@ -39,12 +39,8 @@ public class KindergartenRoomState : KidergartenBaseState {
     /// </summary>
     public void ShowMessyHair()
     {
-        // These new lists are replaced straight away by the controllers' own lists, so the loops
-        // work on the controllers' hairZones.
-        List<KidergartenActionZoneCombHair> boyHairs = new List<KidergartenActionZoneCombHair>();
-        List<KidergartenActionZoneCombHair> girlHairs = new List<KidergartenActionZoneCombHair>();
-        boyHairs = boyMessyHair.hairZones;
-        girlHairs = girlMessyHair.hairZones;
+        List<KidergartenActionZoneCombHair> boyHairs = boyMessyHair.hairZones;
+        List<KidergartenActionZoneCombHair> girlHairs = girlMessyHair.hairZones;
 
         for(int i =0; i < boyHairs.Count; ++i)
         {

@@ -19,6 +19,5 @@ public class PharmacyBaseState : SceneStateBase
     public override void FinishState()
     {
         base.FinishState();
-        PharmacyScene scene = currentScene as PharmacyScene;
     }
 }

@@ -166,7 +166,7 @@ public class TouchCameraControl : CustomMono
 		{
 			if ( pos.x < movementMin.position.x )
 			{
-				pos.x = (float) movementMin.position.x;
+				pos.x = movementMin.position.x;
 			}
 		}
 
@@ -174,7 +174,7 @@ public class TouchCameraControl : CustomMono
 		{
 			if ( pos.x > movementMax.position.x )
 			{
-				pos.x = (float) movementMax.position.x;
+				pos.x = movementMax.position.x;
 			}
 		}
 		
