@@ -52,29 +52,29 @@ public class RemoteTextureManager : SingletonGameObject<RemoteTextureManager>
 		else
 		{
 			Debug.Log("Load TEx2 " + _path);
-			Texture2D texCar = null;
+			Texture2D texture = null;
 
 			// The 512x512 size is only a starting point, since LoadImageIntoTexture resizes the
 			// texture to the downloaded image.
-			texCar = new Texture2D(512, 512, TextureFormat.ARGB32, false);
-			texCar.filterMode = FilterMode.Trilinear;
-			texCar.wrapMode = TextureWrapMode.Clamp;
-			www.LoadImageIntoTexture(texCar);
+			texture = new Texture2D(512, 512, TextureFormat.ARGB32, false);
+			texture.filterMode = FilterMode.Trilinear;
+			texture.wrapMode = TextureWrapMode.Clamp;
+			www.LoadImageIntoTexture(texture);
 
 
-			// texCar was just constructed, so this branch cannot be taken.
-			if (texCar == null)
+			// texture was just constructed, so this branch cannot be taken.
+			if (texture == null)
 			{
-				Debug.Log("Can't find texCar");
+				Debug.Log("Can't find texture");
 				callback(null, true);
 			}
 			else
 			{
-				Debug.Log("Find texCar");
+				Debug.Log("Find texture");
 			}
 
-			texCar.Apply();
-			callback (texCar, false);
+			texture.Apply();
+			callback (texture, false);
 		}
 		www.Dispose();
 	}
@@ -91,20 +91,20 @@ public class RemoteTextureManager : SingletonGameObject<RemoteTextureManager>
 		}
 		else
 		{
-			Texture2D texCar = null;
-			texCar = new Texture2D(512, 512, TextureFormat.ARGB32, false);
-			www.LoadImageIntoTexture(texCar);
-			if (texCar == null)
+			Texture2D texture = null;
+			texture = new Texture2D(512, 512, TextureFormat.ARGB32, false);
+			www.LoadImageIntoTexture(texture);
+			if (texture == null)
 			{
-				Debug.Log("Can't find texCar");
+				Debug.Log("Can't find texture");
 				callback(null, true, button);
 			}
 			else
 			{
-				Debug.Log("Find texCar");
+				Debug.Log("Find texture");
 			}
-			texCar.Apply();
-			callback (texCar, false, button);
+			texture.Apply();
+			callback (texture, false, button);
 		}
 		www.Dispose();
 	}
