@@ -27,8 +27,6 @@ public class PharmacyMainState : PharmacyBaseState
 
         scene.PlayAudio(idVoice);
 
-        // Both branches are overwritten below, so the free scroll and the finish state are always
-        // used.
         if (controller != null)
         {
             if (controller.sceneIsGuied)
@@ -40,9 +38,6 @@ public class PharmacyMainState : PharmacyBaseState
                 scrollId = scrollIdFree;
                 nextState = finishState;
             }
-
-            scrollId = scrollIdFree;
-            nextState = finishState;
         }
     }
 
