@@ -105,10 +105,10 @@ public class PuppetSetup : MonoBehaviour
         // An unknown zone or a null renderer only logs a warning and changes nothing.
         if (IsPuppetSkinZoneConfigured(zone))
         {
-            // Activate the puppetZone
-            if (activate && !_puppetSkinZones[zone].enabled)
+            // Activate or deactivate the puppetZone
+            if (activate != _puppetSkinZones[zone].enabled)
             {
-                SetRendererActive(_puppetSkinZones[zone], true);
+                SetRendererActive(_puppetSkinZones[zone], activate);
             }
 
             _puppetSkinZones[zone].material = m;
@@ -439,7 +439,7 @@ public class PuppetSetup : MonoBehaviour
                     // Deactivate all skins
                     SetupAllSkinZones(_currentSkinMat, false);
                     // Listed skin zones are enabled with the girl's skin material. Unlisted ones
-                    // keep their current enabled state.
+                    // stay off.
                     for (int i = 0; i < girlConfig.skinActivationList.Count; ++i)
                     {
                         SetupSkinZone(girlConfig.skinActivationList[i], _currentSkinMat, true);
