@@ -799,7 +799,7 @@ public class GAManager : MonoBehaviour
     		// the newest one reports.
     		if (this.lastStarResourceZoneId != zoneId) 
     		{ 
-    			this.activeStarResourceCounter = false;
+    			yield break;
     		} 
     		else 
     		{
